@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+
+using System.Reflection;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace RenvoLix {
+    /// <summary>
+    /// Helper static used to manage the loading of screens, the instantiation of classes from strings and saving and 
+    /// loading levels and world states.
+    /// </summary>
+    public static class LevelManager {
+        public static Screen loadFromState(ScreenState state, string message, object arg) {
+            Assembly assembly = Assembly.GetEntryAssembly();
+            Screen screen = (Screen)assembly.CreateInstance(state.baseclass);
+            screen.message(message, arg);
+            screen.load(state);
+            return screen;
+        }
+
+        public static ScreenState loadCustomLevelState(string filename) {
+            Stream stream = File.Open(getCustomLevelDirectory() + filename, FileMode.Open);
+
+            BinaryFormatter formatter = new BinaryFormatter();
+            ScreenState state = (ScreenState)formatter.Deserialize(stream);
+            stream.Close();
+
+            return state; 
+        }
+
+        public static ScreenState loadLevelState(string filename) {
+            Stream stream = File.Open(getLevelDirectory() + filename, FileMode.Open);
+
+            BinaryFormatter formatter = new BinaryFormatter();
+            ScreenState state = (ScreenState)formatter.Deserialize(stream);
+            stream.Close();
+
+            return state;
+        }
+
+        public static void saveLevelState(string filename, ScreenState state) {
+            if (filename.Equals("")) {
+                filename = DateTime.Now.ToString("dd-MM-yy-hh-mm-ss");
+            }
+
+            Stream stream = File.Open(getCustomLevelDirectory() + filename + ".slv", FileMode.Create);
+
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Serialize(stream, state);
+            stream.Close();
+        }
+
+        public static string getLevelDirectory() {
+            return "Worlds/";
+        }
+
+        public static string getCustomLevelDirectory() {
+            return "Custom Levels/";
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace Strength_In_Arms
+{
+    public static class ProfileManager
+    {
+        public static SIAProfile primaryprofile;
+        public static List<SIAProfile> profiles;
+        static ProfileManager()
+        {
+            profiles = new List<SIAProfile>();
+            DirectoryInfo dinfo = Directory.CreateDirectory(ProfileManager.getProfileDirectory());
+            FileInfo[] f = dinfo.GetFiles("*.siap", SearchOption.AllDirectories);
+            foreach (FileInfo file in f)
+            {
+                profiles.Add(ProfileManager.load(file.FullName));
+            }
+
+            profiles.Sort(); profiles.Reverse();
+
+
+        }
+        public static SIAProfile create(String name)
+        {
+            SIAProfile n = new SIAProfile();
+            n.name = name;
+            System.IO.Stream stream = System.IO.File.Open(getProfileDirectory() + name + ".siap", System.IO.FileMode.Create);
+            BinaryFormatter bformatter = new BinaryFormatter();
+            bformatter.Serialize(stream, n);
+            stream.Close();
+            ProfileManager.profiles.Add(n);
+            return n;
+        }
+        private static SIAProfile load(String file)
+        {
+            System.IO.Stream stream = System.IO.File.Open(file, System.IO.FileMode.OpenOrCreate);
+            BinaryFormatter bformatter = new BinaryFormatter();
+            SIAProfile n = (SIAProfile)bformatter.Deserialize(stream);
+            stream.Close();
+            return n;
+        }
+
+        public static void savePrimary()
+        {
+            System.IO.Stream stream = System.IO.File.Open(getProfileDirectory() + primaryprofile.name + ".siap", System.IO.FileMode.Create);
+            BinaryFormatter bformatter = new BinaryFormatter();
+            bformatter.Serialize(stream, primaryprofile);
+            stream.Close();
+        }
+
+        public static void setPrimary(SIAProfile profile)
+        {
+            primaryprofile = profile;
+        }
+        
+        public static String getProfileDirectory()
+        {
+            return "Profiles/";
+        }
+
+
+    }
+}
