@@ -73,7 +73,7 @@ namespace RenvoLix {
             screen.activate();
         }
 
-        public static void returnFrom(Screen screen, string message, object arg) {
+        public static void returnFrom(Screen screen, string message = "", object arg = null) {
             if (screen == screens.peek()) {
                 screens.pop();
                 screens.get(1).message(message, arg);

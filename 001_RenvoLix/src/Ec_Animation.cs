@@ -65,7 +65,7 @@ namespace RenvoLix
             return current.Equals(visualid);
         }
 
-        public void play(String visualid, String transitionid, bool interrupt)
+        public void play(String visualid, String transitionid = null, bool interrupt = false)
         {
             // Asking for the loop that is already set does nothing, even while a one-shot plays
             // over it.

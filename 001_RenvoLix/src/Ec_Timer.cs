@@ -13,7 +13,7 @@ namespace RenvoLix
 
         private Timer[] timers;
         
-        public Ec_Timer(Screen screen, int prefab, IEcTimer iectimer)
+        public Ec_Timer(Screen screen, int prefab, IEcTimer iectimer = null)
             : base(screen)
         {
             this.iectimer = iectimer;

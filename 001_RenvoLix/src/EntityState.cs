@@ -31,7 +31,7 @@ namespace RenvoLix
             this.position = position;
         }
 
-        public EntityState(int id, Vector2 position, object[] extra)
+        public EntityState(int id, Vector2 position, params object[] extra)
         {
             this.id = id;
             this.position = position;

@@ -11,7 +11,7 @@ namespace RenvoLix {
     /// loading levels and world states.
     /// </summary>
     public static class LevelManager {
-        public static Screen loadFromState(ScreenState state, string message, object arg) {
+        public static Screen loadFromState(ScreenState state, string message = "", object arg = null) {
             Assembly assembly = Assembly.GetEntryAssembly();
             Screen screen = (Screen)assembly.CreateInstance(state.baseclass);
             screen.message(message, arg);
@@ -22,7 +22,7 @@ namespace RenvoLix {
         public static ScreenState loadCustomLevelState(string filename) {
             Stream stream = File.Open(getCustomLevelDirectory() + filename, FileMode.Open);
 
-            BinaryFormatter formatter = new BinaryFormatter();
+            BinaryFormatter formatter = SaveFormatter.create();
             ScreenState state = (ScreenState)formatter.Deserialize(stream);
             stream.Close();
 
@@ -32,7 +32,7 @@ namespace RenvoLix {
         public static ScreenState loadLevelState(string filename) {
             Stream stream = File.Open(getLevelDirectory() + filename, FileMode.Open);
 
-            BinaryFormatter formatter = new BinaryFormatter();
+            BinaryFormatter formatter = SaveFormatter.create();
             ScreenState state = (ScreenState)formatter.Deserialize(stream);
             stream.Close();
 
@@ -46,7 +46,7 @@ namespace RenvoLix {
 
             Stream stream = File.Open(getCustomLevelDirectory() + filename + ".slv", FileMode.Create);
 
-            BinaryFormatter formatter = new BinaryFormatter();
+            BinaryFormatter formatter = SaveFormatter.create();
             formatter.Serialize(stream, state);
             stream.Close();
         }

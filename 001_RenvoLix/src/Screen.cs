@@ -111,6 +111,11 @@ namespace RenvoLix
             return entities.add<T>(prefab, position);
         }
 
+        public Entity addEntity(int prefab, Vector2 position)
+        {
+            return entities.add<Entity>(prefab, position);
+        }
+
         public T addEntity<T>(int prefab, Ray ray) where T : Entity
         {
             return entities.add<T>(prefab, ray);
@@ -161,7 +166,7 @@ namespace RenvoLix
             cameramanager.resizeCameras();
         }
 
-        public virtual void message(string flag, object arg)
+        public virtual void message(string flag, object arg = null)
         {
             switch (flag)
             {

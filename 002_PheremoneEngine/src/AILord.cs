@@ -10,6 +10,14 @@ namespace Pheremone_Engine
 		public int id;
 		public float value;
 
+		/// <summary>
+		/// Scent ids; the player leaves TARG behind it.
+		/// </summary>
+		public static class Smells
+		{
+			public const int TARG = 1;
+		}
+
 		public Scent( Vector2 position, int id, float value )
 		{
 			this.position = position;
@@ -34,7 +42,7 @@ namespace Pheremone_Engine
 		/// Each matching scent pulls toward itself, weighted by closeness within range, the type's
 		/// weight and the scent's value; scents at or beyond range add nothing.
 		/// </summary>
-		public Vector2 resolve( Vector2 position, float range, Scent[] types )
+		public Vector2 resolve( Vector2 position, float range, params Scent[] types )
 		{
 			Vector2 res = Vector2.Zero;
 
