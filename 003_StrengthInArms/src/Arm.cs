@@ -306,11 +306,11 @@ namespace Strength_In_Arms
                 this.usemanualoverride = true;
                 
                 // Pressing tries to grab along the aim; releasing drops back to Empty.
-                if (input == Input_Digital_State.DOWN)
+                if (input == Input_Digital_State.down)
                 {
                     this.grab(((Player)this.parent).getAim());
                 }
-                if (input == Input_Digital_State.UP)
+                if (input == Input_Digital_State.up)
                 {
                     this.state = ArmState.Empty;
                 }

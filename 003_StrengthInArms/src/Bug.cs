@@ -50,7 +50,7 @@ namespace Strength_In_Arms
     public override bool update(long ms)
     {
       InputState input = controlled.getState();
-      Vector2 movement = new Vector2(input.getAnalogState(Input_Analog.MovementX), input.getAnalogState(Input_Analog.MovementY));
+      Vector2 movement = new Vector2(input.getAnalogState(Input_Analog.PrimaryX), input.getAnalogState(Input_Analog.PrimaryY));
       
       move(ms, MAXSPEED, MAXSPEED, movement);
       position += velocity * ms;
@@ -79,13 +79,13 @@ namespace Strength_In_Arms
 
       if (move.Length() < 0.5f)
       {
-        state.setAnalogState(Input_Analog.MovementX, idealmove.X);
-        state.setAnalogState(Input_Analog.MovementY, idealmove.Y);
+        state.setAnalogState(Input_Analog.PrimaryX, idealmove.X);
+        state.setAnalogState(Input_Analog.PrimaryY, idealmove.Y);
       }
       else
       {
-        state.setAnalogState(Input_Analog.MovementX, move.X);
-        state.setAnalogState(Input_Analog.MovementY, move.Y);
+        state.setAnalogState(Input_Analog.PrimaryX, move.X);
+        state.setAnalogState(Input_Analog.PrimaryY, move.Y);
       }
     }
     public void timerCallback(int idtimer)

@@ -68,7 +68,7 @@ namespace Strength_In_Arms
             // distance.
             s.GraphicsDevice.SetRenderTarget(this.distancemap);
             s.GraphicsDevice.Clear(new Color(0, 0, 0, 0));
-            Viewport vp = getViewport();
+            RenvoLix.Viewport vp = getViewport();
             s.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, distancefx);
             foreach (EffectPass pass in distancefx.CurrentTechnique.Passes)
             {
@@ -91,7 +91,7 @@ namespace Strength_In_Arms
         {
             s.GraphicsDevice.SetRenderTarget(this.lightmap);
             s.GraphicsDevice.Clear(new Color(0, 0, 0, 0));
-            Viewport vp = getViewport();
+            RenvoLix.Viewport vp = getViewport();
             // Additive blending lets overlapping lights sum their brightness.
             s.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, lightfx);
             // The light shader samples the distance map from texture slot 1, so drawDistanceMap

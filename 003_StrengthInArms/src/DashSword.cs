@@ -33,7 +33,7 @@ namespace Strength_In_Arms
         
         public override void activate(Input_Digital_State type)
         {
-            if (type == Input_Digital_State.Pressed && charged)
+            if (type == Input_Digital_State.press && charged)
             {
                 if (player != null)
                 {

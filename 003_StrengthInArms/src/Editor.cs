@@ -92,7 +92,7 @@ namespace Strength_In_Arms
 			InputState control = this.controlled.getState();
 
 			// The stick vector is normalised, so any tilt moves at the full 0.5 units per ms.
-			Vector2 movement = Helper.safeNormalize(new Vector2(control.getAnalogState(Input_Analog.Joy_XL), control.getAnalogState(Input_Analog.Joy_YL)));
+			Vector2 movement = Helper.safeNormalize(new Vector2(control.getAnalogState(Input_Analog.PrimaryX), control.getAnalogState(Input_Analog.PrimaryY)));
 
 			position += movement * SPEED * ms;
 
@@ -100,35 +100,35 @@ namespace Strength_In_Arms
 			{
 				// In direct mode the tool follows the pointer at the tool's own depth; in any
 				// other mode it follows the cursor.
-				if (pointmode == Input.PointMode.DIRECT)
+				if (pointmode == Input.PointMode.Point)
 					tool.position = control.getPoint(tool.distance);
 				else
 					tool.position = position;
 
-				tool.ray = new Ray(control.getViewport(), tool.position, tool.distance);
+				tool.ray = new RenvoLix.Ray(control.getViewport(), tool.position, tool.distance);
 			}
 
 			// The tool receives every state except UP, so it gets both the press and the hold.
-			if (control.getDigitalState(Input_Digital.A) != Input_Digital_State.UP)
+			if (control.getDigitalState(Input_Digital.Primary) != Input_Digital_State.up)
 			{
 				if (tool != null)
-					tool.primary(control.getDigitalState(Input_Digital.A));
+					tool.primary(control.getDigitalState(Input_Digital.Primary));
 			}
 
-			if (control.getDigitalState(Input_Digital.B) != Input_Digital_State.UP)
+			if (control.getDigitalState(Input_Digital.Secondary) != Input_Digital_State.up)
 			{
 				if (tool != null)
-					tool.secondary(control.getDigitalState(Input_Digital.B));
+					tool.secondary(control.getDigitalState(Input_Digital.Secondary));
 			}
 
-			if (control.getDigitalState(Input_Digital.Xbox) == Input_Digital_State.DOWN)
+			if (control.getDigitalState(Input_Digital.Act2) == Input_Digital_State.down)
 			{
 				controlled.possess(editormenu.getControl());
 			}
 
 			// Each Pad press changes viewsize by 3, kept between 0 and the smaller screen
 			// dimension.
-			if (control.getDigitalState(Input_Digital.Pad_L) == Input_Digital_State.PRESSED)
+			if (control.getDigitalState(Input_Digital.D_Left) == Input_Digital_State.press)
 			{
 				viewsize -= ZOOMSPEED;
 
@@ -136,7 +136,7 @@ namespace Strength_In_Arms
 					viewsize = 0;
 			}
 
-			if (control.getDigitalState(Input_Digital.Pad_R) == Input_Digital_State.PRESSED)
+			if (control.getDigitalState(Input_Digital.D_Right) == Input_Digital_State.press)
 			{
 				viewsize += ZOOMSPEED;
 

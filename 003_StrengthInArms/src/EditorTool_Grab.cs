@@ -73,7 +73,7 @@ namespace Strength_In_Arms
         /// <param name="state">State of the button</param>
         public override void primary(Input_Digital_State state)
         {
-            if (state == Input_Digital_State.Pressed)
+            if (state == Input_Digital_State.press)
             {
                 if (selected == null)    //grab
                 {
@@ -96,7 +96,7 @@ namespace Strength_In_Arms
         public override void secondary(Input_Digital_State state)
         {
             
-            if (state == Input_Digital_State.Pressed)
+            if (state == Input_Digital_State.press)
             {
                 if (selected != null)
                 {

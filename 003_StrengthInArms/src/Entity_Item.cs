@@ -1,7 +1,7 @@
 using System;
 using RenvoLix;
 using Pheremone_Engine;
-using RenvoLix.Input;
+using static RenvoLix.Input;
 using Microsoft.Xna.Framework;
 
 namespace Strength_In_Arms

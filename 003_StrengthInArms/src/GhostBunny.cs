@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Collisions;
 using Microsoft.Xna.Framework;
@@ -125,14 +126,14 @@ namespace Strength_In_Arms
             InputState state = this.getControl().getState();
             // Idle plays only when there was no movement this update.
             bool flag = true; //Other wise play idle animation
-            Vector2 move = new Vector2(state.getAnalogState(Input_Analog.HorizontalMove), state.getAnalogState(Input_Analog.VerticalMove));
+            Vector2 move = new Vector2(state.getAnalogState(Input_Analog.PrimaryX), state.getAnalogState(Input_Analog.PrimaryY));
             if (move.LengthSquared() > 0f)
             {
                 this.move(ms, SPEED, MAXSPEED, move);
                 animation.play("Run");
                 flag = false;
             }
-            if (state.getDigitalState(Input_Digital.Act1) == Input_Digital_State.Pressed)
+            if (state.getDigitalState(Input_Digital.Act1) == Input_Digital_State.press)
             {
                 // An attack already playing is not restarted, so holding the button does not
                 // retrigger it.
@@ -200,14 +201,14 @@ namespace Strength_In_Arms
             // waypoint instead.
             if (direction.Length() < .5f)
             {
-                state.setAnalogState(Input_Analog.HorizontalMove, directiontowaypoint.X);
-                state.setAnalogState(Input_Analog.VerticalMove, directiontowaypoint.Y);
+                state.setAnalogState(Input_Analog.PrimaryX, directiontowaypoint.X);
+                state.setAnalogState(Input_Analog.PrimaryY, directiontowaypoint.Y);
                 state.setPoint(targetpos, 1f);
             }
             else
             {
-                state.setAnalogState(Input_Analog.HorizontalMove, direction.X);
-                state.setAnalogState(Input_Analog.VerticalMove, direction.Y);
+                state.setAnalogState(Input_Analog.PrimaryX, direction.X);
+                state.setAnalogState(Input_Analog.PrimaryY, direction.Y);
                 state.setPoint(position + direction, 1f);
             }
             if (toplayer != null)

@@ -29,11 +29,11 @@ namespace Strength_In_Arms
         {
             // Holding slows the game to 0.2 of normal speed, and releasing restores 1. Any other
             // input state leaves the speed as it is.
-            if (type == Input_Digital_State.Pressed)
+            if (type == Input_Digital_State.press)
             {
                 ((ScreenPhysic_Game)screen).timeflow = 0.2f;
             }
-            else if (type == Input_Digital_State.Released)
+            else if (type == Input_Digital_State.release)
             {
                 ((ScreenPhysic_Game)screen).timeflow = 1;
             }

@@ -19,11 +19,11 @@ namespace Strength_In_Arms
     public override void activate(Input_Digital_State type)
     {
       base.activate(type);
-      if (type == Input_Digital_State.Pressed)
+      if (type == Input_Digital_State.press)
       {
         on = true;
       }
-      if (type == Input_Digital_State.Released)
+      if (type == Input_Digital_State.release)
       {
         on = false;
       }

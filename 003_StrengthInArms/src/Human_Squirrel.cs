@@ -4,8 +4,7 @@ using Microsoft.Xna.Framework;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using RenvoLix;
-using RenvoLix.Input;
-using RenvoLix.Storage;
+using static RenvoLix.Input;
 using Pheremone_Engine;
 
 namespace Strength_In_Arms
@@ -130,7 +129,7 @@ namespace Strength_In_Arms
         {
             InputState state = controlled.getState();
 
-            if (state.getDigitalState(Input_Digital.Attack) == Input_Digital_State.On)
+            if (state.getDigitalState(Input_Digital.Mod2) == Input_Digital_State.down)
             {
                 // Act1 works as the attack cooldown, and hit() restarts it as well, so taking
                 // damage delays the next throw.
@@ -144,9 +143,9 @@ namespace Strength_In_Arms
             if (true)
                 animation.play("Idle");
 
-            if (pointmode == PointMode.Relative)
-                target = position + AIMDIST * new Vector2(state.getAnalogState(Input_Analog.X),
-                                                          state.getAnalogState(Input_Analog.Y));
+            if (pointmode == PointMode.Scroll)
+                target = position + AIMDIST * new Vector2(state.getAnalogState(Input_Analog.SecondaryX),
+                                                          state.getAnalogState(Input_Analog.SecondaryY));
             else
                 target = state.getPoint(1);
 
@@ -194,7 +193,7 @@ namespace Strength_In_Arms
             if (dir != null)
             {
                 state.setPoint(position + (Vector2)dir, 1);
-                state.setDigitalState(Input_Digital.Attack, dir.Value.Length() < ATTACKRANGE && !animation.isPlaying("Attack") && timer.hasEnded((int)Timers.Act1));
+                state.setDigitalState(Input_Digital.Mod2, dir.Value.Length() < ATTACKRANGE && !animation.isPlaying("Attack") && timer.hasEnded((int)Timers.Act1));
             }
         }
         #endregion
@@ -412,12 +411,12 @@ namespace Strength_In_Arms
         public override void activate(Input_Digital_State type)
         {
             base.activate(type);
-            if (type == Input_Digital_State.On)
+            if (type == Input_Digital_State.down)
             {
                 on = true;
                 animation.play(IDDEFENSE, null, true);
             }
-            if (type == Input_Digital_State.TurningOff)
+            if (type == Input_Digital_State.release)
             {
                 on = false;
                 animation.play(IDDEFAULT, null, true);

@@ -49,7 +49,7 @@ namespace Strength_In_Arms
             base.activate(type);
 
             // The toggle happens only on Pressed, so holding the button flips it once.
-            if (type == Input_Digital_State.Pressed)
+            if (type == Input_Digital_State.press)
             {
                 if (on)
                 {

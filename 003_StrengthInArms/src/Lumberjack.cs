@@ -125,7 +125,7 @@ namespace Strength_In_Arms
             //Update actions
             Boolean run = true;
 
-            if (state.getDigitalState(Input_Digital.Left) == Input_Digital_State.Down)
+            if (state.getDigitalState(Input_Digital.Left) == Input_Digital_State.down)
             {
                 direction = Direction.Left;
                 animation.play("Run");
@@ -136,7 +136,7 @@ namespace Strength_In_Arms
                     sound.play((int)Sounds.Charge);
                 }
             }
-            if (state.getDigitalState(Input_Digital.Right) == Input_Digital_State.Down)
+            if (state.getDigitalState(Input_Digital.Right) == Input_Digital_State.down)
             {
                 direction = Direction.Right;
                 animation.play("Run");
@@ -147,7 +147,7 @@ namespace Strength_In_Arms
                     sound.play((int)Sounds.Charge);
                 }
             }
-            if (state.getDigitalState(Input_Digital.Attack) == Input_Digital_State.Pressed)
+            if (state.getDigitalState(Input_Digital.Mod2) == Input_Digital_State.press)
             {
                 // The Act1 timer limits attacks to one per timer period; the volume is turned off
                 // again in animationCallback.
@@ -253,7 +253,7 @@ namespace Strength_In_Arms
                     && Math.Abs(attract.Value.Y) < AGRORANGEY));
                 state.setDigitalState(Input_Digital.Right, attract.Value.X > 0 && (charge || attract.Value.X < AGRORANGEX 
                     && Math.Abs(attract.Value.Y) < AGRORANGEY));
-                state.setDigitalState(Input_Digital.Attack, attract.Value.Length() < size.X * 2 && timer.hasEnded((int)Timers.Act1) 
+                state.setDigitalState(Input_Digital.Mod2, attract.Value.Length() < size.X * 2 && timer.hasEnded((int)Timers.Act1) 
                     && !dying);
             }
         }

@@ -72,7 +72,7 @@ namespace Strength_In_Arms
         public override bool update(long ms)
         {
             InputState input = this.controlled.getState();
-            Vector2 move = new Vector2(input.getAnalogState(Input_Analog.MoveX), input.getAnalogState(Input_Analog.MoveY));
+            Vector2 move = new Vector2(input.getAnalogState(Input_Analog.PrimaryX), input.getAnalogState(Input_Analog.PrimaryY));
 
             // WrapAngle keeps the error between -Pi and Pi, so the rocket turns the short way.
             float turnangle = MathHelper.WrapAngle(Helper.vector2ToAngle(move) - this.rotation);
@@ -130,8 +130,8 @@ namespace Strength_In_Arms
             if (direction != null)
             {
                 ((Vector2)direction).Normalize();
-                state.setAnalogState(Input_Analog.MoveX, ((Vector2)direction).X);
-                state.setAnalogState(Input_Analog.MoveY, ((Vector2)direction).Y);
+                state.setAnalogState(Input_Analog.PrimaryX, ((Vector2)direction).X);
+                state.setAnalogState(Input_Analog.PrimaryY, ((Vector2)direction).Y);
             }
         }
     }

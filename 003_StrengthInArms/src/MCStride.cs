@@ -1,5 +1,6 @@
 using RenvoLix;
 using Microsoft.Xna.Framework;
+using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Dynamics.Joints;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Factories;

@@ -3,7 +3,7 @@ namespace Strength_In_Arms
     using System;
     using System.Collections.Generic;
     using RenvoLix;
-    using RenvoLix.Input;
+    using static RenvoLix.Input;
     using FarseerGames.FarseerPhysics;
     using FarseerGames.FarseerPhysics.Collisions;
     using Microsoft.Xna.Framework;
@@ -169,14 +169,14 @@ namespace Strength_In_Arms
                 if (timer.hasEnded((int) Timers.Act1))
                 {
                     Vector2 r;
-                    r = new Vector2(input.getAnalogState(Input_Analog.X), input.getAnalogState(Input_Analog.Y));
+                    r = new Vector2(input.getAnalogState(Input_Analog.SecondaryX), input.getAnalogState(Input_Analog.SecondaryY));
                     if (r.LengthSquared() > 0)
                     {
                         move(ms, SPEED, MAXSPEED, r);
                         animation.play("Run", "", false);
                         flag = false;
                     }
-                    if (input.getDigitalState(Input_Digital.Attack) == Input_Digital_State.Pressed)
+                    if (input.getDigitalState(Input_Digital.Mod2) == Input_Digital_State.press)
                     {
                         // The charge sets the velocity outright toward the last target rather than
                         // adding to it.
@@ -188,13 +188,13 @@ namespace Strength_In_Arms
                 {
                     animation.play("Idle", "", false);
                 }
-                if (pointmode == PointMode.Absolute)
+                if (pointmode == PointMode.Point)
                 {
                     target = input.getPoint(1);
                 }
                 else
                 {
-                    target = position+(AIMDIST*new Vector2(input.getAnalogState(Input_Analog.X), input.getAnalogState(Input_Analog.Y)));
+                    target = position+(AIMDIST*new Vector2(input.getAnalogState(Input_Analog.SecondaryX), input.getAnalogState(Input_Analog.SecondaryY)));
                 }
                 if (target.X < position.X)
                 {
@@ -261,13 +261,13 @@ namespace Strength_In_Arms
         public void think(AILord hive, InputState state)
         {
             Vector2 r = Helper.safeNormalize(targetpos - position);
-            state.setAnalogState(Input_Analog.X, r.X);
-            state.setAnalogState(Input_Analog.Y, r.Y);
+            state.setAnalogState(Input_Analog.SecondaryX, r.X);
+            state.setAnalogState(Input_Analog.SecondaryY, r.Y);
             Nullable<Vector2> d = hive.directionToScent(position, new Scent(position, 1, 1));
             if (d.HasValue)
             {
                 state.setPoint(position + d.Value, 1);
-                state.setDigitalState(Input_Digital.Attack, d.Value.Length() < AGRORANGE && timer.hasEnded((int)Timers.Act1) && alive);
+                state.setDigitalState(Input_Digital.Mod2, d.Value.Length() < AGRORANGE && timer.hasEnded((int)Timers.Act1) && alive);
             }
         }
 

@@ -156,17 +156,17 @@ namespace Strength_In_Arms
     {
       reposition(t.position);
       InputState input = controlled.getState();
-      float movement = input.getAnalogState(Input_Analog.MovementX) * SPEED * ms;
+      float movement = input.getAnalogState(Input_Analog.PrimaryX) * SPEED * ms;
       s1.turn(movement);
       s2.turn(movement);
 
-      if (input.getDigitalState(Input_Digital.Action1) == Input_Digital_State.Pressed)
+      if (input.getDigitalState(Input_Digital.Act1) == Input_Digital_State.press)
       {
         j1.open();
         j2.open();
         flameon = true;
       }
-      if (input.getDigitalState(Input_Digital.Action1) == Input_Digital_State.Released)
+      if (input.getDigitalState(Input_Digital.Act1) == Input_Digital_State.release)
       {
         j1.close();
         j2.close();
@@ -216,14 +216,14 @@ namespace Strength_In_Arms
       if (!asleep)
       {
         if (position.X < backtopos)
-          state.setAnalogState(Input_Analog.MovementX, 1f);
+          state.setAnalogState(Input_Analog.PrimaryX, 1f);
         else
-          state.setAnalogState(Input_Analog.MovementX, 0f);
+          state.setAnalogState(Input_Analog.PrimaryX, 0f);
 
         Nullable<Vector2> smellpoint = hive.directionToScent(this.position, new Scent(this.position, Scent.Smells.TARG, 1f));
         if (smellpoint != null)
         {
-          state.setDigitalState(Input_Digital.Action1, !ai_flamecooldown && smellpoint.Value.X > -AGRORANGE && smellpoint.Value.X < -size.X / 2 && smellpoint.Value.Y > position.Y);
+          state.setDigitalState(Input_Digital.Act1, !ai_flamecooldown && smellpoint.Value.X > -AGRORANGE && smellpoint.Value.X < -size.X / 2 && smellpoint.Value.Y > position.Y);
         }
       }
     }

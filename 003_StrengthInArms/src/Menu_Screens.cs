@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using RenvoLix;
-using RenvoLix.Storage;
 
 namespace Strength_In_Arms
 {

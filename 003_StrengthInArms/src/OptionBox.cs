@@ -85,7 +85,7 @@ namespace Strength_In_Arms
         public override bool update(long ms)
         {
             InputState state = controlled.getState();
-            if (state.getDigitalState(Input_Digital.Left) == Input_Digital_State.Pressed)
+            if (state.getDigitalState(Input_Digital.Left) == Input_Digital_State.press)
             {
                 // Left and Right wrap around, e.g. with 4 items Left from 0 goes to 3.
                 index--;
@@ -98,7 +98,7 @@ namespace Strength_In_Arms
                 // see every step.
                 screen.message(message, items[index].id);
             }
-            if (state.getDigitalState(Input_Digital.Right) == Input_Digital_State.Pressed)
+            if (state.getDigitalState(Input_Digital.Right) == Input_Digital_State.press)
             {
                 index++;
                 if (index > items.Length - 1)

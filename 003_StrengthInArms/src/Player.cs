@@ -2,7 +2,7 @@ namespace Strength_In_Arms
 {
     using System;
     using RenvoLix;
-    using RenvoLix.Input;
+    using static RenvoLix.Input;
     using FarseerGames.FarseerPhysics;
     using FarseerGames.FarseerPhysics.Collisions;
     using FarseerGames.FarseerPhysics.Dynamics.Joints;
@@ -246,7 +246,7 @@ namespace Strength_In_Arms
             }
             if (assign)
             {
-                if (((left.getPriority() < Arm.ArmPriority.LowPriority) || (right.getPriority() < Arm.ArmPriority.LowPriority)) || ((armstate == Arm.ArmState.Grabbing) && ((left.state != Arm.ArmState.Grabbed) && (right.state != Arm.ArmState.Grabbed))))
+                if (((left.getPriority() < Arm.ArmPriority.Low) || (right.getPriority() < Arm.ArmPriority.Low)) || ((armstate == Arm.ArmState.Grabbing) && ((left.state != Arm.ArmState.Grabbed) && (right.state != Arm.ArmState.Grabbed))))
                 {
                     if (left.getPriority() < right.getPriority())
                     {
@@ -333,7 +333,7 @@ namespace Strength_In_Arms
             // Jump is pressed. A held grab turns it into a vault that drops the grab and always
             // lifts. Otherwise it needs ground contact and a finished jump cooldown. Passing ms=1
             // makes the speed a one-off impulse.
-            if (input.getDigitalState(Input_Digital.Act1) == Input_Digital_State.Pressed)
+            if (input.getDigitalState(Input_Digital.Act1) == Input_Digital_State.press)
             {
                 if (left.state == Arm.ArmState.Grabbed || right.state == Arm.ArmState.Grabbed)
                 {
@@ -359,7 +359,7 @@ namespace Strength_In_Arms
                     }
                 }
             }
-            if (input.getDigitalState(Input_Digital.Left) == Input_Digital_State.Held)
+            if (input.getDigitalState(Input_Digital.Left) == Input_Digital_State.down)
             {
                 if (onground)
                 {
@@ -381,7 +381,7 @@ namespace Strength_In_Arms
                 }
             }
 
-            if (input.getDigitalState(Input_Digital.Right) == Input_Digital_State.Held)
+            if (input.getDigitalState(Input_Digital.Right) == Input_Digital_State.down)
             {
                 if (onground)
                 {
@@ -405,46 +405,46 @@ namespace Strength_In_Arms
             Arm a;
 
             //Arms buttons.
-            if (input.getDigitalState(Input_Digital.Act2) != Input_Digital_State.Released)
+            if (input.getDigitalState(Input_Digital.Act2) != Input_Digital_State.release)
             {
                 // A new arm is claimed only on the press frame; while the button is held, the arm
                 // already in that state keeps being driven.
-                a = getArm(Arm.ArmState.Grabbing, input.getDigitalState(Input_Digital.Act2) == Input_Digital_State.Pressed);
+                a = getArm(Arm.ArmState.Grabbing, input.getDigitalState(Input_Digital.Act2) == Input_Digital_State.press);
                 if (a != null)
                 {
                     a.activate(input.getDigitalState(Input_Digital.Act2));
                 }
-                if (input.getDigitalState(Input_Digital.Act2) == Input_Digital_State.Pressed)
+                if (input.getDigitalState(Input_Digital.Act2) == Input_Digital_State.press)
                 {
                     autograb = true;
                 }
 
             }
-            if (input.getDigitalState(Input_Digital.Attack) != Input_Digital_State.Released)
+            if (input.getDigitalState(Input_Digital.Mod2) != Input_Digital_State.release)
             {
                 if (weapon != null)
                 {
-                    a = getArm(Arm.ArmState.Weapon, input.getDigitalState(Input_Digital.Attack) == Input_Digital_State.Pressed);
+                    a = getArm(Arm.ArmState.Weapon, input.getDigitalState(Input_Digital.Mod2) == Input_Digital_State.press);
                     if (a != null)
                     {
-                        a.activate(input.getDigitalState(Input_Digital.Attack));
+                        a.activate(input.getDigitalState(Input_Digital.Mod2));
                     }
                 }
             }
-            if (input.getDigitalState(Input_Digital.Use) != Input_Digital_State.Released)
+            if (input.getDigitalState(Input_Digital.Mod1) != Input_Digital_State.release)
             {
                 if (item != null)
                 {
-                    a = getArm(Arm.ArmState.Item, input.getDigitalState(Input_Digital.Use) == Input_Digital_State.Pressed);
+                    a = getArm(Arm.ArmState.Item, input.getDigitalState(Input_Digital.Mod1) == Input_Digital_State.press);
                     if (a != null)
                     {
-                        a.activate(input.getDigitalState(Input_Digital.Use));
+                        a.activate(input.getDigitalState(Input_Digital.Mod1));
                     }
                 }
             }
 
             //Open the player menu.
-            if (input.getDigitalState(Input_Digital.Other) == Input_Digital_State.Pressed)
+            if (input.getDigitalState(Input_Digital.Start) == Input_Digital_State.press)
             {
                 // Only users other than id 0 can open the player menu.
                 if (controlled.user.id != 0)
@@ -466,7 +466,7 @@ namespace Strength_In_Arms
             }
 
             //In edit mode, Select button toggles Editor mode; otherwise it returns to the checkpoint.
-            if (input.getDigitalState(Input_Digital.Other2) == Input_Digital_State.Pressed)
+            if (input.getDigitalState(Input_Digital.Select) == Input_Digital_State.press)
             {
                 if ((screen as ScreenPhysic_Game).editmode)
                 {
@@ -498,13 +498,13 @@ namespace Strength_In_Arms
 
             // Absolute mode puts the crosshair at the pointer. Otherwise the analog stick places
             // it up to AIMDIST away from the player.
-            if (pointmode == PointMode.Absolute)
+            if (pointmode == PointMode.Point)
             {
                 crosshair.position = input.getPoint(crosshair.distance);
             }
             else
             {
-                crosshair.position = position+(AIMDIST*new Vector2(input.getAnalogState(Input_Analog.X), input.getAnalogState(Input_Analog.Y)));
+                crosshair.position = position+(AIMDIST*new Vector2(input.getAnalogState(Input_Analog.SecondaryX), input.getAnalogState(Input_Analog.SecondaryY)));
             }
             // Facing follows the crosshair and is left unchanged when the crosshair is level with
             // the player.
@@ -711,7 +711,7 @@ namespace Strength_In_Arms
         public InputState syphonInput(ref InputState input)
         {
             InputState i=new InputState();
-            i.setDigitalStateManual(Input_Digital.Other2, input.getDigitalState(Input_Digital.Other2));
+            i.setDigitalStateManual(Input_Digital.Select, input.getDigitalState(Input_Digital.Select));
             i.setViewport(input.getViewport());
             i.setPoint(input.getPoint());
             return i;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using RenvoLix;
-using RenvoLix.Input;
+using static RenvoLix.Input;
 using Microsoft.Xna.Framework;
 
 namespace Strength_In_Arms
@@ -45,7 +45,7 @@ namespace Strength_In_Arms
 
 		public override void activate(Input_Digital_State type)
 		{
-			if (type == Input_Digital_State.Down)
+			if (type == Input_Digital_State.down)
 			{
 				charging = true;
 				animation.play(idcharge, null, false);

@@ -4,6 +4,7 @@ namespace Strength_In_Arms
 {
 	using RenvoLix;
     using Microsoft.Xna.Framework;
+    using FarseerGames.FarseerPhysics;
     using FarseerGames.FarseerPhysics.Collisions;
 
     /// <summary>

@@ -32,7 +32,7 @@ namespace Strength_In_Arms
             SIAProfile n = new SIAProfile();
             n.name = name;
             System.IO.Stream stream = System.IO.File.Open(getProfileDirectory() + name + ".siap", System.IO.FileMode.Create);
-            BinaryFormatter bformatter = new BinaryFormatter();
+            BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
             bformatter.Serialize(stream, n);
             stream.Close();
             ProfileManager.profiles.Add(n);
@@ -41,7 +41,7 @@ namespace Strength_In_Arms
         private static SIAProfile load(String file)
         {
             System.IO.Stream stream = System.IO.File.Open(file, System.IO.FileMode.OpenOrCreate);
-            BinaryFormatter bformatter = new BinaryFormatter();
+            BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
             SIAProfile n = (SIAProfile)bformatter.Deserialize(stream);
             stream.Close();
             return n;
@@ -50,7 +50,7 @@ namespace Strength_In_Arms
         public static void savePrimary()
         {
             System.IO.Stream stream = System.IO.File.Open(getProfileDirectory() + primaryprofile.name + ".siap", System.IO.FileMode.Create);
-            BinaryFormatter bformatter = new BinaryFormatter();
+            BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
             bformatter.Serialize(stream, primaryprofile);
             stream.Close();
         }

@@ -3,7 +3,6 @@ using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics;
 using RenvoLix;
-using RenvoLix.Storage;
 using Pheremone_Engine;
 
 namespace Strength_In_Arms

@@ -127,7 +127,7 @@ namespace Strength_In_Arms
 			{
 				// The pause screen is pushed before base input, and the input is still passed on
 				// afterwards.
-				if(state.getDigitalState(Input_Digital.MODE_FULL) == Input_Digital_State.DOWN_START)
+				if(state.getDigitalState(Input_Digital.Start) == Input_Digital_State.press)
 				{
 					if(editmode)
 					{

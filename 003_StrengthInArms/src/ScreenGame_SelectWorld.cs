@@ -113,7 +113,7 @@ namespace Strength_In_Arms
             // Only the first controller can open the pause menus.
             if (index == 0)
             {
-                if (state.getDigitalState(Input_Digital.Menu) == Input_Digital_State.Pressed)
+                if (state.getDigitalState(Input_Digital.Start) == Input_Digital_State.press)
                 {
                     if (editmode)
                     {

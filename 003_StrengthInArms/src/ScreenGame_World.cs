@@ -34,7 +34,7 @@ namespace Strength_In_Arms
             if (index == 0)
             {
                 
-                if (state.getDigitalState(Input_Digital.UI_Pause) == Input_Digital_State.Tapped)
+                if (state.getDigitalState(Input_Digital.Start) == Input_Digital_State.press)
                 {
                     if (editmode)
                     {

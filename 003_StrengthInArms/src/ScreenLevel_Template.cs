@@ -20,7 +20,7 @@ namespace Strength_In_Arms
 			maxcamera = new Vector2(5000, 5000);
 			spawnpoint = Vector2.Zero;
 			music = (int)Music.MUSIC_ECHOES_OF_WAR;
-			spawnid = (int)Prefab.PLAYER_KNIGHT;
+			spawnid = (int)Prefab_Index.PLAYER_KNIGHT;
 			// Music starts at construction, before the base level applies any loaded state.
 			MusicManager.playMusic(music);
 			if (ProfileManager.primaryprofile == null)
@@ -37,7 +37,7 @@ namespace Strength_In_Arms
 			difficulty = 1;
 			idimage = (int)Background.EMPTY;
 			
-			iditem = (int)Prefab.EMPTY;
+			iditem = (int)Prefab_Index.EMPTY;
 			idshader = (int)Shader.AMBIENT;
 			// idshader is an int, so this comparison with a string never matches and the effect is
 			// always loaded.
@@ -46,10 +46,10 @@ namespace Strength_In_Arms
 				ambientfx = ShaderManager.getEffect(idshader);
 			}
 			shaderlevel = 0.5f;
-			addEntity<Entity>((int)Prefab.BOULDER_HOOK, new Vector2(0, 0));
-			addEntity<Entity>((int)Prefab.BOX_STAT, new Vector2(-100, 100));
-			addEntity<Entity>((int)Prefab.BOX_HEALTH, new Vector2(0, 100));
-			addEntity<Entity>((int)Prefab.BOX_STRENGTH, new Vector2(100, 100));
+			addEntity<Entity>((int)Prefab_Index.BOULDER_HOOK, new Vector2(0, 0));
+			addEntity<Entity>((int)Prefab_Index.BOX_STAT, new Vector2(-100, 100));
+			addEntity<Entity>((int)Prefab_Index.BOX_HEALTH, new Vector2(0, 100));
+			addEntity<Entity>((int)Prefab_Index.BOX_STRENGTH, new Vector2(100, 100));
 		}
 	}
 }

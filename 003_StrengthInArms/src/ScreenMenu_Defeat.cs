@@ -13,7 +13,7 @@ namespace Strength_In_Arms
             : base()
         {
             this.name = "Defeat";
-			MusicManager.playMusic((int)Music_Index.Level_Defeat);
+			MusicManager.playMusic((int)Music.Level_Defeat);
 
             base.addEntity<Entity>(9500, new Vector2(0f, 0f));
             SIAText text = base.addEntity<SIAText>(9510, new Vector2(0f, -150f));

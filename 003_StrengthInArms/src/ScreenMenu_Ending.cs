@@ -17,7 +17,7 @@ namespace Strength_In_Arms
 			
 			this.world = world;
 			
-			addEntity<Entity>((int)Prefab.BACKGROUND_VID, new Vector2(0f, 0f));
+			addEntity<Entity>((int)Prefab_Index.BACKGROUND_VID, new Vector2(0f, 0f));
 		}
 		
 		//Inherited		
@@ -28,7 +28,7 @@ namespace Strength_In_Arms
 			base.sendInput (index, state);
 			if (index == 0)
 			{
-				if (state.getDigitalState(Input_Digital.SELECT) == Input_Digital_State.DOWN_START)
+				if (state.getDigitalState(Input_Digital.Select) == Input_Digital_State.press)
 				{
 					ScreenGame_World world = new ScreenGame_World();
 					world.load(WorldManager.loadOverworld(this.world));

@@ -33,7 +33,7 @@ namespace Strength_In_Arms
             base.sendInput(index, state);
 
             // Only user 0's Submit press skips the video.
-            if (index == 0 && state.getDigitalState(Input_Digital.Submit) == Input_Digital_State.Pressed)
+            if (index == 0 && state.getDigitalState(Input_Digital.Primary) == Input_Digital_State.press)
             {
                 videoFinished();
             }

@@ -97,7 +97,7 @@ namespace Strength_In_Arms
 		{
 			// With an EMPTY spawn prefab, the user gets a null controller slot but still gets a
 			// camera.
-			if (spawnid == (int)Prefab.EMPTY)
+			if (spawnid == (int)Prefab_Index.EMPTY)
 			{
 				controllers.Add(null);
 			}

@@ -8,8 +8,8 @@ namespace Strength_In_Arms
 	//Screen to handle the heads up display
 	public class Screen_HUD : Screen
 	{
-		const int IDNONHUD = (int)Prefab.HUD_NON;
-		const int IDSEPARATOR = (int)Prefab.HUD_SEPARATOR;
+		const int IDNONHUD = (int)Prefab_Index.HUD_NON;
+		const int IDSEPARATOR = (int)Prefab_Index.HUD_SEPARATOR;
 		const float HEIGHT = 100;
 		
 		float width;
@@ -29,7 +29,7 @@ namespace Strength_In_Arms
 			maxcamera = new Vector2(width, HEIGHT);
 			huds = new List<Entity_HUD>();
 			separators = new List<Separator>();
-			bg = addEntity<Backdrop>((int)Prefab.HUD_BG, Vector2.Zero);
+			bg = addEntity<Backdrop>((int)Prefab_Index.HUD_BG, Vector2.Zero);
 		}
 		
 		public void addHud(int index, DrawsHUD hudowner)

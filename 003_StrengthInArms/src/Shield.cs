@@ -84,7 +84,7 @@ namespace Strength_In_Arms
 		{
 			base.activate(type);
 
-			if(type == Input_Digital_State.DOWN)
+			if(type == Input_Digital_State.down)
 			{
 				defend = true;
 				animation.play(IDDEFENSE);
@@ -115,12 +115,12 @@ namespace Strength_In_Arms
 					// right and drawing in front.
 					if(holder.distance > player.distance)
 					{
-						direction = Direction.RIGHT;
+						direction = Direction.Right;
 						distance = holder.distance + 0.0001f;
 					}
 					else
 					{
-						direction = Direction.LEFT;
+						direction = Direction.Left;
 					}
 				}
 			}

@@ -69,7 +69,7 @@ namespace Strength_In_Arms
             InputState state = controlled.getState();
             //Update actions
 
-            if (state.getDigitalState(Input_Digital.Attack) == Input_Digital_State.Pressed)
+            if (state.getDigitalState(Input_Digital.Mod2) == Input_Digital_State.press)
             {
                 animation.playSingle("Explode");
             }
@@ -103,7 +103,7 @@ namespace Strength_In_Arms
             Vector2? attract = hive.directionToScent(position, new Scent(position, 1, 1.0f));
             if (attract.HasValue)
             {
-                state.setDigitalState(Input_Digital.Attack, attract.Value.Length() < AGRORANGE && agro);
+                state.setDigitalState(Input_Digital.Mod2, attract.Value.Length() < AGRORANGE && agro);
             }
         }
 

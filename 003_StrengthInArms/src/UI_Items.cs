@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using RenvoLix;
-using RenvoLix.Storage;
 
 namespace Strength_In_Arms
 {

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Pheremone_Engine;
 using RenvoLix;
-using RenvoLix.Input;
+using static RenvoLix.Input;
 
 namespace Strength_In_Arms
 {
@@ -128,7 +128,7 @@ namespace Strength_In_Arms
 			// path continues.
 			if (timer.hasEnded((int)Timers.Act1))
 			{
-				Vector2 move = new Vector2(state.getAnalogState(Input_Analog.LXAxis), state.getAnalogState(Input_Analog.LYAxis));
+				Vector2 move = new Vector2(state.getAnalogState(Input_Analog.PrimaryX), state.getAnalogState(Input_Analog.PrimaryY));
 
 				if (move.LengthSquared() > 0)
 				{
@@ -137,7 +137,7 @@ namespace Strength_In_Arms
 					fly = false;
 				}
 
-				if (state.getDigitalState(Input_Digital.Action1) == Input_Digital_State.Down)
+				if (state.getDigitalState(Input_Digital.Act1) == Input_Digital_State.down)
 				{
 					Vector2 dist = target - position;
 					// Swoops only toward targets that are horizontally offset and below, because Y
@@ -172,13 +172,13 @@ namespace Strength_In_Arms
 				animation.play("Fly", "", false);
 			}
 
-			if (pointmode == PointMode.Direct)
+			if (pointmode == PointMode.Point)
 			{
 				target = state.getPoint(1);
 			}
 			else
 			{
-				target = position + AIMDIST * new Vector2(state.getAnalogState(Input_Analog.LXAxis), state.getAnalogState(Input_Analog.LYAxis));
+				target = position + AIMDIST * new Vector2(state.getAnalogState(Input_Analog.PrimaryX), state.getAnalogState(Input_Analog.PrimaryY));
 			}
 
 			if (body.LinearVelocity.X < 0)
@@ -225,8 +225,8 @@ namespace Strength_In_Arms
 		{
 			Vector2 dir = Helper.safeNormalize(targetpos - position);
 
-			state.setAnalogState(Input_Analog.LXAxis, dir.X);
-			state.setAnalogState(Input_Analog.LYAxis, dir.Y);
+			state.setAnalogState(Input_Analog.PrimaryX, dir.X);
+			state.setAnalogState(Input_Analog.PrimaryY, dir.Y);
 
 			Vector2? directionoft = hive.directionToScent(position, new Scent(this.position, 1, 1f));
 
@@ -236,7 +236,7 @@ namespace Strength_In_Arms
 
 				// Starts a swoop only when the scent is within 400 units and no swoop is already
 				// active.
-				state.setDigitalState(Input_Digital.Action1, directionoft.Value.Length() < AGRORANGE && timer.hasEnded((int)Timers.Act1));
+				state.setDigitalState(Input_Digital.Act1, directionoft.Value.Length() < AGRORANGE && timer.hasEnded((int)Timers.Act1));
 			}
 		}
 

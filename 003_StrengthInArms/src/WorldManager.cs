@@ -29,7 +29,7 @@ namespace Strength_In_Arms
     private static ScreenState loadOverworld(String filename)
     {
       Stream stream = File.Open(filename, FileMode.Open);
-      BinaryFormatter formatter = new BinaryFormatter();
+      BinaryFormatter formatter = SaveFormatter.create();
 
       ScreenState state = (ScreenState)formatter.Deserialize(stream);
       stream.Close();
