@@ -8,7 +8,7 @@ namespace Strength_In_Arms
     
 	/// <summary>
 	/// An item that dashes the player along their aim and damages damagables in a cone. It can be
-	/// used once until charged is set true again.
+	/// used again once the dash has ended.
 	/// </summary>
 	class DashSword : Entity_Item
 	{
@@ -43,7 +43,7 @@ namespace Strength_In_Arms
                     // normalise to NaN.
                     player.body.LinearVelocity = Vector2.Normalize(player.getAim());
                     
-                    // Only code outside this class sets charged back to true.
+                    // The end of the attack animation sets charged back to true.
                     charged = false;
                 }
             }
@@ -70,11 +70,12 @@ namespace Strength_In_Arms
                     }
                 }
                 
-                // Frame -1 marks the end of the animation: gravity returns and speed is capped at
-                // STOPSPEED so the dash does not carry on.
+                // Frame -1 marks the end of the animation: gravity returns, speed is capped at
+                // STOPSPEED so the dash does not carry on, and the sword can dash again.
                 if (id.Equals(idattack) && frame == -1)
                 {
                     player.body.IgnoreGravity = false;
+                    charged = true;
                     if (player.body.LinearVelocity.Length() > STOPSPEED)
                     {
                         player.body.LinearVelocity = Vector2.Normalize(player.body.LinearVelocity) * STOPSPEED;

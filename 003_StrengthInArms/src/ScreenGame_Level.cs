@@ -50,6 +50,17 @@ namespace Strength_In_Arms
 			base.windowResized ();
 		}
 		
+		public override void userAdded (User user)
+		{
+			base.userAdded (user);
+			
+			// The HUD bar is drawn by one camera, given by the first user.
+			if(user.id == 0)
+			{
+				hudmanager.userAdded(user);
+			}
+		}
+		
 		public override void userRemoved (User user)
 		{
 			base.userRemoved (user);

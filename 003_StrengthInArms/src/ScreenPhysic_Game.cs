@@ -289,6 +289,7 @@ namespace Strength_In_Arms
 					if(ambientfx != null)
 					{
 						ambientfx.Parameters["value"].SetValue(shaderlevel);
+						ambientfx.Parameters["lightmap"].SetValue(tracker.getLightMap());
 						foreach(EffectPass pass in ambientfx.CurrentTechnique.Passes)
 						{
 							pass.Apply();

@@ -23,6 +23,8 @@ namespace Strength_In_Arms
 		
 		public Screen_HUD ()
 		{
+			// No spawn: the HUD's one user only gives it a camera.
+			spawnid = 0;
 			width = getMinWidth();
 			bounds = new Vector2(width, HEIGHT);
 			mincamera = new Vector2(width, HEIGHT);
