@@ -58,6 +58,17 @@ namespace Strength_In_Arms.Tests
         }
 
         [Fact]
+        public void VertexSheetEntriesAreReadPerAnimationAndFacing()
+        {
+            // The arm sheet: its own poses for Attack, the "*" pose for an animation it lacks.
+            VertexSheet arm = VertexManager.getVertex(6040);
+            Assert.Equal(new Vector2(-1, 0), arm.getVertexFrame("Attack", 0.5f, Direction.Left)[3]);
+            Assert.Equal(new Vector2(1, 0), arm.getVertexFrame("Attack", 0.5f, Direction.Right)[3]);
+            Assert.Equal(arm.getVertexFrame("*", 0, Direction.Right), arm.getVertexFrame("Idle-RunJump", 0.9f, Direction.Right));
+            Assert.Equal(6, VertexManager.getVertex(6000).getVertexFrame("Run", 0, Direction.Left).Length);
+        }
+
+        [Fact]
         public void TwoUsersSplitTheWindowBetweenTwoCameras()
         {
             Screen screen = new Screen();

@@ -40,9 +40,9 @@ namespace RenvoLix
         }
 
         /// <summary>
-        /// Selects the nearest form within 30 degrees either side of the direction (radians, 0 is
-        /// right, π/2 down) from the selected one. With nothing selected, the form nearest to the
-        /// selector is taken.
+        /// Selects the nearest form within 30 degrees (failing that, 90) either side of the direction
+        /// (radians, 0 is right, π/2 down) from the selected one. With nothing selected, the form
+        /// nearest to the selector is taken.
         /// </summary>
         public void scroll(float direction)
         {
@@ -53,7 +53,21 @@ namespace RenvoLix
                 return;
             }
 
-            Entity_Form next = screen.getSingleDirection<Entity_Form>(selected.position, null, new List<Entity_Form>() { selected }, direction, MathHelper.PiOver4 * 4 / 3);
+            if (selected.distance >= 3)
+            {
+                // A window-space form (a scroll arrow) stays selected: the selector's place steps
+                // from the form it is on to the next one, and the camera follows.
+                Entity_Form here = screen.getSinglePoint<Entity_Form>(position, 0, new List<Entity_Form>());
+                Entity_Form step = screen.getSingleDirection<Entity_Form>(position, null, new List<Entity_Form>() { here }, direction, MathHelper.PiOver4 * 4 / 3);
+                if (step != null)
+                    position = step.position;
+                return;
+            }
+
+            // With nothing in the 60 degree cone, the nearest form within 90 degrees either side is
+            // taken, so forms off the rows and columns (the options tickbox) can be reached.
+            Entity_Form next = screen.getSingleDirection<Entity_Form>(selected.position, null, new List<Entity_Form>() { selected }, direction, MathHelper.PiOver4 * 4 / 3)
+                ?? screen.getSingleDirection<Entity_Form>(selected.position, null, new List<Entity_Form>() { selected }, direction, MathHelper.Pi);
             if (next != null)
                 select(next);
         }

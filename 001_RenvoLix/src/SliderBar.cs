@@ -90,7 +90,9 @@ namespace RenvoLix
 
         public override void owned(User user)
         {
-            this.pointmode = user.input.pointmode;
+            // Taken with the pointer off the bar (by keys), the slider steps with Left/Right.
+            Vector2 point = user.getInput().getPoint(this.distance);
+            this.pointmode = getNearestPoint(point) == point ? user.input.pointmode : Input.PointMode.Scroll;
             base.owned(user);
         }
 
@@ -147,6 +149,8 @@ namespace RenvoLix
                     {
                         this.val += this.step*ms;
                     }
+                    if (input.getDigitalState(Input_Digital.Primary) == Input_Digital_State.press)
+                        this.controlled.disconnect();
                 }
             }
 
