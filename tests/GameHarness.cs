@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
@@ -100,9 +101,28 @@ namespace Strength_In_Arms.Tests
         /// </summary>
         public void load(Screen screen)
         {
-            Base.clearAllInputs();
+            leave();
             Base.loadScreen(screen);
             step(2);
+        }
+
+        /// <summary>
+        /// Starts a screen with a user already in it, as every game screen is entered.
+        /// </summary>
+        public ScriptedInput start(Screen screen)
+        {
+            leave();
+            Base.loadScreen(screen);
+            return join();
+        }
+
+        /// <summary>
+        /// Every user leaves, the last to join first.
+        /// </summary>
+        void leave()
+        {
+            foreach (User user in users().OrderByDescending(u => u.id).ToList())
+                Base.removeUser(user);
         }
 
         /// <summary>

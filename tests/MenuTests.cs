@@ -57,8 +57,7 @@ namespace Strength_In_Arms.Tests
         [Fact]
         public void CreatingAProfileWritesItAndAsksAboutTheTutorial()
         {
-            harness.load(new ScreenMenu_MainMenu());
-            harness.join();
+            harness.start(new ScreenMenu_MainMenu());
             ScreenMenu_ProfileCreate create = new ScreenMenu_ProfileCreate();
             Base.pushScreen(create);
             harness.step(2);
@@ -108,14 +107,12 @@ namespace Strength_In_Arms.Tests
         public void TutorialQuestionYesPlaysTheTutorialAndNoOpensWorldSelect()
         {
             ProfileManager.setPrimary(ProfileManager.create("PUPIL"));
-            harness.load(new ScreenMenu_ProfileQTutorial());
-            harness.join();
+            harness.start(new ScreenMenu_ProfileQTutorial());
             GameHarness.top().message("Yes", null);
             harness.step(2);
             Assert.IsType<ScreenLevel_Tutorial>(GameHarness.top());
 
-            harness.load(new ScreenMenu_ProfileQTutorial());
-            harness.join();
+            harness.start(new ScreenMenu_ProfileQTutorial());
             GameHarness.top().message("No", null);
             harness.step(2);
             Assert.IsType<ScreenGame_SelectWorld>(GameHarness.top());

@@ -45,8 +45,7 @@ namespace Strength_In_Arms.Tests
         [Fact]
         public void CursorMovesBetweenButtonsAndExitEndsTheGame()
         {
-            harness.load(new ScreenMenu_MainMenu());
-            ScriptedInput pad = harness.join();
+            ScriptedInput pad = harness.start(new ScreenMenu_MainMenu());
             Screen menu = GameHarness.top();
             MenuSelector cursor = menu.getAll(new List<MenuSelector>()).Single();
 
