@@ -165,7 +165,7 @@ namespace Strength_In_Arms.Tests
     public class ScriptedInput : Input
     {
         HashSet<Input_Digital> held = new HashSet<Input_Digital>();
-        public Vector2 stick, point;
+        public Vector2 stick, aim, point;
 
         public ScriptedInput()
         {
@@ -178,6 +178,8 @@ namespace Strength_In_Arms.Tests
                 input.setDigitalState(button, held.Contains(button));
             input.setAnalogState(Input_Analog.PrimaryX, stick.X);
             input.setAnalogState(Input_Analog.PrimaryY, stick.Y);
+            input.setAnalogState(Input_Analog.SecondaryX, aim.X);
+            input.setAnalogState(Input_Analog.SecondaryY, aim.Y);
             input.setPoint(point);
         }
 

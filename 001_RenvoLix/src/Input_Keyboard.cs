@@ -51,7 +51,7 @@ namespace RenvoLix
             input.setDigitalState(Input_Digital.Act1, keys.IsKeyDown(Keys.Space) || up);
             input.setDigitalState(Input_Digital.Act2, mouse.RightButton == ButtonState.Pressed || keys.IsKeyDown(Keys.E));
             input.setDigitalState(Input_Digital.Mod1, keys.IsKeyDown(Keys.Q));
-            input.setDigitalState(Input_Digital.Mod2, keys.IsKeyDown(Keys.LeftShift) || keys.IsKeyDown(Keys.RightShift));
+            input.setDigitalState(Input_Digital.Mod2, mouse.LeftButton == ButtonState.Pressed || keys.IsKeyDown(Keys.LeftShift) || keys.IsKeyDown(Keys.RightShift));
 
             // The keys give the stick full deflection, with positive Y downward as on the pad.
             input.setAnalogState(Input_Analog.PrimaryX, (right ? 1 : 0) - (left ? 1 : 0));

@@ -69,11 +69,12 @@ namespace RenvoLix
 
         public static void playMusic(int musicid)
         {
-            // -1 stops the music. The same song is not restarted, and an unknown id throws.
+            // -1 stops the music. The same song is not restarted while it plays (a stopped one
+            // stays the active song), and an unknown id throws.
             if (musicid == -1)
             {
                 MediaPlayer.Stop();
-            } else if(MediaPlayer.Queue.ActiveSong != music[musicid])
+            } else if(MediaPlayer.Queue.ActiveSong != music[musicid] || MediaPlayer.State != MediaState.Playing)
             {
                 MediaPlayer.Play(music[musicid]);
             }

@@ -32,6 +32,8 @@ namespace Strength_In_Arms
         public void handleCallback(int index, ref Vector2 point)
         {
             Vector2 pa = this.handle.getHandlePosition(1), pb = this.handle.getHandlePosition(2);
+            // The moved handle still holds its old point here; its new one is point.
+            if (index == 1) { pa = point; } else { pb = point; }
             this.position = (pa + pb) / 2f;
             this.handle.setHandlePosition(1, pa);
             this.handle.setHandlePosition(2, pb);

@@ -121,7 +121,7 @@ namespace Strength_In_Arms
 					tool.secondary(control.getDigitalState(Input_Digital.Secondary));
 			}
 
-			if (control.getDigitalState(Input_Digital.Act2) == Input_Digital_State.down)
+			if (control.getDigitalState(Input_Digital.Mod1) == Input_Digital_State.down)
 			{
 				controlled.possess(editormenu.getControl());
 			}

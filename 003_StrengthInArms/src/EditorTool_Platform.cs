@@ -139,7 +139,7 @@ namespace Strength_In_Arms
         /// </summary>
         public override void primary(Input_Digital_State state)
         {
-			if(state == Input_Digital_State.down || moved)
+			if(state == Input_Digital_State.press || moved)
             {
                 // All queries run before anything is placed, so the results reflect the grid as it
                 // was.
@@ -208,7 +208,7 @@ namespace Strength_In_Arms
         /// </summary>
         public override void secondary(Input_Digital_State state)
         {
-			if(state == Input_Digital_State.down || moved)
+			if(state == Input_Digital_State.press || moved)
             {
                 List<Platform> result1 = this.screen.getAllPoint<Platform>(this.position, SNAPGRIDX/3f, new List<Platform>());
 

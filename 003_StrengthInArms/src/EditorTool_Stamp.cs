@@ -53,7 +53,7 @@ namespace Strength_In_Arms
 
         public override void primary(Input_Digital_State state)
         {
-            if (state == Input_Digital_State.down && this.stamp != null)
+            if (state == Input_Digital_State.press && this.stamp != null)
             {
                 // Places a real entity of the stamped item along the tool's ray; nothing happens
                 // before an item is picked.

@@ -29,5 +29,9 @@ namespace Strength_In_Arms
             }
             return base.update(ms);
         }
+        public override EntityState save()
+        {
+            return null;
+        }
     }
 }

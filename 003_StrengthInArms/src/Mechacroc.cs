@@ -114,6 +114,8 @@ namespace Strength_In_Arms
       idflame = int.Parse(extra[10]);
 
       hud = screen.addEntity<MechacrocHUD>(int.Parse(extra[11]), HUDPOS);
+      // A meter starts empty, so the bar is given the full health at once.
+      hud.setHealth(health);
 
       List<int> ids = new List<int>();
       foreach (String id in extra[12].Split('|'))
@@ -223,7 +225,7 @@ namespace Strength_In_Arms
         Nullable<Vector2> smellpoint = hive.directionToScent(this.position, new Scent(this.position, Scent.Smells.TARG, 1f));
         if (smellpoint != null)
         {
-          state.setDigitalState(Input_Digital.Act1, !ai_flamecooldown && smellpoint.Value.X > -AGRORANGE && smellpoint.Value.X < -size.X / 2 && smellpoint.Value.Y > position.Y);
+          state.setDigitalState(Input_Digital.Act1, !ai_flamecooldown && smellpoint.Value.X > -AGRORANGE && smellpoint.Value.X < -size.X / 2 && smellpoint.Value.Y > 0);
         }
       }
     }

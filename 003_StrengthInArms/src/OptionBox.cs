@@ -108,6 +108,9 @@ namespace Strength_In_Arms
                 setText();
                 screen.message(message, items[index].id);
             }
+            // Primary hands control back to the selector.
+            if (state.getDigitalState(Input_Digital.Primary) == Input_Digital_State.press)
+                controlled.disconnect();
             return base.update(ms);
         }
     }

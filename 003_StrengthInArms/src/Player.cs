@@ -420,7 +420,7 @@ namespace Strength_In_Arms
                 }
 
             }
-            if (input.getDigitalState(Input_Digital.Mod2) != Input_Digital_State.release)
+            if (input.getDigitalState(Input_Digital.Mod2) != Input_Digital_State.up)
             {
                 if (weapon != null)
                 {
@@ -431,7 +431,7 @@ namespace Strength_In_Arms
                     }
                 }
             }
-            if (input.getDigitalState(Input_Digital.Mod1) != Input_Digital_State.release)
+            if (input.getDigitalState(Input_Digital.Mod1) != Input_Digital_State.up)
             {
                 if (item != null)
                 {

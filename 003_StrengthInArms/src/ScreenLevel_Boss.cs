@@ -7,9 +7,9 @@ namespace Strength_In_Arms
 	public class ScreenLevel_Boss : ScreenGame_Level
 	{
 		public ScreenLevel_Boss() : base() { }
-		public override void load(ScreenState state)
+		public override void activate()
 		{
-			base.load(state);
+			base.activate();
 
 			// -1 starts the level silent; the level's music begins on the "Awake" message.
 			MusicManager.playMusic(-1);

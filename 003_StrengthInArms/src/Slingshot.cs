@@ -101,6 +101,12 @@ namespace Strength_In_Arms
                     drawback = false;
                 }
             }
+            // The base update passes the pad's physics move on to its subentities and handles;
+            // the posts and their handles are moved back first so that only the pad moves.
+            Vector2 moved = body.Position - position;
+            base1.position -= moved; base2.position -= moved; base3.position -= moved;
+            handle.setHandlePosition(2, handle.getHandlePosition(2) - moved);
+            handle.setHandlePosition(3, handle.getHandlePosition(3) - moved);
             return base.update(ms);
         }
 

@@ -127,13 +127,21 @@ namespace FarseerGames.FarseerPhysics.Collisions
             }
         }
 
-        /// <summary>Nearest point on the outline to a point given in the geom's unrotated frame centred on
-        /// Position; the result is in the same frame.</summary>
+        /// <summary>Nearest point of the (solid) polygon to a point given in the geom's unrotated frame
+        /// centred on Position: the point itself when inside, else the nearest point of the outline; the
+        /// result is in the same frame.</summary>
         public Vector2 GetNearestPoint(ref Vector2 localPoint)
         {
             int n = local.Count;
             if (n == 0) return Vector2.Zero;
             if (n == 1) return local[0];
+            int sides = 0;
+            for (int i = 0; i < n; i++)
+            {
+                Vector2 a = local[i], e = local[(i + 1) % n] - a, d = localPoint - a;
+                sides += Math.Sign(e.X * d.Y - e.Y * d.X);
+            }
+            if (Math.Abs(sides) == n) return localPoint;
             Vector2 best = local[0];
             float bestD = float.MaxValue;
             for (int i = 0; i < n; i++)

@@ -12,7 +12,8 @@ namespace WorldGenerator
     /// Writes world 1 (W1.world), its levels (Base/Levels/W1L1.slv, W1L2.slv, W1L3.slv) and the
     /// tutorial level (Base/Levels/TUTORIAL.slv): the game's own state classes, serialized with
     /// RenvoLix.SaveFormatter, the formatter the game reads them with. The game cannot author a
-    /// world, so these files are made here and committed.
+    /// world, so these files are made here and committed. Extras.cs adds the levels' creatures,
+    /// gadgets and boss.
     /// </summary>
     static class Program
     {
@@ -45,10 +46,10 @@ namespace WorldGenerator
             string worlds = args.Length > 0 ? args[0] : "003_StrengthInArms/Worlds";
 
             write(worlds, "W1.world", world1());
-            write(worlds, LEVELS + "W1L1.slv", level1());
-            write(worlds, LEVELS + "W1L2.slv", level2());
-            write(worlds, LEVELS + "W1L3.slv", level3());
-            write(worlds, LEVELS + "TUTORIAL.slv", tutorial());
+            write(worlds, LEVELS + "W1L1.slv", Extras.level1(level1()));
+            write(worlds, LEVELS + "W1L2.slv", Extras.level2(level2()));
+            write(worlds, LEVELS + "W1L3.slv", Extras.level3(level3()));
+            write(worlds, LEVELS + "TUTORIAL.slv", Extras.tutorial(tutorial()));
         }
 
         static void write(string worlds, string name, ScreenState state)
@@ -145,8 +146,8 @@ namespace WorldGenerator
             room(e, bounds);
 
             e.Add(new EntityState(SPAWNPOINT, new Vector2(-1000, 330)));
-            // The Mechacroc (another developer's prefab, Boss.pack) goes here, about (300, 200);
-            // its death wins the level. Until it is placed, the endpoint ends the level.
+            // The Mechacroc is added by Extras.level3 (its death wins the level), which takes this
+            // endpoint out.
             e.Add(new EntityState(ENDPOINT, new Vector2(1050, 325)));
 
             ScreenState_Level state = level("Strength_In_Arms.ScreenLevel_Boss", "Mechacroc", 1, 3, MUSIC_BOSS, bounds, new Vector2(-1000, 330), e);
