@@ -117,6 +117,20 @@ namespace Strength_In_Arms.Tests
         }
 
         /// <summary>
+        /// Loads a shipped level as level detail's Play does, for a new profile that has seen the
+        /// world's intro, and joins a player in it.
+        /// </summary>
+        public ScreenGame_Level play(string file, string profile, out ScriptedInput pad)
+        {
+            ProfileManager.setPrimary(ProfileManager.create(profile));
+            ProfileManager.primaryprofile.levelCompleted(1, 0);
+            ScreenGame_Level level = (ScreenGame_Level)LevelManager.loadFromState(LevelManager.loadLevelState(file));
+            pad = start(level);
+            stepUntil(() => level.getAll(new List<Player>()).Count == 1);
+            return level;
+        }
+
+        /// <summary>
         /// Every user leaves, the last to join first.
         /// </summary>
         void leave()

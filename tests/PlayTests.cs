@@ -16,19 +16,6 @@ namespace Strength_In_Arms.Tests
             this.harness = harness;
         }
 
-        /// <summary>
-        /// Loads a shipped level as level detail's Play does and joins a player in it.
-        /// </summary>
-        ScreenGame_Level play(string file, string profile, out ScriptedInput pad)
-        {
-            ProfileManager.setPrimary(ProfileManager.create(profile));
-            ProfileManager.primaryprofile.levelCompleted(1, 0);
-            ScreenGame_Level level = (ScreenGame_Level)LevelManager.loadFromState(LevelManager.loadLevelState(file));
-            pad = harness.start(level);
-            harness.stepUntil(() => level.getAll(new List<Player>()).Count == 1);
-            return level;
-        }
-
         static Player player(Screen screen)
         {
             return screen.getAll(new List<Player>()).Single();
@@ -38,7 +25,7 @@ namespace Strength_In_Arms.Tests
         public void PlayerComesToRestOnAPlatformAndJumpsOff()
         {
             ScriptedInput pad;
-            ScreenGame_Level level = play("Base/Levels/W1L1.slv", "RESTER", out pad);
+            ScreenGame_Level level = harness.play("Base/Levels/W1L1.slv", "RESTER", out pad);
             Player hero = player(level);
             harness.step(120);
             Vector2 rest = hero.position;
@@ -61,7 +48,7 @@ namespace Strength_In_Arms.Tests
         public void EndpointBringsVictoryAndConfirmingRecordsTheLevel()
         {
             ScriptedInput pad;
-            ScreenGame_Level level = play("Base/Levels/W1L1.slv", "WINNER", out pad);
+            ScreenGame_Level level = harness.play("Base/Levels/W1L1.slv", "WINNER", out pad);
             Endpoint end = level.getAll(new List<Endpoint>()).Single();
             player(level).position = end.position;
             harness.stepUntil(() => GameHarness.top() is ScreenMenu_Victory);
@@ -77,7 +64,7 @@ namespace Strength_In_Arms.Tests
         public void LosingTheLastLifeBringsDefeat()
         {
             ScriptedInput pad;
-            ScreenGame_Level level = play("Base/Levels/W1L1.slv", "LOSER", out pad);
+            ScreenGame_Level level = harness.play("Base/Levels/W1L1.slv", "LOSER", out pad);
             Player hero = player(level);
             Assert.Equal(3, hero.lives);
 
@@ -112,7 +99,7 @@ namespace Strength_In_Arms.Tests
         public void SecondUserGetsASecondPlayerAndCamera()
         {
             ScriptedInput pad;
-            ScreenGame_Level level = play("Base/Levels/W1L1.slv", "PAIR", out pad);
+            ScreenGame_Level level = harness.play("Base/Levels/W1L1.slv", "PAIR", out pad);
             harness.join();
             harness.stepUntil(() => level.getAll(new List<Player>()).Count == 2);
 

@@ -19,11 +19,7 @@ namespace Strength_In_Arms.Tests
 
         ScreenGame_Level play(string file, out ScriptedInput pad, out Player hero)
         {
-            ProfileManager.setPrimary(ProfileManager.create("THINGS"));
-            ProfileManager.primaryprofile.levelCompleted(1, 0);
-            ScreenGame_Level level = (ScreenGame_Level)LevelManager.loadFromState(LevelManager.loadLevelState(file));
-            pad = harness.start(level);
-            harness.stepUntil(() => level.getAll(new List<Player>()).Count == 1);
+            ScreenGame_Level level = harness.play(file, "THINGS", out pad);
             harness.step(90);
             hero = level.getAll(new List<Player>()).Single();
             return level;
