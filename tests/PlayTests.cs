@@ -45,17 +45,19 @@ namespace Strength_In_Arms.Tests
         }
 
         [Fact]
-        public void EndpointBringsVictoryAndConfirmingRecordsTheLevel()
+        public void EndpointBringsVictoryAndConfirmingRecordsTheLevelOnTheLastLife()
         {
             ScriptedInput pad;
             ScreenGame_Level level = harness.play("Base/Levels/W1L1.slv", "WINNER", out pad);
             Endpoint end = level.getAll(new List<Endpoint>()).Single();
+            player(level).lives = 0;
             player(level).position = end.position;
             harness.stepUntil(() => GameHarness.top() is ScreenMenu_Victory);
             Assert.False(ProfileManager.primaryprofile.isLevelComplete(1, 1));
 
+            // Closing the level on its last life is no defeat.
             GameHarness.top().message("Return To Overworld", null);
-            harness.step(2);
+            harness.step(4);
             Assert.True(ProfileManager.primaryprofile.isLevelComplete(1, 1));
             Assert.IsType<ScreenGame_World>(GameHarness.top());
         }

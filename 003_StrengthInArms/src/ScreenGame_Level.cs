@@ -196,8 +196,9 @@ namespace Strength_In_Arms
 			base.removePuppet (puppet);
 			
 			// After a respawn the controller slot is filled again, so defeat only follows when no
-			// lives are left.
-			if(controllersInPlay() <= 0)
+			// lives are left, and only for a killed puppet: one deleted with its closing screen
+			// did not die.
+			if(puppet.getEntity().isKilled() && controllersInPlay() <= 0)
 			{
 				Base.pushScreen(new ScreenMenu_Defeat(this));
 			}
