@@ -43,7 +43,7 @@ namespace RenvoLix
             input.setDigitalState(Input_Digital.D_Left, keys.IsKeyDown(Keys.J));
             input.setDigitalState(Input_Digital.D_Right, keys.IsKeyDown(Keys.L));
 
-            input.setDigitalState(Input_Digital.Start, keys.IsKeyDown(Keys.Enter) || keys.IsKeyDown(Keys.Escape));
+            input.setDigitalState(Input_Digital.Start, keys.IsKeyDown(Keys.Escape));
             input.setDigitalState(Input_Digital.Select, keys.IsKeyDown(Keys.Tab));
 
             input.setDigitalState(Input_Digital.Jump, keys.IsKeyDown(Keys.Space));
