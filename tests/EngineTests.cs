@@ -19,7 +19,7 @@ namespace Strength_In_Arms.Tests
         [Fact]
         public void PrefabWithReferenceMergesAndCreatesItsClass()
         {
-            // 9592 refers to 9591, which refers to 9310: the caption and message are its own,
+            // 9592 refers to 9593, which refers to 9310: the caption and message are its own,
             // the sprite and sounds come down the chain.
             string[] visual = PrefabManager.getPrefab(9592, "VISUAL");
             Assert.Equal(new[] { "3", "Play", "0.5,0.5", "1,1" }, visual);
