@@ -1,5 +1,5 @@
 // Stand-in for the Farseer Physics 2.x API that Strength In Arms calls (NOT the real library).
-// Written from the game's call sites and /work/shared/spec/physics.md. Units: px, ms, +Y down.
+// Written from the game's call sites. Units: px, ms, +Y down.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
