@@ -1,7 +1,8 @@
 // STAND-IN for video playback, which MonoGame DesktopGL does not implement (its Video and VideoPlayer
 // throw NotImplementedException). Compiled into RenvoLix (see RenvoLix.csproj), so these local types
-// win over MonoGame's of the same name (warning CS0436, suppressed) and E/Design_Video.cs and
-// E/Visual_Video.cs bind to them unchanged. Nothing is decoded: a video is only a duration and a size.
+// win over MonoGame's of the same name (warning CS0436, suppressed) and
+// 001_RenvoLix/src/Design_Video.cs and 001_RenvoLix/src/Visual_Video.cs bind to them unchanged.
+// Nothing is decoded: a video is only a duration and a size.
 // Its .xnb (written at build time by stubs/EffectCompiler) names VideoStandInReader and holds
 // int32 milliseconds, int32 width, int32 height.
 using System;
@@ -16,7 +17,6 @@ namespace Microsoft.Xna.Framework.Media
         public TimeSpan Duration { get; internal set; }
         public int Width { get; internal set; }
         public int Height { get; internal set; }
-        public float FramesPerSecond { get; internal set; }
         internal GraphicsDevice GraphicsDevice;
     }
 
@@ -28,7 +28,6 @@ namespace Microsoft.Xna.Framework.Media
             video.Duration = TimeSpan.FromMilliseconds(input.ReadInt32());
             video.Width = input.ReadInt32();
             video.Height = input.ReadInt32();
-            video.FramesPerSecond = 30f;
             var service = (IGraphicsDeviceService)input.ContentManager.ServiceProvider.GetService(typeof(IGraphicsDeviceService));
             video.GraphicsDevice = service?.GraphicsDevice;
             return video;
@@ -44,29 +43,12 @@ namespace Microsoft.Xna.Framework.Media
         Texture2D texture;
         bool stopped = true;
 
-        public Video Video => video;
-        public bool IsLooped { get; set; }
-        public bool IsMuted { get; set; }
-        public float Volume { get; set; } = 1f;
-        public bool IsDisposed { get; private set; }
-
-        public TimeSpan PlayPosition
-        {
-            get
-            {
-                if (video == null || stopped) return TimeSpan.Zero;
-                if (IsLooped) return video.Duration > TimeSpan.Zero ? TimeSpan.FromTicks(clock.Elapsed.Ticks % video.Duration.Ticks) : TimeSpan.Zero;
-                return clock.Elapsed < video.Duration ? clock.Elapsed : video.Duration;
-            }
-        }
-
         public MediaState State
         {
             get
             {
-                if (video == null || stopped) return MediaState.Stopped;
-                if (!IsLooped && clock.Elapsed >= video.Duration) return MediaState.Stopped;
-                return clock.IsRunning ? MediaState.Playing : MediaState.Paused;
+                if (video == null || stopped || clock.Elapsed >= video.Duration) return MediaState.Stopped;
+                return MediaState.Playing;
             }
         }
 
@@ -79,8 +61,6 @@ namespace Microsoft.Xna.Framework.Media
             clock.Restart();
         }
 
-        public void Pause() { clock.Stop(); }
-        public void Resume() { if (!stopped) clock.Start(); }
         public void Stop() { stopped = true; clock.Reset(); }
 
         public Texture2D GetTexture()
@@ -102,7 +82,6 @@ namespace Microsoft.Xna.Framework.Media
             Stop();
             texture?.Dispose();
             texture = null;
-            IsDisposed = true;
         }
     }
 }
