@@ -111,23 +111,13 @@ namespace RenvoLix
         }
 
         /// <summary>
-        /// A full name is looked up in every loaded assembly; a plain name matches a class of that
-        /// name in any namespace.
+        /// The class of that full name in any loaded assembly.
         /// </summary>
         static Type findType(string classname)
         {
-            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (Assembly assembly in assemblies)
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type type = assembly.GetType(classname);
-                if (type != null)
-                    return type;
-            }
-            foreach (Assembly assembly in assemblies)
-            {
-                if (assembly.IsDynamic)
-                    continue;
-                Type type = assembly.GetTypes().FirstOrDefault(t => t.Name == classname && typeof(Entity).IsAssignableFrom(t));
                 if (type != null)
                     return type;
             }
