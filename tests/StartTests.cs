@@ -34,6 +34,11 @@ namespace Strength_In_Arms.Tests
             Assert.IsType<ScreenMenu_Title>(GameHarness.top());
             Assert.Equal(0, GameHarness.users().count);
 
+            // Before anyone joins, the title is drawn through one camera covering the window.
+            RenvoLix.Viewport view = GameHarness.field<CameraManager>(GameHarness.top(), "cameramanager").Single().getViewport();
+            Assert.Equal(Base.getWindowSize(), view.s_size);
+            Assert.Equal(Vector2.Zero, view.s_position);
+
             // On the title, Start joins the first user, the loading indicator shows, the menu
             // opens with the menu music.
             pad.tap(harness, Input_Digital.Start);

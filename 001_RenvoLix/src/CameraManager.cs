@@ -7,12 +7,15 @@ namespace RenvoLix
 {
     /// <summary>
     /// One camera slot per user id; a slot may hold null. The screen window is split among the
-    /// cameras that are set.
+    /// cameras that are set. Until a user joins, the screen is drawn through one camera covering
+    /// the window, and the first user's own camera takes its place.
     /// </summary>
     public class CameraManager : IEnumerable<Camera>
     {
         Screen screen;
         List<Camera> cameras;
+        Camera whole;
+        bool joined;
 
         public CameraManager(Screen screen)
         {
@@ -25,6 +28,11 @@ namespace RenvoLix
         /// </summary>
         public void add(int id, Camera camera)
         {
+            if (whole != null)
+                whole.delete();
+            whole = null;
+            joined = true;
+
             while (cameras.Count <= id)
                 cameras.Add(null);
 
@@ -54,7 +62,7 @@ namespace RenvoLix
         /// </summary>
         public void resizeCameras()
         {
-            List<Camera> active = cameras.FindAll(c => c != null);
+            List<Camera> active = (joined ? cameras : new List<Camera> { whole }).FindAll(c => c != null);
             if (active.Count == 0)
                 return;
 
@@ -99,14 +107,27 @@ namespace RenvoLix
             return viewport;
         }
 
+        /// <summary>
+        /// The users' slots, or before anyone joins, the camera covering the window.
+        /// </summary>
+        List<Camera> shown()
+        {
+            if (!joined && whole == null)
+            {
+                whole = new Camera(screen, 1, 1, this);
+                resizeCameras();
+            }
+            return joined ? cameras : new List<Camera> { whole };
+        }
+
         public IEnumerator<Camera> GetEnumerator()
         {
-            return cameras.GetEnumerator();
+            return shown().GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return cameras.GetEnumerator();
+            return shown().GetEnumerator();
         }
     }
 }
