@@ -35,6 +35,12 @@ namespace Strength_In_Arms.Tests
                     Directory.Delete(Path.Combine(folder, data), true);
             copy(Path.Combine(output, "Worlds"), Path.Combine(folder, "Worlds"));
             Directory.CreateDirectory(Path.Combine(folder, "Custom Levels"));
+            // Files the game can't read, which it must leave out: an empty profile and world,
+            // and a second world with the same number.
+            Directory.CreateDirectory(Path.Combine(folder, "Profiles"));
+            File.WriteAllBytes(Path.Combine(folder, "Profiles", "Broken.siap"), new byte[0]);
+            File.WriteAllBytes(Path.Combine(folder, "Worlds", "Broken.world"), new byte[0]);
+            File.Copy(Path.Combine(folder, "Worlds", "W1.world"), Path.Combine(folder, "Worlds", "Copy.world"));
             Directory.SetCurrentDirectory(folder);
             // Screens named in level files are made from the entry assembly, which is the game's.
             Assembly.SetEntryAssembly(typeof(Main).Assembly);

@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Xna.Framework;
 using RenvoLix;
 using Xunit;
@@ -39,6 +40,21 @@ namespace Strength_In_Arms.Tests
             Assert.Null(back.entities[0].extra);
             Assert.Equal("Base/Levels/W1L1.slv", back.entities[1].extra[0]);
             Assert.Equal(new[] { new Vector2(1, 2), new Vector2(-3, 4.25f) }, (Vector2[])back.entities[2].extra[0]);
+
+            // A level that names a type saves aren't made of is not built: it reads as no level.
+            level.entities[1].extra[0] = new System.Version(1, 2);
+            LevelManager.saveLevelState("Foreign", level);
+            Assert.Null(LevelManager.loadCustomLevelState("Foreign.slv"));
+            File.Delete("Custom Levels/Foreign.slv");
+        }
+
+        [Fact]
+        public void UnreadableWorldAndProfileFilesAreLeftOut()
+        {
+            // The game started with an empty profile, an empty world and a second world 1 in its
+            // folders (see GameHarness).
+            Assert.DoesNotContain(null, ProfileManager.profiles);
+            Assert.Equal(1, Assert.Single(WorldManager.getWorlds()).world);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Linq;
 
 using System.Reflection;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace RenvoLix {
@@ -19,18 +20,27 @@ namespace RenvoLix {
             return screen;
         }
 
+        /// <summary>
+        /// A custom level may come from anyone: a file that can't be read as a level gives null.
+        /// </summary>
         public static ScreenState loadCustomLevelState(string filename) {
-            Stream stream = File.Open(getCustomLevelDirectory() + filename, FileMode.Open);
+            using Stream stream = File.Open(getCustomLevelDirectory() + filename, FileMode.Open);
 
             BinaryFormatter formatter = SaveFormatter.create();
-            ScreenState state = (ScreenState)formatter.Deserialize(stream);
+            ScreenState state;
+            try {
+                state = formatter.Deserialize(stream) as ScreenState;
+            }
+            catch (SerializationException) {
+                state = null;
+            }
             stream.Close();
 
             return state; 
         }
 
         public static ScreenState loadLevelState(string filename) {
-            Stream stream = File.Open(getLevelDirectory() + filename, FileMode.Open);
+            using Stream stream = File.Open(getLevelDirectory() + filename, FileMode.Open);
 
             BinaryFormatter formatter = SaveFormatter.create();
             ScreenState state = (ScreenState)formatter.Deserialize(stream);

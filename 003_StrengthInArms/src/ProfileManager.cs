@@ -20,7 +20,10 @@ namespace Strength_In_Arms
             FileInfo[] f = dinfo.GetFiles("*.siap", SearchOption.AllDirectories);
             foreach (FileInfo file in f)
             {
-                profiles.Add(ProfileManager.load(file.FullName));
+                // A file that can't be read as a profile is left out of the list.
+                SIAProfile profile = ProfileManager.load(file.FullName);
+                if (profile != null)
+                    profiles.Add(profile);
             }
 
             profiles.Sort(); profiles.Reverse();
@@ -40,9 +43,17 @@ namespace Strength_In_Arms
         }
         private static SIAProfile load(String file)
         {
-            System.IO.Stream stream = System.IO.File.Open(file, System.IO.FileMode.OpenOrCreate);
+            using System.IO.Stream stream = System.IO.File.Open(file, System.IO.FileMode.OpenOrCreate);
             BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
-            SIAProfile n = (SIAProfile)bformatter.Deserialize(stream);
+            SIAProfile n;
+            try
+            {
+                n = bformatter.Deserialize(stream) as SIAProfile;
+            }
+            catch (System.Runtime.Serialization.SerializationException)
+            {
+                n = null;
+            }
             stream.Close();
             return n;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using RenvoLix;
 
@@ -19,19 +20,29 @@ namespace Strength_In_Arms
       FileInfo[] fis = di.GetFiles("*.world", SearchOption.AllDirectories);
       for (int i = 0; i < fis.Length; i++)
       {
+        // A file that can't be read as a world is left out; of two with one number, the later
+        // read is kept.
         ScreenState_World world = loadOverworld(fis[i].FullName) as ScreenState_World;
         if (world != null)
         {
-          worlds.Add(world.world, world);
+          worlds[world.world] = world;
         }
       }
     }
     private static ScreenState loadOverworld(String filename)
     {
-      Stream stream = File.Open(filename, FileMode.Open);
+      using Stream stream = File.Open(filename, FileMode.Open);
       BinaryFormatter formatter = SaveFormatter.create();
 
-      ScreenState state = (ScreenState)formatter.Deserialize(stream);
+      ScreenState state;
+      try
+      {
+        state = formatter.Deserialize(stream) as ScreenState;
+      }
+      catch (SerializationException)
+      {
+        state = null;
+      }
       stream.Close();
       return state;
     }
