@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using RenvoLix;
@@ -30,6 +31,28 @@ namespace Strength_In_Arms.Tests
             Entity button = PrefabManager.loadEntity(GameHarness.top(), null, 9592);
             Assert.IsType<SIAButton>(button);
             Assert.Equal(9592, button.id);
+        }
+
+        [Fact]
+        public void DataNumbersReadWithDotDecimalsUnderACommaCulture()
+        {
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                // The hoverstick's animation: "Default;0.001;".
+                Ec_Animation animation = new Ec_Animation(new Screen(), 6930, null);
+                Assert.Equal(0.001f, GameHarness.field<Dictionary<string, AnimationInstance>>(animation, "animations")["Default"].speed);
+                Assert.Equal(new[] { 0.25f, 0.75f }, new AnimationInstance(1, "0.25\\0.75").callbacks);
+                Assert.Equal(new Vector2(0.5f, 1.2f), Helper.parseV2("0.5,1.2"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace RenvoLix
 {
@@ -24,7 +25,7 @@ namespace RenvoLix
                 this.callbacks = new float[array.Length];
                 for (int i = 0; i < array.Length; i++)
                 {
-                    this.callbacks[i] = float.Parse(array[i]);
+                    this.callbacks[i] = float.Parse(array[i], CultureInfo.InvariantCulture);
                 }
             }
         }

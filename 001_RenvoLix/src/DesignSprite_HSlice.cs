@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -21,8 +22,8 @@ namespace RenvoLix
         {
             // start and end are fractions of the texture width where the drawn region begins and
             // ends.
-            start=float.Parse(data[4]);
-            end = float.Parse(data[5]);
+            start=float.Parse(data[4], CultureInfo.InvariantCulture);
+            end = float.Parse(data[5], CultureInfo.InvariantCulture);
 
             // With start 0 and end 1, mratio is 1; each third trimmed from the ends lowers it.
             mratio = (start + (1 - end)) * 3 - 2;

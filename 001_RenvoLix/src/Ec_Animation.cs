@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -28,7 +29,7 @@ namespace RenvoLix
             foreach (String sdata in data[0].Split('|'))
             {
                 String[] adata = sdata.Split(';');
-                animations.Add(adata[0], new AnimationInstance(float.Parse(adata[1]), adata[2]));
+                animations.Add(adata[0], new AnimationInstance(float.Parse(adata[1], CultureInfo.InvariantCulture), adata[2]));
             }
 
             current = animations.Keys.ElementAt(0);

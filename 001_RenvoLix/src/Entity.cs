@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -126,7 +127,7 @@ namespace RenvoLix
             string[] entity = PrefabManager.getPrefab(prefab, "BASE");
             id = int.Parse(entity[0]);
             _size = Helper.parseV2(entity[2]);
-            _distance = float.Parse(entity[3]);
+            _distance = float.Parse(entity[3], CultureInfo.InvariantCulture);
         }
 
         public virtual void delete()

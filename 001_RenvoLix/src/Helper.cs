@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 
@@ -29,8 +30,8 @@ namespace RenvoLix
         }
 
         /// <summary>
-        /// Returns Vector2.Zero unless there are exactly two comma-separated parts; float.Parse
-        /// uses the current culture.
+        /// Returns Vector2.Zero unless there are exactly two comma-separated parts; the numbers are
+        /// read with dot decimals whatever the culture.
         /// </summary>
         public static Vector2 parseV2(string text)
         {
@@ -39,7 +40,7 @@ namespace RenvoLix
             {
                 return Vector2.Zero;
             }
-            return new Vector2(float.Parse(vector[0]), float.Parse(vector[1]));
+            return new Vector2(float.Parse(vector[0], CultureInfo.InvariantCulture), float.Parse(vector[1], CultureInfo.InvariantCulture));
         }
 
         public static Vector4 ParseV4(string text)
@@ -49,7 +50,7 @@ namespace RenvoLix
             {
                 return Vector4.Zero;
             }
-            return new Vector4(float.Parse(vector[0]),float.Parse(vector[1]),float.Parse(vector[2]),float.Parse(vector[3]));
+            return new Vector4(float.Parse(vector[0], CultureInfo.InvariantCulture),float.Parse(vector[1], CultureInfo.InvariantCulture),float.Parse(vector[2], CultureInfo.InvariantCulture),float.Parse(vector[3], CultureInfo.InvariantCulture));
         }
 
         public static String v2toString(Vector2 v2)

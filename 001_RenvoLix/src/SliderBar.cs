@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using System.Globalization;
 namespace RenvoLix
 {
     public class SliderBar : Entity_Form
@@ -47,8 +48,8 @@ namespace RenvoLix
 
             this.slider = subentities.addSubentity<Slider>(int.Parse(data[1]), Vector2.Zero); //Slider sprite
             
-            this.minval = float.Parse(data[2]); //Minimum value
-            this.maxval = float.Parse(data[3]); //Maximum value
+            this.minval = float.Parse(data[2], CultureInfo.InvariantCulture); //Minimum value
+            this.maxval = float.Parse(data[3], CultureInfo.InvariantCulture); //Maximum value
 
             this.minpos = Helper.parseV2(data[4]); //Slider position from this entity's position
             this.maxpos = Helper.parseV2(data[5]);

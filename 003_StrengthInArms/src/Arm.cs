@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using RenvoLix;
@@ -125,7 +126,7 @@ namespace Strength_In_Arms
 
             // EXTRA[0] is scaled down to a tiny depth offset that layers the arm just in front of
             // or behind the player.
-            this.sidedistance = 0.0001f * float.Parse(extra[0]);
+            this.sidedistance = 0.0001f * float.Parse(extra[0], CultureInfo.InvariantCulture);
 
             // Both arm segments use the same link prefab from EXTRA[1].
             this.lowerarm = subentities.addSubentity<Link>(int.Parse(extra[1]), this.position);

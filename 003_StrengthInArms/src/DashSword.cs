@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace Strength_In_Arms
@@ -27,7 +28,7 @@ namespace Strength_In_Arms
         	
             // EXTRA has to hold the damage as a float and then the attack animation id.
             string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
-            damage = float.Parse(extra[0]);
+            damage = float.Parse(extra[0], CultureInfo.InvariantCulture);
             idattack = extra[1];
 		}
         

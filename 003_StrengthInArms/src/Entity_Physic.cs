@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.Xna.Framework;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Dynamics;
@@ -105,7 +106,7 @@ namespace Strength_In_Arms
 			// The PHYSICS prefab fields are mass, origin, body type, and for polygons the shape
 			// data.
 			string[] s = PrefabManager.getPrefab(prefab, "PHYSICS");
-			float mass = float.Parse(s[0]);
+			float mass = float.Parse(s[0], CultureInfo.InvariantCulture);
 			Vector2 origin = Helper.parseV2(s[1]);
 			
 			// An unknown body type leaves body null, so the lines after the switch throw.

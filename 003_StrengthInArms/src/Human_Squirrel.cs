@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using FarseerGames.FarseerPhysics;
@@ -405,7 +406,7 @@ namespace Strength_In_Arms
         {
             string s3 = "EXTRA";
             string[] extra = PrefabManager.getPrefab(prefab, s3);
-            force = float.Parse(extra[0]);
+            force = float.Parse(extra[0], CultureInfo.InvariantCulture);
         }
 
         public override void activate(Input_Digital_State type)

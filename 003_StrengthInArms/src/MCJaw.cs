@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using FarseerGames.FarseerPhysics.Dynamics.Joints;
 using RenvoLix;
 using FarseerGames.FarseerPhysics.Factories;
+using System.Globalization;
 
 namespace Strength_In_Arms
 {
@@ -28,7 +29,7 @@ namespace Strength_In_Arms
 			join = Helper.parseV2(data[0]);
 
 			closeangle = 0;
-			openangle = float.Parse(data[1]);
+			openangle = float.Parse(data[1], CultureInfo.InvariantCulture);
 		}
 
 		public void attach(FarseerGames.FarseerPhysics.Dynamics.Body joinbody)

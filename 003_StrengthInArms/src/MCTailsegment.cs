@@ -7,6 +7,7 @@ using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Dynamics.Springs;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics.Dynamics.Joints;
+using System.Globalization;
 
 
 namespace Strength_In_Arms
@@ -39,7 +40,7 @@ namespace Strength_In_Arms
             // data[0] is not read here. data[1] is parsed as a vector and data[2] as the open
             // angle.
             jointo = Helper.parseV2(data[1]);
-            this.openangle = float.Parse(data[2]);
+            this.openangle = float.Parse(data[2], CultureInfo.InvariantCulture);
         }
 
         public void attach()
