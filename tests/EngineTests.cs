@@ -111,6 +111,13 @@ namespace Strength_In_Arms.Tests
             screen.userRemoved(new User(0, null));
             Assert.Single(cameras);
             Assert.Equal(new Vector2((int)window.X, (int)window.Y), cameras.First().getViewport().s_size);
+
+            // A spawn that can't be controlled (a text) still keeps each user's slot.
+            Screen still = new Screen();
+            still.spawnid = 9511;
+            still.userAdded(new User(0, new ScriptedInput()));
+            still.userAdded(new User(1, new ScriptedInput()));
+            still.sendInput(1, new InputState());
         }
     }
 }

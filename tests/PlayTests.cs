@@ -109,6 +109,15 @@ namespace Strength_In_Arms.Tests
             Assert.Equal(2, cameras.Count);
             Assert.Equal(cameras[0].getViewport().s_size, cameras[1].getViewport().s_size);
             Assert.Equal(level.getScreenWindowSize().X / 2, cameras[0].getViewport().s_size.X, 0);
+
+            // A third joins and the second leaves: the third moves into the second's slot, play
+            // goes on, and the next to join gets the free id.
+            harness.join();
+            harness.stepUntil(() => level.getAll(new List<Player>()).Count == 3);
+            GameHarness.users().get(1).disconnect();
+            harness.step(2);
+            harness.join();
+            Assert.Equal(new[] { 0, 1, 2 }, GameHarness.users().Select(u => u.id));
         }
     }
 }

@@ -107,7 +107,8 @@ namespace RenvoLix {
         }
 
         /// <summary>
-        /// Removes a user from the base class.
+        /// Removes a user from the base class. The screens drop its slot, so every later user's id
+        /// moves down one with its slot, and the ids stay 0 to count - 1 for the next to join.
         /// </summary>
         public static void removeUser(User user) {
             if (users.Contains(user)) {
@@ -115,6 +116,10 @@ namespace RenvoLix {
                 inputinactive.add(user.input);
                 foreach (Screen screen in screens) {
                     screen.userRemoved(user);
+                }
+                foreach (User other in users) {
+                    if (other.id > user.id)
+                        other.id--;
                 }
             }
         }

@@ -43,7 +43,8 @@ namespace RenvoLix
         }
 
         /// <summary>
-        /// Removes the slot, so later users' cameras move down one slot as their controllers do.
+        /// Removes the slot, so later users' cameras move down one slot as their controllers do,
+        /// and a tracking camera follows its controller there.
         /// </summary>
         public void remove(int id)
         {
@@ -52,6 +53,9 @@ namespace RenvoLix
                 if (cameras[id] != null)
                     cameras[id].delete();
                 cameras.RemoveAt(id);
+                foreach (Camera camera in cameras)
+                    if (camera is Camera_Tracking && (camera as Camera_Tracking).idtrack > id)
+                        (camera as Camera_Tracking).idtrack--;
                 resizeCameras();
             }
         }

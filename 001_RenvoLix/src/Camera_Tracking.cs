@@ -11,7 +11,7 @@ namespace RenvoLix
     public class Camera_Tracking : Camera
     {
         const float CAMERASPEED = 100;
-        int idtrack;
+        internal int idtrack;
 
         public Camera_Tracking(Screen screen, int width, int height, CameraManager manager) : base(screen, width, height, manager)
         {

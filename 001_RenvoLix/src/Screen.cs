@@ -77,8 +77,8 @@ namespace RenvoLix
         public virtual bool allowNewUser(User user) { return true; }
         public virtual void userAdded(User user)
         {
-            // controllers is indexed by user id. With spawnid 0, a null keeps the slot; otherwise
-            // possess fills it.
+            // controllers is indexed by user id. With spawnid 0, or a spawn that can't be
+            // controlled, a null keeps the slot; otherwise possess fills it.
             if (spawnid == 0)
                 controllers.Add(null); //no player
             else
@@ -86,6 +86,8 @@ namespace RenvoLix
                 Entity spawned = this.addEntity<Entity>(spawnid, spawnpoint);
                 if (spawned is IEcControlled)
                     this.possess((spawned as IEcControlled).getControl(), user);
+                else
+                    controllers.Add(null);
             }
 
             // Each user gets a camera covering the whole window, registered under the user's id.

@@ -95,8 +95,8 @@ namespace Strength_In_Arms
 		//Inherited
 		public override void userAdded (User user)
 		{
-			// With an EMPTY spawn prefab, the user gets a null controller slot but still gets a
-			// camera.
+			// With an EMPTY spawn prefab, or a spawn that can't be controlled, the user gets a null
+			// controller slot but still gets a camera.
 			if (spawnid == (int)Prefab_Index.EMPTY)
 			{
 				controllers.Add(null);
@@ -107,6 +107,10 @@ namespace Strength_In_Arms
 				if(spawnee is IEcControlled)
 				{
 					possess((spawnee as IEcControlled).getControl(), user);
+				}
+				else
+				{
+					controllers.Add(null);
 				}
 			}
 			// The camera is sized from this screen's window, which subclasses may shrink, for
