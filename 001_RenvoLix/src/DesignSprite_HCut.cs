@@ -47,7 +47,7 @@ namespace RenvoLix
             Vector2 scaling = size / this.spritesize;
             
             //Determine direction in 2d space
-            Vector2 direction2d = new Vector2((float)Math.Cos(rotation), -(float)Math.Sin(rotation));
+            Vector2 direction2d = new Vector2((float)Math.Cos(rotation), (float)Math.Sin(rotation));
 
             //Determine number of additional pieces before cut-down
             int fullpieces = (int)Math.Floor(scaling.X / scaling.Y);

@@ -14,10 +14,10 @@ namespace RenvoLix {
         float mratio;
 
         public DesignSprite_VSlice(string[] data) : base(data) {
-            start = Texture2D.FromStream(Base.graphics.GraphicsDevice,
-                TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[5]));
-            end = Texture2D.FromStream(Base.graphics.GraphicsDevice,
-                TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[7]));
+            using (System.IO.Stream stream = TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[5]))
+                start = Texture2D.FromStream(Base.graphics.GraphicsDevice, stream);
+            using (System.IO.Stream stream = TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[7]))
+                end = Texture2D.FromStream(Base.graphics.GraphicsDevice, stream);
 
             float width;
             float middleheight;
@@ -67,14 +67,14 @@ namespace RenvoLix {
 
             // Draw sprite
 
-            position -= new Vector2(imagesize.Y * scaleratio.Y * origin.Y * -(float)Math.Sin(rotation), imagesize.Y * scaleratio.Y * origin.Y * -(float)Math.Cos(rotation));
+            position -= new Vector2(imagesize.Y * scaleratio.Y * origin.Y * (float)Math.Sin(rotation), imagesize.Y * scaleratio.Y * origin.Y * -(float)Math.Cos(rotation));
 
             s.Draw(start, position, null, color, rotation,
                 new Vector2(origin.X, 1) * new Vector2(start.Width, start.Height),
                 new Vector2(scaleratio.X, Math.Min(scaleratio.X, scaleratio.Y)),
                 effects, distance);
 
-            position += new Vector2(start.Height * Math.Min(scaleratio.X, scaleratio.Y) * -(float)Math.Sin(rotation), 
+            position += new Vector2(start.Height * Math.Min(scaleratio.X, scaleratio.Y) * (float)Math.Sin(rotation), 
                 start.Height * Math.Min(scaleratio.X, scaleratio.Y) * -(float)Math.Cos(rotation)); 
 
             for (int i = 0; i < hslices; i++) {
@@ -84,7 +84,7 @@ namespace RenvoLix {
                     effects, distance);
 
                 position += new Vector2(
-                    sprite.Height * (sheight / hslices) * -(float)Math.Sin(rotation), 
+                    sprite.Height * (sheight / hslices) * (float)Math.Sin(rotation), 
                     sprite.Height * (sheight / hslices) * -(float)Math.Cos(rotation));
             }
 

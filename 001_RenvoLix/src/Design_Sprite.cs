@@ -27,13 +27,15 @@ namespace RenvoLix
         {
             if (!data[2].Equals(""))
             {
-                spriteleft = Texture2D.FromStream(Base.graphics.GraphicsDevice, TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[2]));
+                using (System.IO.Stream stream = TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[2]))
+                    spriteleft = Texture2D.FromStream(Base.graphics.GraphicsDevice, stream);
                 spritesize = new Vector2(spriteleft.Width, spriteleft.Height);
             }
 
             if (!data[3].Equals(""))
             {
-                spriteright = Texture2D.FromStream(Base.graphics.GraphicsDevice, TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[3]));
+                using (System.IO.Stream stream = TitleContainer.OpenStream(SpriteManager.getSpriteDirectory() + data[3]))
+                    spriteright = Texture2D.FromStream(Base.graphics.GraphicsDevice, stream);
                 spritesize = new Vector2(spriteright.Width, spriteright.Height);
             }
         }

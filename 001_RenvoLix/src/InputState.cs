@@ -99,7 +99,10 @@ namespace RenvoLix
                 this.pointupdated = true;
             }
             else
+            {
                 P1 = this.viewport.cameraToWindow(this.viewport.worldToCamera(point, distance));
+                this.pointupdated = true;
+            }
         }
 
         public Vector2 getPoint()

@@ -181,12 +181,10 @@ namespace RenvoLix
             // the gap. Frames longer than 200 ms overshoot.
             indexgrad += (index - indexgrad) * ms / MENUSPEED;
 
-            rows[index].update(ms);
-
-            // Folds the eased position into the 0..rows.Count range so row offsets stay within one
-            // cycle.
+            // Folds the eased position into the -1..rows.Count range, as MenuRow does, so row
+            // offsets stay within one cycle and a row reached by wrapping eases in from either end.
             float diff = indexgrad;
-            while (diff < 0)
+            while (diff < -1)
                 diff += rows.Count;
             while (diff > rows.Count)
                 diff -= rows.Count;

@@ -22,7 +22,7 @@ namespace RenvoLix
             DirectoryInfo albumdirectory = Directory.CreateDirectory(getMusicDirectory());
             foreach (FileInfo file in albumdirectory.GetFiles("*.mar", SearchOption.AllDirectories))
             {
-                StreamReader reader = new StreamReader(file.FullName);
+                using StreamReader reader = new StreamReader(file.FullName);
                 while (!reader.EndOfStream)
                 {
                     string line = getFullLine(reader);

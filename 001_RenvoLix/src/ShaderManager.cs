@@ -15,7 +15,7 @@ namespace RenvoLix {
             DirectoryInfo directoryInfo = Directory.CreateDirectory(getShaderDirectory());
             FileInfo[] earfiles = directoryInfo.GetFiles("*.ear", SearchOption.AllDirectories);
             foreach (FileInfo file in earfiles) {
-                StreamReader textReader = new StreamReader(file.FullName);
+                using StreamReader textReader = new StreamReader(file.FullName);
                 while (!textReader.EndOfStream) {
                     string line = getFullLine(textReader);
                     if (line != null) {

@@ -29,7 +29,7 @@ namespace RenvoLix
             DirectoryInfo directory=Directory.CreateDirectory(getSpriteDirectory());
             foreach (FileInfo file in directory.GetFiles("*.var", SearchOption.AllDirectories))
             {
-                StreamReader reader = new StreamReader(file.FullName);
+                using StreamReader reader = new StreamReader(file.FullName);
                 
                 while (!reader.EndOfStream)
                 {

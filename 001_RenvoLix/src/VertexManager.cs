@@ -23,7 +23,7 @@ namespace RenvoLix
             DirectoryInfo dinfo = Directory.CreateDirectory(getVertexDirectory());
             foreach (FileInfo vertex in dinfo.GetFiles("*.par", SearchOption.AllDirectories))
             {
-                StreamReader read = new StreamReader(vertex.FullName);
+                using StreamReader read = new StreamReader(vertex.FullName);
                 while (!read.EndOfStream)
                 {
                     String full = getFullLine(read);

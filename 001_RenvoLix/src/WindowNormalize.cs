@@ -33,7 +33,7 @@ namespace RenvoLix
         /// </summary>
         public static Vector2 normalizeWindowSize(Vector2 size)
         {
-            return size * Helper.scaleToFit(Base.getWindowSize(), new Vector2(100, 100)); ;
+            return size / Helper.scaleToFit(new Vector2(100, 100), Base.getWindowSize()); ;
         }
 
         public static Vector2 unnormalizeWindowSize(Vector2 size)
