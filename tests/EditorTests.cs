@@ -79,6 +79,10 @@ namespace Strength_In_Arms.Tests
             // Secondary erases a cell.
             click(pad, editor, new Vector2(1600, -100), Input_Digital.Secondary);
             Assert.False(platforms(level).ContainsKey(new Vector2(1600, -100)));
+
+            // Primary on a filled cell empties it; held down, it acts once.
+            click(pad, editor, new Vector2(1500, 0), Input_Digital.Primary);
+            Assert.False(platforms(level).ContainsKey(new Vector2(1500, 0)));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using RenvoLix;
 using Xunit;
 
@@ -77,6 +78,32 @@ namespace Strength_In_Arms.Tests
             player(level).lives = 0;
             player(level).position = new Vector2(hero.position.X, level.bounds.Y);
             harness.stepUntil(() => GameHarness.top() is ScreenMenu_Defeat);
+        }
+
+        [Fact]
+        public void LevelWithNoAmbientShaderIsStillDrawn()
+        {
+            ProfileManager.setPrimary(ProfileManager.create("PLAIN"));
+            ScreenState_Level state = (ScreenState_Level)LevelManager.loadLevelState("Base/Levels/W1L1.slv");
+            state.ideffect = -1;
+            ScreenGame_Level level = (ScreenGame_Level)LevelManager.loadFromState(state);
+            harness.start(level);
+            harness.step(30);
+
+            // Drawn on its own over black, the level shows its play area below the HUD.
+            GraphicsDevice device = harness.game.GraphicsDevice;
+            Vector2 window = Base.getWindowSize();
+            using (RenderTarget2D target = new RenderTarget2D(device, (int)window.X, (int)window.Y))
+            using (SpriteBatch batch = new SpriteBatch(device))
+            {
+                device.SetRenderTarget(target);
+                device.Clear(Color.Black);
+                level.drawSelf(batch);
+                device.SetRenderTarget(null);
+                Color[] pixels = new Color[target.Width * target.Height];
+                target.GetData(pixels);
+                Assert.Contains(pixels.Skip((int)level.getScreenWindowPosition().Y * target.Width), p => p != Color.Black);
+            }
         }
 
         [Fact]

@@ -98,6 +98,27 @@ namespace Strength_In_Arms.Tests
         }
 
         [Fact]
+        public void HoverstickStopsTheFallWithoutLiftingThePlayer()
+        {
+            ScriptedInput pad;
+            Player hero;
+            ScreenGame_Level level = play("Base/Levels/W1L1.slv", out pad, out hero);
+            hero.giveItem(6930);
+            hero.position -= new Vector2(0, 600);
+            harness.step(20);
+            float fall = hero.body.LinearVelocity.Y;
+            Assert.True(fall > 0);
+
+            pad.hold(Input_Digital.Mod1);
+            for (int i = 0; i < 5; i++)
+            {
+                harness.step();
+                Assert.InRange(hero.body.LinearVelocity.Y, 0, fall / 2);
+            }
+            pad.release(Input_Digital.Mod1);
+        }
+
+        [Fact]
         public void BossDeathWinsTheLevelAndOpensTheEnding()
         {
             ScriptedInput pad;

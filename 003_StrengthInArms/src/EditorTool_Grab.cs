@@ -77,10 +77,11 @@ namespace Strength_In_Arms
             {
                 if (selected == null)    //grab
                 {
-                    // A miss leaves this null, but the claw still shows "Closed". The next press
-                    // then tries to grab again rather than drop.
+                    // A miss leaves this null and the claw open. The next press then tries to grab
+                    // again rather than drop.
                     selected = screen.getSinglePoint<IEditable>(ray, SELECTEDDIST, new List<IEditable>());
-                    animation.play("Closed");
+                    if (selected != null)
+                        animation.play("Closed");
                 }
                 else //drop
                 {

@@ -150,11 +150,11 @@ namespace Strength_In_Arms
                 List<Platform> result4 = this.screen.getAllPoint<Platform>(this.position + new Vector2(SNAPGRIDX, 0f), SNAPGRIDX/3f, new List<Platform>());
                 List<Platform> result5 = this.screen.getAllPoint<Platform>(this.position + new Vector2(0f, SNAPGRIDY), SNAPGRIDX/3f, new List<Platform>());
 
-				// The new tile is placed first so the re-placed neighbours below detect it in
-				// their masks.
-				this.placePiece(this.position);
                 if (result1.Count == 0)
                 {
+					// The new tile is placed first so the re-placed neighbours below detect it in
+					// their masks.
+					this.placePiece(this.position);
                     if (result2.Count > 0)
                     {
 						// The replacement goes in before the old tile is killed. If kill takes

@@ -36,8 +36,9 @@ namespace Strength_In_Arms
         if (player != null)
         {
           float s = Vector2.Dot(player.body.LinearVelocity, Vector2.UnitY);
-          float force = Math.Max(0, s) * FORCE;
-          player.body.LinearVelocity -= new Vector2(0, force) * ms;
+          // The brake takes at most the whole fall, so a long frame stops it but never turns it up.
+          float force = Math.Max(0, s) * Math.Min(1, FORCE * ms);
+          player.body.LinearVelocity -= new Vector2(0, force);
         }
       }
       return base.update(ms);

@@ -129,7 +129,7 @@ namespace Strength_In_Arms
             
             if (direction != null)
             {
-                ((Vector2)direction).Normalize();
+                direction = Vector2.Normalize((Vector2)direction);
                 state.setAnalogState(Input_Analog.PrimaryX, ((Vector2)direction).X);
                 state.setAnalogState(Input_Analog.PrimaryY, ((Vector2)direction).Y);
             }

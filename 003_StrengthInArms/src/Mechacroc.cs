@@ -139,6 +139,8 @@ namespace Strength_In_Arms
 
       if(health <= 0)
       {
+        // The cannon stops reloading once the boss is dead.
+        timer.stop((int) Timers.RocketReload);
         timer.start((int) Timers.Death);
         timer.start((int) Timers.ExplosionChain);
         timer.start((int) Timers.Detatch);

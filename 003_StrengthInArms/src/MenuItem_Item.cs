@@ -46,9 +46,14 @@ namespace Strength_In_Arms
             visual = addComponent(new Ec_Visual(screen, prefab, this));
 
             string[] ani = PrefabManager.getPrefab(prefab, "ANIMATION");
-            // The animation is created only when the prefab has an ANIMATION section.
+            // The animation is created only when the prefab has an ANIMATION section, and the
+            // visual, if any, follows it.
             if (ani != null)
-            addComponent(new Ec_Animation(screen, prefab, null));
+            {
+                Ec_Animation animation = addComponent(new Ec_Animation(screen, prefab, null));
+                if (visual != null)
+                    visual.syncAnimation(animation);
+            }
 
             string[] edi = PrefabManager.getPrefab(prefab, "EDITOR");
             // The menu label comes from the first EDITOR field. The EDITOR section must exist.
@@ -60,7 +65,8 @@ namespace Strength_In_Arms
         /// </summary>
         public override void show()
         {
-            visual.show();
+            if (visual != null)
+                visual.show();
         }
 
         /// <summary>
@@ -68,7 +74,8 @@ namespace Strength_In_Arms
         /// </summary>
         public override void hide()
         {
-            visual.hide();
+            if (visual != null)
+                visual.hide();
         }
     }
 }

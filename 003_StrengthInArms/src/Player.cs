@@ -541,7 +541,7 @@ namespace Strength_In_Arms
                 {
                     item.position = (position + v[2]);
                     item.rotation = Helper.vector2ToAngle(v[3] - v[2])+(float)Math.PI/2;
-                    item.distance = distance-0.0001f;
+                    item.distance = distance-0.0001f*Helper.flipfactor(direction);
                 }
             }
 

@@ -289,7 +289,7 @@ namespace Strength_In_Arms
 					
 					// The light map is bound to texture slot 1 for the ambient shader.
 					s.GraphicsDevice.Textures[1] = tracker.getLightMap();
-					// Without an ambient effect the tracker is never drawn here.
+					// Without an ambient effect the tracker is drawn as it is.
 					if(ambientfx != null)
 					{
 						ambientfx.Parameters["value"].SetValue(shaderlevel);
@@ -299,6 +299,10 @@ namespace Strength_In_Arms
 							pass.Apply();
 							tracker.drawSelf(s);
 						}
+					}
+					else
+					{
+						tracker.drawSelf(s);
 					}
 					
 					s.End();
