@@ -3,7 +3,6 @@ using System.Linq;
 
 using System.Reflection;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace RenvoLix {
@@ -26,14 +25,7 @@ namespace RenvoLix {
         public static ScreenState loadCustomLevelState(string filename) {
             using Stream stream = File.Open(getCustomLevelDirectory() + filename, FileMode.Open);
 
-            BinaryFormatter formatter = SaveFormatter.create();
-            ScreenState state;
-            try {
-                state = formatter.Deserialize(stream) as ScreenState;
-            }
-            catch (SerializationException) {
-                state = null;
-            }
+            ScreenState state = SaveFormatter.read(stream) as ScreenState;
             stream.Close();
 
             return state; 

@@ -26,6 +26,21 @@ namespace RenvoLix
         }
 
         /// <summary>
+        /// Reads one save from the stream; a stream that holds no save it can read gives null.
+        /// </summary>
+        public static object read(System.IO.Stream stream)
+        {
+            try
+            {
+                return create().Deserialize(stream);
+            }
+            catch (SerializationException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Lets through the engine's, the game's and MonoGame's own types, and the framework's
         /// primitives, strings, objects, arrays and the generic lists and dictionaries that hold
         /// them; any other type named in a file is refused.

@@ -44,16 +44,7 @@ namespace Strength_In_Arms
         private static SIAProfile load(String file)
         {
             using System.IO.Stream stream = System.IO.File.Open(file, System.IO.FileMode.OpenOrCreate);
-            BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
-            SIAProfile n;
-            try
-            {
-                n = bformatter.Deserialize(stream) as SIAProfile;
-            }
-            catch (System.Runtime.Serialization.SerializationException)
-            {
-                n = null;
-            }
+            SIAProfile n = RenvoLix.SaveFormatter.read(stream) as SIAProfile;
             stream.Close();
             return n;
         }

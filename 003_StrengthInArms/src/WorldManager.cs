@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using RenvoLix;
 
@@ -32,17 +31,8 @@ namespace Strength_In_Arms
     private static ScreenState loadOverworld(String filename)
     {
       using Stream stream = File.Open(filename, FileMode.Open);
-      BinaryFormatter formatter = SaveFormatter.create();
 
-      ScreenState state;
-      try
-      {
-        state = formatter.Deserialize(stream) as ScreenState;
-      }
-      catch (SerializationException)
-      {
-        state = null;
-      }
+      ScreenState state = SaveFormatter.read(stream) as ScreenState;
       stream.Close();
       return state;
     }
