@@ -62,7 +62,7 @@ namespace RenvoLix
             }
 
             Rectangle framerect = new Rectangle((int)((cell % (int)frames.X) * framesize.X), (int)((cell / (int)frames.X) * framesize.Y), (int)framesize.X, (int)framesize.Y);
-            s.Draw(sprite, position, (Rectangle?)framerect, color, rotation, origin * framesize, size / framesize, mirror, distance);
+            s.Draw(sprite, position, framerect, color, rotation, origin * framesize, size / framesize, mirror, distance);
         }
     }
 }

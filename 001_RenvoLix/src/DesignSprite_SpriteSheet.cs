@@ -48,14 +48,14 @@ namespace RenvoLix
             return new Visual_Sprite(entity.screen, entity.id, entity, this);
         }
 
-        public override void draw(SpriteBatch s, String subimage, Vector2 position, Vector2 size, Vector2 origin, float rotation, float distance, RenvoLix.Direction direction, Color color)
+        public override void draw(SpriteBatch s, String subimage, Vector2 position, Vector2 size, Vector2 origin, float rotation, float distance, Direction direction, Color color)
         {
             Texture2D sprite = null;
             SpriteEffects mirror = SpriteEffects.None;
 
             // A missing sheet for the facing is replaced by the other sheet flipped. For other
             // directions, sprite stays null.
-            if (direction == RenvoLix.Direction.Left)
+            if (direction == Direction.Left)
             {
                 sprite = spriteleft;
                 if (sprite == null)
@@ -64,7 +64,7 @@ namespace RenvoLix
                     mirror = SpriteEffects.FlipHorizontally;
                 }
             }
-            if (direction == RenvoLix.Direction.Right)
+            if (direction == Direction.Right)
             {
                 sprite = spriteright;
                 if (sprite == null)
@@ -85,7 +85,7 @@ namespace RenvoLix
             Rectangle framerect = new Rectangle((int)(Math.Floor(cell % frames.X) * framesize.X), (int)(Math.Floor(cell / frames.X) * framesize.Y), (int)framesize.X, (int)framesize.Y);
             // origin is a fraction of the frame. Scale maps the frame to size, and distance is the
             // layer depth.
-            s.Draw(sprite, position, (Rectangle?)framerect, color, rotation, origin * framesize, size / framesize, mirror, distance);
+            s.Draw(sprite, position, framerect, color, rotation, origin * framesize, size / framesize, mirror, distance);
         }
     }
 }

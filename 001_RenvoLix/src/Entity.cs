@@ -173,7 +173,7 @@ namespace RenvoLix
                     Console.WriteLine("Collision of type " + t + " found in " + GetType());
                 }
             }
-            components.Add((Ec)t);
+            components.Add(t);
             return t;
         }
 

@@ -83,10 +83,10 @@ namespace RenvoLix
         {
             base.owned(user);
             if (user.input.hasinputchar)
-                this.keyboardmode = InputBox.KeyboardMode.Real;
+                this.keyboardmode = KeyboardMode.Real;
             else
             {
-                this.keyboardmode = InputBox.KeyboardMode.Virtual;
+                this.keyboardmode = KeyboardMode.Virtual;
                 this.keyboard.show();
             }
             this.vistext.setText(this.text + "|");
@@ -121,19 +121,19 @@ namespace RenvoLix
                     if (input.getDigitalState(Input_Digital.Up) == Input_Digital_State.press)
                     {
                         // Scroll angles are in radians with up as -π/2.
-                        this.keyboard.scroll((float)Math.PI / -2);
+                        this.keyboard.scroll(-MathHelper.PiOver2);
                     }
                     if (input.getDigitalState(Input_Digital.Down) == Input_Digital_State.press)
                     {
-                        this.keyboard.scroll((float)Math.PI / 2);
+                        this.keyboard.scroll(MathHelper.PiOver2);
                     }
                     if (input.getDigitalState(Input_Digital.Left) == Input_Digital_State.press)
                     {
-                        this.keyboard.scroll((float)Math.PI);
+                        this.keyboard.scroll(MathHelper.Pi);
                     }
                     if (input.getDigitalState(Input_Digital.Right) == Input_Digital_State.press)
                     {
-                        this.keyboard.scroll((float)0);
+                        this.keyboard.scroll(0);
                     }
                 }
             }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
 
 namespace RenvoLix
 {
@@ -11,10 +13,10 @@ namespace RenvoLix
     {
         public string baseclass;
         public string name;
-        public Microsoft.Xna.Framework.Vector2 bounds;
-        public Microsoft.Xna.Framework.Vector2 mincamera;
-        public Microsoft.Xna.Framework.Vector2 maxcamera;
-        public Microsoft.Xna.Framework.Vector2 spawnpoint;
+        public Vector2 bounds;
+        public Vector2 mincamera;
+        public Vector2 maxcamera;
+        public Vector2 spawnpoint;
         public int spawnid;
         public EntityState[] entities;
         
@@ -34,7 +36,7 @@ namespace RenvoLix
             this.spawnpoint = screen.spawnpoint;
             this.spawnid = screen.spawnid;
 
-            System.Collections.Generic.List<EntityState> entitylist = new System.Collections.Generic.List<EntityState>();
+            List<EntityState> entitylist = new List<EntityState>();
             EntityState state;
             foreach (Entity entity in entities)
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace RenvoLix
@@ -9,7 +10,7 @@ namespace RenvoLix
         private bool active;
         private float volume;
         private int[] idlookup;
-        private BufferedList<Microsoft.Xna.Framework.Audio.SoundEffectInstance>[] sounds;
+        private BufferedList<SoundEffectInstance>[] sounds;
         public Vector2 position;
 
         /// <summary>
@@ -22,13 +23,13 @@ namespace RenvoLix
             this.volume = 0;
 
             List<int> idlookuplist = new List<int>();
-            List<BufferedList<Microsoft.Xna.Framework.Audio.SoundEffectInstance>> soundslist = new List<BufferedList<Microsoft.Xna.Framework.Audio.SoundEffectInstance>>();
+            List<BufferedList<SoundEffectInstance>> soundslist = new List<BufferedList<SoundEffectInstance>>();
 
             string[] datagroup = datastring.Split('|');
             foreach (string data in datagroup)
             {
                 idlookuplist.Add(int.Parse(data));
-                soundslist.Add(new BufferedList<Microsoft.Xna.Framework.Audio.SoundEffectInstance>());
+                soundslist.Add(new BufferedList<SoundEffectInstance>());
             }
 
             this.idlookup = idlookuplist.ToArray();
@@ -50,7 +51,7 @@ namespace RenvoLix
         /// </summary>
         public void play(int idsound)
         {
-            Microsoft.Xna.Framework.Audio.SoundEffectInstance soundeffect = SoundManager.getSound(this.idlookup[idsound]);
+            SoundEffectInstance soundeffect = SoundManager.getSound(this.idlookup[idsound]);
             soundeffect.Play();
             this.sounds[idsound].add(soundeffect);
         }
@@ -67,9 +68,9 @@ namespace RenvoLix
             this.volume = volume*SoundManager.volume;
 
             bool playing = false;
-            foreach (BufferedList<Microsoft.Xna.Framework.Audio.SoundEffectInstance> list in sounds)
+            foreach (BufferedList<SoundEffectInstance> list in sounds)
             {
-                foreach (Microsoft.Xna.Framework.Audio.SoundEffectInstance soundeffect in list)
+                foreach (SoundEffectInstance soundeffect in list)
                 {
                     if (soundeffect.IsDisposed)
                     {
@@ -77,12 +78,12 @@ namespace RenvoLix
                     }
                     else
                     {
-                        if (soundeffect.State == Microsoft.Xna.Framework.Audio.SoundState.Playing)
+                        if (soundeffect.State == SoundState.Playing)
                         {
                             playing = true;
                             soundeffect.Volume = this.volume;
                         }
-                        else if (soundeffect.State == Microsoft.Xna.Framework.Audio.SoundState.Stopped)
+                        else if (soundeffect.State == SoundState.Stopped)
                         {
                             list.remove(soundeffect);
                         }

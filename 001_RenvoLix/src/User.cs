@@ -6,7 +6,7 @@ namespace RenvoLix
         public int id;
         public Input input;
         public object userdata;
-        public Microsoft.Xna.Framework.Color color;
+        public Color color;
 
         public User(int id, Input input)
         {
@@ -15,12 +15,12 @@ namespace RenvoLix
             // Ids 0 to 5 get fixed, distinct colours; any other id keeps the default colour.
             switch (id)
             {
-                case 0: this.color = new Microsoft.Xna.Framework.Color(0,        0.5f, 0, 1); break;
-                case 1: this.color = new Microsoft.Xna.Framework.Color(0.33333334f, 0.5f, 0, 1); break;
-                case 2: this.color = new Microsoft.Xna.Framework.Color(0.6666667f, 0.5f, 0, 1); break;
-                case 3: this.color = new Microsoft.Xna.Framework.Color(0.16666667f, 0.5f, 0, 1); break;
-                case 4: this.color = new Microsoft.Xna.Framework.Color(0.5f, 0.5f, 0, 1); break;
-                case 5: this.color = new Microsoft.Xna.Framework.Color(0.8333333f, 0.5f, 0, 1); break;
+                case 0: this.color = new Color(0, 0.5f, 0, 1); break;
+                case 1: this.color = new Color(1f / 3, 0.5f, 0, 1); break;
+                case 2: this.color = new Color(2f / 3, 0.5f, 0, 1); break;
+                case 3: this.color = new Color(1f / 6, 0.5f, 0, 1); break;
+                case 4: this.color = new Color(0.5f, 0.5f, 0, 1); break;
+                case 5: this.color = new Color(5f / 6, 0.5f, 0, 1); break;
             }
         }
 

@@ -49,8 +49,8 @@ namespace RenvoLix
                 // The names are swapped: sizesin holds the cosine and sizecos the sine. Together
                 // they give the rotated box's axis-aligned extent, e.g. at 90 degrees width and
                 // height trade places.
-                float sizesin = (float)Math.Abs(Math.Cos((double)entity.rotation));
-                float sizecos = (float)Math.Abs(Math.Sin((double)entity.rotation));
+                float sizesin = (float)Math.Abs(Math.Cos(entity.rotation));
+                float sizecos = (float)Math.Abs(Math.Sin(entity.rotation));
 
                 Vector2 fullSize = new Vector2(sizesin * size.X + sizecos * size.Y, sizecos * size.X + sizesin * size.Y);
                 // Moves from the draw origin to the sprite centre, rotated with the entity, for
