@@ -152,10 +152,9 @@ namespace RenvoLix
             float oldframe = frame;
             // With speed 0.002 per ms, one cycle takes 500 ms.
             frame += animations[current].speed * ms;
-            float nframe = frame; float callback;
-            foreach (float curr in animations[current].callbacks)
+            float nframe = frame;
+            foreach (float callback in animations[current].callbacks)
             {
-                callback = curr;
                 // Fires only when frame crosses the mark, before wrapping, so a mark at 0 never
                 // fires. The id passed is the mark rounded down.
                 if ((oldframe < callback) && (nframe >= callback))

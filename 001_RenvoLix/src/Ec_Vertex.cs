@@ -37,17 +37,14 @@ namespace RenvoLix
         /// </summary>
         public Vector2[] getVertexes(string id, float frame, Direction direction, Vector2 offset, Vector2 size, float rotation)
         {
-            Vector2[] vertexesA = vertexsheet.getVertexFrame(id, frame, direction);
-            Vector2[] vertexesB = vertexsheet.getVertexFrame(id, frame, direction);
+            Vector2[] vertexes = vertexsheet.getVertexFrame(id, frame, direction);
 
             // The result has the same point count as the frame.
-            Vector2[] vertexesR = new Vector2[vertexesA.Length];
+            Vector2[] vertexesR = new Vector2[vertexes.Length];
 
             for (int i = 0; i < vertexesR.Length; i++)
             {
-                Vector2 x1 = Helper.rotate(vertexesA[i] * size, rotation) + offset;
-                Vector2 x2 = Helper.rotate(vertexesB[i] * size, rotation) + offset;
-                vertexesR[i] = x1;
+                vertexesR[i] = Helper.rotate(vertexes[i] * size, rotation) + offset;
             }
 
             return vertexesR;

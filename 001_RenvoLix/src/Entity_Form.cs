@@ -48,9 +48,7 @@ namespace RenvoLix {
         }
 
         public InputState syphonInput(ref InputState input) {
-            InputState output = new InputState();
-
-            return output;
+            return new InputState();
         }
 
         enum Sounds { Select }

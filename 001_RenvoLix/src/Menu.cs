@@ -233,8 +233,7 @@ namespace RenvoLix
         /// </summary>
         public InputState syphonInput(ref InputState input)
         {
-            InputState toret = new InputState();
-            return toret;
+            return new InputState();
         }
     }
 }

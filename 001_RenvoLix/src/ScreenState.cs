@@ -37,10 +37,9 @@ namespace RenvoLix
             this.spawnid = screen.spawnid;
 
             List<EntityState> entitylist = new List<EntityState>();
-            EntityState state;
             foreach (Entity entity in entities)
             {
-                state = entity.save();
+                EntityState state = entity.save();
                 // Entities whose save returns null are left out of the snapshot.
                 if (state != null)
                     entitylist.Add(state);

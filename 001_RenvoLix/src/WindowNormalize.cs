@@ -33,12 +33,12 @@ namespace RenvoLix
         /// </summary>
         public static Vector2 normalizeWindowSize(Vector2 size)
         {
-            return size / Helper.scaleToFit(new Vector2(100, 100), Base.getWindowSize()); ;
+            return size / Helper.scaleToFit(new Vector2(100, 100), Base.getWindowSize());
         }
 
         public static Vector2 unnormalizeWindowSize(Vector2 size)
         {
-            return size * Helper.scaleToFit(new Vector2(100, 100), Base.getWindowSize()); ;
+            return size * Helper.scaleToFit(new Vector2(100, 100), Base.getWindowSize());
         }
     }
 }
