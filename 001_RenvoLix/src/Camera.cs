@@ -72,10 +72,10 @@ namespace RenvoLix
         public Viewport getViewport()
         {
             Vector2 npcameraview = this.viewport.size / this.viewport.npcamzoom;
-            Vector2 pcameraview = this.viewport.size / this.viewport.fpcamzoom;
+            Vector2 fpcameraview = this.viewport.size / this.viewport.fpcamzoom;
             // Maps the near-plane position onto the far plane in proportion across the bounds. A
             // zero span gives NaN, which the next checks reset to 0.
-            this.viewport.fpposition = this.viewport.npposition / (this.screen.bounds - npcameraview) * (this.screen.bounds - pcameraview);
+            this.viewport.fpposition = this.viewport.npposition / (this.screen.bounds - npcameraview) * (this.screen.bounds - fpcameraview);
             if (float.NaN.Equals(this.viewport.fpposition.X))
                 this.viewport.fpposition.X = 0;
             if (float.NaN.Equals(this.viewport.fpposition.Y))

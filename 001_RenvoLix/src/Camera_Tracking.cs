@@ -31,10 +31,10 @@ namespace RenvoLix
         public override void update(long ms)
         {
             //Move zoom towards minimum scale
-            float currentzoom = Helper.scaleToFit(this.screen.mincamera, this.viewport.size);
+            float targetzoom = Helper.scaleToFit(this.screen.mincamera, this.viewport.size);
             // Zoom eases toward the fit for mincamera by ms/100 of the gap per update, but never
             // drops below the far-plane zoom.
-            this.viewport.npcamzoom = this.viewport.npcamzoom + (currentzoom - this.viewport.npcamzoom) * ms / CAMERASPEED;
+            this.viewport.npcamzoom = this.viewport.npcamzoom + (targetzoom - this.viewport.npcamzoom) * ms / CAMERASPEED;
             this.viewport.npcamzoom = Math.Max(this.viewport.npcamzoom, this.viewport.fpcamzoom);
             
             //Move position towards target

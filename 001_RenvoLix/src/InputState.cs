@@ -12,7 +12,7 @@ namespace RenvoLix
         float[] analog;
 
         public bool pointupdated = false;
-        Vector2 P1;
+        Vector2 pointer;
 
         Viewport viewport;
 
@@ -78,11 +78,11 @@ namespace RenvoLix
         /// </summary>
         public void setPoint(Vector2 point)
         {
-            if (P1 == point)
+            if (pointer == point)
                 this.pointupdated = false;
             else
             {
-                P1 = point;
+                pointer = point;
                 this.pointupdated = true;
             }
         }
@@ -95,29 +95,29 @@ namespace RenvoLix
         {
             if (distance >= 3)
             {
-                P1 = WindowNormalize.unnormalizeWindowPoint(point);
+                pointer = WindowNormalize.unnormalizeWindowPoint(point);
                 this.pointupdated = true;
             }
             else
             {
-                P1 = this.viewport.cameraToWindow(this.viewport.worldToCamera(point, distance));
+                pointer = this.viewport.cameraToWindow(this.viewport.worldToCamera(point, distance));
                 this.pointupdated = true;
             }
         }
 
         public Vector2 getPoint()
         {
-            return P1;
+            return pointer;
         }
 
         public Vector2 getPoint(float distance)
         {
             if (distance >= 3)
             {
-                return WindowNormalize.normalizeWindowPoint(P1);
+                return WindowNormalize.normalizeWindowPoint(pointer);
             }
             else
-                return this.viewport.cameraToWorld(this.viewport.windowToCamera(P1), distance);
+                return this.viewport.cameraToWorld(this.viewport.windowToCamera(pointer), distance);
         }
     }
 }

@@ -74,10 +74,10 @@ namespace RenvoLix
                 prefab = idkeylong;
             }
             // The key is placed once its size is known, since its offset is scaled by that size.
-            KeyboardKey ek = subentities.addSubentity<KeyboardKey>(prefab, this.position);
-            ek.position = this.position + position * ek.size;
+            KeyboardKey key = subentities.addSubentity<KeyboardKey>(prefab, this.position);
+            key.position = this.position + position * key.size;
 
-            ek.setText(text);
+            key.setText(text);
         }
 
         /// <summary>

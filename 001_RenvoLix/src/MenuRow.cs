@@ -99,12 +99,12 @@ namespace RenvoLix
             }
             for(int i = 0; i < this.elements.Count;i++)
             {
-                float b = i - indexgauge;
-                this.elements[i].position = this.position + new Vector2(this.size.X * b, 0);
+                float xcurr = i - indexgauge;
+                this.elements[i].position = this.position + new Vector2(this.size.X * xcurr, 0);
 
                 // Elements shrink linearly with distance from the centre and reach zero at
                 // 1/falloff slots away.
-                this.elements[i].size = this.size * (float)Math.Max(0,1.0f - Math.Abs(b * falloff));
+                this.elements[i].size = this.size * (float)Math.Max(0,1.0f - Math.Abs(xcurr * falloff));
             }
         }
     }

@@ -15,7 +15,7 @@ namespace RenvoLix
     /// </summary>
     public class Screen : IController
     {
-        public double entitytime, camerattime, soundttime, drawtime;
+        public double entitytime, cameratime, soundtime, drawtime;
         public String baseclass, name;
         public Vector2 bounds, mincamera, maxcamera;
         public Vector2 spawnpoint;
@@ -316,20 +316,20 @@ namespace RenvoLix
 
         public virtual void update(long ms)
         {
-            Stopwatch stopwatch = Stopwatch.StartNew();
+            Stopwatch entitywatch = Stopwatch.StartNew();
             foreach (Entity entity in entities)
                 if (entity.update(ms))
                 {
                     entity.delete();
                     entities.remove(entity);
                 }
-            entitytime = stopwatch.Elapsed.TotalMilliseconds;
+            entitytime = entitywatch.Elapsed.TotalMilliseconds;
 
-            Stopwatch stopwatch2 = Stopwatch.StartNew();
+            Stopwatch camerawatch = Stopwatch.StartNew();
             cameramanager.update(ms);
-            camerattime = stopwatch2.Elapsed.TotalMilliseconds;
+            cameratime = camerawatch.Elapsed.TotalMilliseconds;
 
-            Stopwatch stopwatch3 = Stopwatch.StartNew();
+            Stopwatch soundwatch = Stopwatch.StartNew();
             foreach (SoundList sound in sounds)
             {
                 // Normalized camera distance up to 1 plays at full volume, 1.5 at half, and 2 or
@@ -338,16 +338,16 @@ namespace RenvoLix
                 if (sound.updateVolume(volume))
                     sounds.remove(sound);
             }
-            soundttime = stopwatch3.Elapsed.TotalMilliseconds;
+            soundtime = soundwatch.Elapsed.TotalMilliseconds;
         }
 
         public virtual void draw(SpriteBatch s)
         {
-            Stopwatch stopwatch2 = Stopwatch.StartNew();
+            Stopwatch drawwatch = Stopwatch.StartNew();
             foreach (Camera camera in cameramanager)
                 if (camera != null)
                     camera.draw(s, visuals);
-            drawtime = stopwatch2.Elapsed.TotalMilliseconds;
+            drawtime = drawwatch.Elapsed.TotalMilliseconds;
         }
 
         public virtual void drawSelf(SpriteBatch s)

@@ -138,7 +138,7 @@ namespace RenvoLix
                         this.controlled.disconnect();
                     }
                 }
-                else //Input.PointMode.Controller
+                else //Input.PointMode.Scroll
                 {
                     if (input.getDigitalState(Input_Digital.Left) == Input_Digital_State.down)
                     {

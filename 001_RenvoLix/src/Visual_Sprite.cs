@@ -28,39 +28,38 @@ namespace RenvoLix
 
             if (shoulddraw && s_size.X > 0 && s_size.Y > 0)
             {
-                Vector2 s_position2 = Vector2.Zero;
+                Vector2 position = Vector2.Zero;
                 Vector2 size = Vector2.Zero;
 
                 // Distance 3 or more draws in window space, offset by s_position; nearer entities
                 // go through the camera projection at their depth.
                 if (entity.distance >= 3)
                 {
-                    s_position2 = WindowNormalize.unnormalizeWindowPoint(entity.position) - s_position;
+                    position = WindowNormalize.unnormalizeWindowPoint(entity.position) - s_position;
                     size = WindowNormalize.unnormalizeWindowSize(s_size) * resize;
                 }
                 else
                 {
-                    s_position2 = viewport.worldToCamera(entity.position, entity.distance);
+                    position = viewport.worldToCamera(entity.position, entity.distance);
                     size = viewport.getDrawSize(entity.distance) * s_size * resize;
                 }
 
                 float thickness = entity.distance / 4;
 
-                // The names are swapped: sizesin holds the cosine and sizecos the sine. Together
-                // they give the rotated box's axis-aligned extent, e.g. at 90 degrees width and
-                // height trade places.
-                float sizesin = (float)Math.Abs(Math.Cos(entity.rotation));
-                float sizecos = (float)Math.Abs(Math.Sin(entity.rotation));
+                // The cosine and sine give the rotated box's axis-aligned extent, e.g. at 90
+                // degrees width and height trade places.
+                float cos = (float)Math.Abs(Math.Cos(entity.rotation));
+                float sin = (float)Math.Abs(Math.Sin(entity.rotation));
 
-                Vector2 fullSize = new Vector2(sizesin * size.X + sizecos * size.Y, sizecos * size.X + sizesin * size.Y);
+                Vector2 fullSize = new Vector2(cos * size.X + sin * size.Y, sin * size.X + cos * size.Y);
                 // Moves from the draw origin to the sprite centre, rotated with the entity, for
                 // the visibility test.
-                Vector2 fullPos = s_position2 + Helper.rotate((new Vector2(0.5f, 0.5f) - origin) * size, entity.rotation);
+                Vector2 fullPos = position + Helper.rotate((new Vector2(0.5f, 0.5f) - origin) * size, entity.rotation);
                 RectangleF sRectangle = new RectangleF(fullPos, fullSize);
 
                 if (viewport.inView(sRectangle))
                 {
-                    design.draw(s, subimage, s_position2, size, origin, entity.rotation, thickness, entity.direction, color);
+                    design.draw(s, subimage, position, size, origin, entity.rotation, thickness, entity.direction, color);
                 }
             }
         }

@@ -51,9 +51,9 @@ namespace RenvoLix {
 
                 Vector2 screenorigin = position + Helper.rotate((new Vector2(0.5f, 0.5f) - origin) * size, entity.rotation);
 
-                RectangleF hurdlebounds = new RectangleF(screenorigin, screenarea);
+                RectangleF bounds = new RectangleF(screenorigin, screenarea);
 
-                if (viewport.inView(hurdlebounds)) {
+                if (viewport.inView(bounds)) {
                     Texture2D texture = videoplayer.GetTexture();
                     SpriteEffects effects = SpriteEffects.None;
                     

@@ -12,19 +12,19 @@ namespace RenvoLix
         public static Vector2 normalizeWindowPoint(Vector2 point)
         {
             Vector2 wsize = Base.getWindowSize();
-            Vector2 shift = new Vector2(100, 100);
+            Vector2 square = new Vector2(100, 100);
             // Letterbox offset: for an 800x600 window the scale is 6, the square spans 600x600, so
             // the offset is (100,0).
-            Vector2 shiftnormal = (wsize - (Helper.scaleToFit(shift, wsize) * shift)) / 2.0f;
-            return (point - shiftnormal) / Helper.scaleToFit(shift, wsize);
+            Vector2 offset = (wsize - (Helper.scaleToFit(square, wsize) * square)) / 2.0f;
+            return (point - offset) / Helper.scaleToFit(square, wsize);
         }
 
         public static Vector2 unnormalizeWindowPoint(Vector2 point)
         {
             Vector2 wsize = Base.getWindowSize();
-            Vector2 shift = new Vector2(100, 100);
-            Vector2 shiftnormal = (wsize - (Helper.scaleToFit(shift, wsize) * shift)) / 2.0f;
-            return (point * Helper.scaleToFit(shift, wsize)) + shiftnormal;
+            Vector2 square = new Vector2(100, 100);
+            Vector2 offset = (wsize - (Helper.scaleToFit(square, wsize) * square)) / 2.0f;
+            return (point * Helper.scaleToFit(square, wsize)) + offset;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Strength_In_Arms
 		{
 			// Shows per-system times taken from the target each frame; setFPSTarget has to be
 			// called before the first update.
-			visual.visual.subimage = "Entitiy: " + fpstarget.entitytime + "  Draw: " + fpstarget.drawtime + "  Sound: " + fpstarget.soundttime + "  Physics: " + fpstarget.physictime;
+			visual.visual.subimage = "Entitiy: " + fpstarget.entitytime + "  Draw: " + fpstarget.drawtime + "  Sound: " + fpstarget.soundtime + "  Physics: " + fpstarget.physictime;
 
 			return base.update(ms);
 		}
