@@ -38,7 +38,7 @@ namespace RenvoLix
             this.viewport.npcamzoom = Math.Max(this.viewport.npcamzoom, this.viewport.fpcamzoom);
             
             //Move position towards target
-            this.viewport.npposition += (this.getPointOfInterest() - this.viewport.npposition) * (float)ms / CAMERASPEED;
+            this.viewport.npposition += (this.getPointOfInterest() - this.viewport.npposition) * ms / CAMERASPEED;
             this.viewport.limit(this.screen.bounds);
         }
     }

@@ -59,7 +59,7 @@ namespace RenvoLix
             float cutratio_opposite = cutdown * (1f - origin.X);
 
             // Moves back to the left edge of the strip according to the origin.
-            position -= direction2d * (float)sprite.Width * scaling.X * (origin.X - (1 - pos_complement) / 2);
+            position -= direction2d * sprite.Width * scaling.X * (origin.X - (1 - pos_complement) / 2);
 
             // The leading partial piece takes its pixels from the right end of the texture.
             s.Draw(sprite,
@@ -75,7 +75,7 @@ namespace RenvoLix
                               dir_complement,                 //Direction
                               distance);
 
-            position += direction2d * (float)sprite.Width * cutratio_origin * pos_complement;
+            position += direction2d * sprite.Width * cutratio_origin * pos_complement;
 
             for (int i = 0; i < fullpieces; i++)
             {
@@ -89,7 +89,7 @@ namespace RenvoLix
                     dir_complement,
                     distance);
 
-                position += direction2d * (float)sprite.Width * scaling.Y * pos_complement;
+                position += direction2d * sprite.Width * scaling.Y * pos_complement;
             }
 
             // The trailing partial piece takes its pixels from the left end, so the two ends

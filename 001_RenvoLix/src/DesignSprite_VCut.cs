@@ -60,7 +60,7 @@ namespace RenvoLix
             
             // Leading partial tile: the bottom rows of the texture, as many as the leftside
             // remainder covers.
-            s.Draw(texture, position, new Rectangle(0, texture.Height - Convert.ToInt32(Math.Ceiling(texture.Height * leftside / scale.X)), texture.Width, Convert.ToInt32(Math.Ceiling(texture.Height * leftside / scale.X))), color, rotation, new Vector2(origin.X, Convert.ToSingle((1 - flip) / 2)) * new Vector2(texture.Width, texture.Height), scale.X, effect, distance);
+            s.Draw(texture, position, new Rectangle(0, texture.Height - Convert.ToInt32(Math.Ceiling(texture.Height * leftside / scale.X)), texture.Width, Convert.ToInt32(Math.Ceiling(texture.Height * leftside / scale.X))), color, rotation, new Vector2(origin.X, (1 - flip) / 2) * new Vector2(texture.Width, texture.Height), scale.X, effect, distance);
             position += unitdir * texture.Height * leftside * flip;
 
             for (int i = 0; i < num; i++)

@@ -104,7 +104,7 @@ namespace RenvoLix
 
                 // Elements shrink linearly with distance from the centre and reach zero at
                 // 1/falloff slots away.
-                this.elements[i].size = this.size * (float)Math.Max(0,1.0f - Math.Abs(xcurr * falloff));
+                this.elements[i].size = this.size * Math.Max(0,1.0f - Math.Abs(xcurr * falloff));
             }
         }
     }
