@@ -29,7 +29,7 @@ namespace Pheremone_Engine
 			int y = (int)Math.Floor( (scent.position.Y + gridheightontwo) / cellsize );
 
 			// Scents outside the grid are dropped rather than clamped to an edge cell.
-			if ((x >= 0 && x < map.GetLength(0) && y >= 0 && y < map.GetLength(1)))
+			if (x >= 0 && x < map.GetLength(0) && y >= 0 && y < map.GetLength(1))
 			{
 				// A cell keeps only the strongest value per scent id, so duplicates never add up.
 				if (scent.value > map[x,y,scent.id])
