@@ -31,7 +31,7 @@ namespace RenvoLix
                         string[] data = line.Split(':');
                         // Each entry is "id:path". Duplicate ids make Dictionary.Add throw, and a
                         // ':' inside the path is lost.
-                        music.Add(int.Parse(data[0]), Base.content.Load<Song>(MusicManager.getMusicDirectory() + data[1]));
+                        music.Add(int.Parse(data[0]), Base.content.Load<Song>(getMusicDirectory() + data[1]));
                     }
                 }
                 reader.Close();
