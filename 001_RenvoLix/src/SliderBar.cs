@@ -65,10 +65,10 @@ namespace RenvoLix
             this.slider.position = Vector2.Lerp(this.minpos, this.maxpos, sliderpos);
         }
 
-        public void init(string message, float shaderlevel)
+        public void init(string message, float value)
         {
             this.message = message;
-            this.val = shaderlevel;
+            this.val = value;
         }
 
         public override Vector2 getNearestPoint(Vector2 point)
