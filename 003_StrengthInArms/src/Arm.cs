@@ -212,7 +212,7 @@ namespace Strength_In_Arms
             grab = new Grab();
             float best = float.MaxValue;
 
-            Vector2 aim = player.position + Vector2.Normalize(player.getAim()) * (float)Math.Min(player.getAim().Length(), REACH);
+            Vector2 aim = player.position + Vector2.Normalize(player.getAim()) * Math.Min(player.getAim().Length(), REACH);
 
             if (grabbable.canGrab())
             {
@@ -354,7 +354,7 @@ namespace Strength_In_Arms
             vertexes[2] = Vector2.Lerp(vertexes[2], this.lastgrab, this.overridegrad);
             
             vertexes[3] = Vector2.Lerp(vertexes[3],
-                vertexes[2] + new Vector2(this.lastgrab.Y - vertexes[0].Y, -(this.lastgrab.X - vertexes[0].X)) * (float)Helper.flipfactor(player.direction),
+                vertexes[2] + new Vector2(this.lastgrab.Y - vertexes[0].Y, -(this.lastgrab.X - vertexes[0].X)) * Helper.flipfactor(player.direction),
                 this.overridegrad);
 
             this.position = vertexes[2];

@@ -26,7 +26,7 @@ namespace Strength_In_Arms
         }
         public override void load(EntityState state)
         {
-            this.handle.load(((object[])state.extra)[0] as Vector2[]);
+            this.handle.load(state.extra[0] as Vector2[]);
             base.load(state);
         }
         public void handleCallback(int index, ref Vector2 point)

@@ -56,7 +56,7 @@ namespace Strength_In_Arms
             base.load(state);
             // Element 0 of extra is the level file name that save writes back. It may be null or
             // empty.
-            message = ((object[])state.extra)[0] as string;
+            message = state.extra[0] as string;
             if (message != null && !message.Equals(""))
             {
                 level = LevelManager.loadLevelState(message) as ScreenState_Level;

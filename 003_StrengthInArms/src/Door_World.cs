@@ -29,7 +29,7 @@ namespace Strength_In_Arms
         public override void load(EntityState state)
         {
             base.load(state);
-            this.message = (((object[])state.extra)[0] as String);
+            this.message = state.extra[0] as String;
             if (this.message != null && !this.message.Equals(""))
             {
                 this.world = LevelManager.loadLevelState(this.message) as ScreenState_World;

@@ -36,7 +36,7 @@ namespace Strength_In_Arms
         public EditorHandle(ScreenPhysic_Game screen, Entity parent, int prefab)
             : base(screen, parent, prefab)
         {
-            this.visual = (Ec_Visual)base.addComponent(new Ec_Visual(screen, prefab, this));
+            this.visual = base.addComponent(new Ec_Visual(screen, prefab, this));
             // Handles are hidden outside edit mode.
             if (!screen.editmode)
             {

@@ -56,7 +56,7 @@ namespace Strength_In_Arms
 				ids[i] = new List<int>();
 			}
 
-            visual = (Ec_Visual) base.addComponent(new Ec_Visual(screen, prefab, this));
+            visual = base.addComponent(new Ec_Visual(screen, prefab, this));
             
             string[] data = PrefabManager.getPrefab(prefab, "EXTRA");
             int packstart = int.Parse(data[0]);

@@ -112,7 +112,7 @@ namespace Strength_In_Arms
             // bases through the handle callbacks.
             base.load(state);
             // Element 0 of extra must be the Vector2[] that save writes.
-            Vector2[] data = ((object[])state.extra)[0] as Vector2[];
+            Vector2[] data = state.extra[0] as Vector2[];
             handle.load(data);
         }
 

@@ -19,7 +19,7 @@ namespace Strength_In_Arms
             this.category = CollisionCategory.Cat14;
             this.collideswith = CollisionCategory.None;
             this.animation = addComponent(new Ec_Animation(screen, prefab, null));
-            this.grabbable = addComponent(new Ec_Grabbable(this.screen as ScreenPhysic_Game, prefab, this));
+            this.grabbable = addComponent(new Ec_Grabbable(screen, prefab, this));
             this.visual = addComponent(new Ec_Visual(screen, prefab, this));
             this.visual.syncAnimation(this.animation);
             visual.visual.flux();

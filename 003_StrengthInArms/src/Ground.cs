@@ -38,7 +38,7 @@ namespace Strength_In_Arms
         public Ground(Screen screen, Entity parent, int prefab)
             : base(screen, parent, prefab)
         {
-            visual = addComponent(new Ec_Visual(screen, prefab, this)) as Ec_Visual;
+            visual = addComponent(new Ec_Visual(screen, prefab, this));
         }
         #endregion
 

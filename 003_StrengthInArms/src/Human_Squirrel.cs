@@ -15,7 +15,7 @@ namespace Strength_In_Arms
         const float ATTACKRANGE = 500;
         const float AIMDIST = 100;
         const float DEFENSE = 10;
-        const float THROWFORCE = (float)0.8;
+        const float THROWFORCE = 0.8f;
 
         int idprojectile;
         protected bool onground;
@@ -35,8 +35,7 @@ namespace Strength_In_Arms
             category = CollisionCategory.Cat6;
             // The turret collides with platforms (Cat3) and grenades (Cat5), and the grenade
             // handler uses that to explode on contact.
-            collideswith = ((CollisionCategory)(CollisionCategory.Cat3 |
-                                                CollisionCategory.Cat5));
+            collideswith = CollisionCategory.Cat3 | CollisionCategory.Cat5;
 
             foreach (Geom g in geoms)
             {
@@ -93,7 +92,7 @@ namespace Strength_In_Arms
                             // through target. x is vx² and y is vy², with x + y = 0.64.
                             float a = -rel.Y * .001f - THROWFORCE * THROWFORCE;
                             float E = .001f * .001f * rel.X * rel.X / 4;
-                            float d = (float)(rel.Y * rel.Y / (rel.X * rel.X) + 1);
+                            float d = rel.Y * rel.Y / (rel.X * rel.X) + 1;
                             // A negative discriminant means the target can't be reached at this
                             // speed, so nothing is thrown.
                             float c = a * a - 4 * d * E;
@@ -312,7 +311,7 @@ namespace Strength_In_Arms
             IsSensor = true;
 
             category = CollisionCategory.Cat5;
-            collideswith = (CollisionCategory)(CollisionCategory.Cat3 | CollisionCategory.Cat6);
+            collideswith = CollisionCategory.Cat3 | CollisionCategory.Cat6;
 
             foreach (Geom g in geoms)
             {

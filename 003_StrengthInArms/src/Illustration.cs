@@ -14,7 +14,7 @@ namespace Strength_In_Arms
         public Illustration(Screen screen, Entity parent, int prefab)
             : base(screen, parent, prefab)
         {
-			this.visual = (Ec_Visual)addComponent(new Ec_Visual(screen, prefab, this));
+			this.visual = addComponent(new Ec_Visual(screen, prefab, this));
         }
     }
 }

@@ -45,10 +45,10 @@ namespace Strength_In_Arms
                 geom.OnCollision += col;
             }
 
-            this.sound = (Ec_Sound)base.addComponent(new Ec_Sound(screen, prefab, this));
-            this.subentities = (Ec_Subentities)base.addComponent(new Ec_Subentities(screen, prefab, this));
-            this.timer = (Ec_Timer)base.addComponent(new Ec_Timer(screen, prefab, this));
-            this.visual = (Ec_Visual)base.addComponent(new Ec_Visual(screen, prefab, this));
+            this.sound = base.addComponent(new Ec_Sound(screen, prefab, this));
+            this.subentities = base.addComponent(new Ec_Subentities(screen, prefab, this));
+            this.timer = base.addComponent(new Ec_Timer(screen, prefab, this));
+            this.visual = base.addComponent(new Ec_Visual(screen, prefab, this));
 
             string[] data = PrefabManager.getPrefab(prefab, "EXTRA");
 

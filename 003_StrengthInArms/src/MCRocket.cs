@@ -37,10 +37,10 @@ namespace Strength_In_Arms
             {
                 geom.OnCollision += col;
             }
-            this.animation = (Ec_Animation)addComponent(new Ec_Animation(screen, prefab, null));
-            this.controlled = (EcControlled_AI)addComponent(new EcControlled_AI(screen, prefab, this, screen.hive));
-            this.light = (Ec_Light)addComponent(new Ec_Light(screen, prefab, this));
-            this.visual = (Ec_Visual)addComponent(new Ec_Visual(screen, prefab, this));
+            this.animation = addComponent(new Ec_Animation(screen, prefab, null));
+            this.controlled = addComponent(new EcControlled_AI(screen, prefab, this, screen.hive));
+            this.light = addComponent(new Ec_Light(screen, prefab, this));
+            this.visual = addComponent(new Ec_Visual(screen, prefab, this));
             this.light.syncAnimation(this.animation);
             this.visual.syncAnimation(this.animation);
 

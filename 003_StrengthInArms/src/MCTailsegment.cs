@@ -34,7 +34,7 @@ namespace Strength_In_Arms
             this.closeangle = 0f;
 
 
-            this.visual = (Ec_Visual)base.addComponent(new Ec_Visual(screen, prefab, this));
+            this.visual = base.addComponent(new Ec_Visual(screen, prefab, this));
 
             string[] data = PrefabManager.getPrefab(prefab, "EXTRA");
             // data[0] is not read here. data[1] is parsed as a vector and data[2] as the open

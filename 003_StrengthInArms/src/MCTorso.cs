@@ -35,8 +35,8 @@ namespace Strength_In_Arms
             this.category = CollisionCategory.Cat6;
             this.collideswith = CollisionCategory.Cat3;
 
-            this.subentities = (Ec_Subentities)addComponent(new Ec_Subentities(screen, prefab, this));
-            this.visual = (Ec_Visual)base.addComponent(new Ec_Visual(screen, prefab, this));
+            this.subentities = addComponent(new Ec_Subentities(screen, prefab, this));
+            this.visual = base.addComponent(new Ec_Visual(screen, prefab, this));
 
 
             string[] data = PrefabManager.getPrefab(prefab, "EXTRA");

@@ -56,7 +56,7 @@ namespace Strength_In_Arms
 			if ( IsActive ) {
 				Base.gtms = ( Base.gtms * 99 + gameTime.ElapsedGameTime.TotalMilliseconds ) / 100.0;
 				// A true return from the engine ends the game.
-				if ( Base.update( (long)gameTime.ElapsedGameTime.Milliseconds ) ) {
+				if ( Base.update( gameTime.ElapsedGameTime.Milliseconds ) ) {
 					this.Exit();
 				}
 			}

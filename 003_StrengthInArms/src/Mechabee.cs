@@ -62,9 +62,9 @@ namespace Strength_In_Arms
                 Geom g2 = g;
                 g2.OnCollision += col;
             }
-            animation = addComponent(new Ec_Animation(screen, prefab, this)) as Ec_Animation;
-            controlled = addComponent(new EcControlled_AI(screen, prefab, this, screen.hive)) as EcControlled_AI;
-            light = addComponent(new Ec_Light(screen, prefab, this)) as Ec_Light;
+            animation = addComponent(new Ec_Animation(screen, prefab, this));
+            controlled = addComponent(new EcControlled_AI(screen, prefab, this, screen.hive));
+            light = addComponent(new Ec_Light(screen, prefab, this));
             light.syncAnimation(animation);
             timer.start((int)Timers.Flutter);
             visual.syncAnimation(animation);

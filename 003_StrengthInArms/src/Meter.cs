@@ -46,7 +46,7 @@ namespace Strength_In_Arms
 			{
 				// Steps toward the target by at most 0.002 per ms without overshooting, so going
 				// from 0 to 1 takes 500 ms.
-				currentvalue += Math.Sign(value - currentvalue) * Math.Min(Math.Abs(value - currentvalue), SPEED * (float)ms);
+				currentvalue += Math.Sign(value - currentvalue) * Math.Min(Math.Abs(value - currentvalue), SPEED * ms);
 			}
 
 			// The bar's width scales with the current value, so values are expected to lie between

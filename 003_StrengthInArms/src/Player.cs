@@ -102,15 +102,15 @@ namespace Strength_In_Arms
             health = 1.0f;
 
             //Add components.
-            animation = addComponent(new Ec_Animation(screen, prefab, this)) as Ec_Animation;
-            controlled = addComponent(new Ec_Controlled(screen, prefab, this)) as Ec_Controlled;
-            grabbable = addComponent(new Ec_Grabbable(screen, prefab, this)) as Ec_Grabbable;
-            light = addComponent(new Ec_Light(screen, prefab, this)) as Ec_Light;
-            sound = addComponent(new Ec_Sound(screen, prefab, this)) as Ec_Sound;
-            subentities = addComponent(new Ec_Subentities(screen, prefab, this)) as Ec_Subentities;
-            timer = addComponent(new Ec_Timer(screen, prefab, null)) as Ec_Timer;
-            vertex = addComponent(new Ec_Vertex(screen, prefab, this)) as Ec_Vertex;
-            visual = addComponent(new Ec_Visual(screen, prefab, this)) as Ec_Visual;
+            animation = addComponent(new Ec_Animation(screen, prefab, this));
+            controlled = addComponent(new Ec_Controlled(screen, prefab, this));
+            grabbable = addComponent(new Ec_Grabbable(screen, prefab, this));
+            light = addComponent(new Ec_Light(screen, prefab, this));
+            sound = addComponent(new Ec_Sound(screen, prefab, this));
+            subentities = addComponent(new Ec_Subentities(screen, prefab, this));
+            timer = addComponent(new Ec_Timer(screen, prefab, null));
+            vertex = addComponent(new Ec_Vertex(screen, prefab, this));
+            visual = addComponent(new Ec_Visual(screen, prefab, this));
 
             //Equip starting equipment.
             string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
@@ -224,7 +224,7 @@ namespace Strength_In_Arms
             Vector2 r = (crosshair.position - position);
             if (r == Vector2.Zero)
             {
-                return Vector2.UnitX*(float)Helper.flipfactor(direction);
+                return Vector2.UnitX*Helper.flipfactor(direction);
             }
             return r;
         }
@@ -320,7 +320,7 @@ namespace Strength_In_Arms
             // A zero direction would normalize to NaN, so callers always pass a non-zero vector.
             movedirection.Normalize();
             float num = Math.Max(0f, maxmovespeed - Vector2.Dot(body.LinearVelocity, movedirection));
-            num = Math.Min((float) (movespeed*ms), num);
+            num = Math.Min(movespeed*ms, num);
             body.LinearVelocity += (movedirection*num);
         }
 

@@ -31,9 +31,9 @@ namespace Strength_In_Arms
             // The anchor itself collides with nothing.
             this.collideswith = CollisionCategory.None;
 
-            this.grabbable = (Ec_Grabbable)addComponent(new Ec_Grabbable(screen, prefab, this));
-            this.subentities = (Ec_Subentities)addComponent(new Ec_Subentities(screen, prefab, this));
-            this.visual = (Ec_Visual)base.addComponent(new Ec_Visual(screen, prefab, this));
+            this.grabbable = addComponent(new Ec_Grabbable(screen, prefab, this));
+            this.subentities = addComponent(new Ec_Subentities(screen, prefab, this));
+            this.visual = base.addComponent(new Ec_Visual(screen, prefab, this));
 
             string[] data = PrefabManager.getPrefab(prefab, "EXTRA");
 

@@ -32,7 +32,7 @@ namespace Strength_In_Arms
         {
             // state.extra has to be an object array whose first element holds the handle points
             // written by save(); the handles get restored before the base state.
-            handle.load(((object[])state.extra)[0] as Vector2[]);
+            handle.load(state.extra[0] as Vector2[]);
             base.load(state);
         }
 

@@ -18,7 +18,7 @@ namespace Strength_In_Arms
 		public Screen_Physic ()
 		{
 			// Gravity points down the positive Y axis.
-			physics = new PhysicsSimulator(new Vector2(0, (float)GRAVITY));
+			physics = new PhysicsSimulator(new Vector2(0, GRAVITY));
 			physics.Iterations = PHYSICSITERATIONS;
 			physics.AllowedPenetration = 0.005f;
 		}

@@ -71,7 +71,7 @@ namespace Strength_In_Arms
         public override void load(EntityState state)
         {
             // Handle positions must be restored before the base load runs.
-            handle.load((state.extra as object[])[0] as Vector2[]);
+            handle.load(state.extra[0] as Vector2[]);
             base.load(state);
         }
 

@@ -30,8 +30,8 @@ namespace Strength_In_Arms
                 geom.OnCollision += col;
             }
 
-            this.handle = (Ec_Handle)addComponent(new Ec_Handle(screen, prefab, this));
-            this.visual = (Ec_Visual)addComponent(new Ec_Visual(screen, prefab, this));
+            this.handle = addComponent(new Ec_Handle(screen, prefab, this));
+            this.visual = addComponent(new Ec_Visual(screen, prefab, this));
         }
 
         public override void load(EntityState state)
@@ -41,7 +41,7 @@ namespace Strength_In_Arms
             if(state.extra != null)
             {
                 // extra is the array built by save(). Its first element holds the handle points.
-                this.handle.load(((object[])state.extra)[0] as Vector2[]);
+                this.handle.load(state.extra[0] as Vector2[]);
             }
         }
 

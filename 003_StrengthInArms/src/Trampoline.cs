@@ -47,7 +47,7 @@ namespace Strength_In_Arms
     {
       base.load(state);
       if (state.extra != null)
-        handle.load((state.extra as object[])[0] as Vector2[]);
+        handle.load(state.extra[0] as Vector2[]);
     }
     
     #region FarseerPhysics callback

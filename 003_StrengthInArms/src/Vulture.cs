@@ -146,7 +146,7 @@ namespace Strength_In_Arms
 					{
 						// The launch slope is 2·dy/|dx|, so a constant upward pull reaches the
 						// target's height at the bottom of the arc.
-						Vector2 dir = Vector2.Normalize(new Vector2(Math.Sign(dist.X), (2 * dist.Y) / (float)Math.Abs(dist.X)));
+						Vector2 dir = Vector2.Normalize(new Vector2(Math.Sign(dist.X), (2 * dist.Y) / Math.Abs(dist.X)));
 
 						body.LinearVelocity = dir * MAXSPEED;
 
