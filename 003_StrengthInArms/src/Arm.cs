@@ -138,7 +138,7 @@ namespace Strength_In_Arms
         public override void delete()
         {
             // Going to Empty releases items and the joint before the entity is removed.
-            this.state = Arm.ArmState.Empty;
+            this.state = ArmState.Empty;
 
             base.delete();
         }
@@ -208,8 +208,7 @@ namespace Strength_In_Arms
         {
             Player player = this.parent as Player;
 
-            Grab grab;
-            grab = new Grab();
+            Grab grab = new Grab();
             float best = float.MaxValue;
 
             Vector2 aim = player.position + Vector2.Normalize(player.getAim()) * Math.Min(player.getAim().Length(), REACH);
@@ -258,8 +257,8 @@ namespace Strength_In_Arms
         {
             Player player = this.parent as Player;
 
-            this.grip = FarseerGames.FarseerPhysics.Factories.JointFactory.Instance.CreateSliderJoint(this.physics, player.body, new Vector2(0, -10),
-                grab.entity.getBody(), Helper.rotate(grab.position - grab.entity.getBody().Position, -grab.entity.getBody().Rotation), 0, Arm.REACH);
+            this.grip = JointFactory.Instance.CreateSliderJoint(this.physics, player.body, new Vector2(0, -10),
+                grab.entity.getBody(), Helper.rotate(grab.position - grab.entity.getBody().Position, -grab.entity.getBody().Rotation), 0, REACH);
 
             // Handler must be attached before the state changes so any later dispose releases the
             // target.
@@ -333,7 +332,7 @@ namespace Strength_In_Arms
             {
                 float aimrotation = Helper.vector2ToAngle(player.getAim());
                 // While reaching, the hand target sits half of REACH out along the aim.
-                this.lastgrab = player.position + new Vector2((float)Math.Cos(aimrotation) * Arm.REACH / 2, (float)Math.Sin(aimrotation) * Arm.REACH / 2);
+                this.lastgrab = player.position + new Vector2((float)Math.Cos(aimrotation) * REACH / 2, (float)Math.Sin(aimrotation) * REACH / 2);
                 this.armrotation = 0;
             }
             else if (this.state == ArmState.Grabbed)

@@ -6,7 +6,7 @@ namespace Strength_In_Arms
 {
     public class Beam_Move : Entity, IEcHandles, IEditable
     {
-        private new const float SPEED = 0.01f;
+        private const float SPEED = 0.01f;
         private Beam beam;
         private Ec_Handle handle;
         private float state=0;

@@ -19,9 +19,7 @@ namespace Strength_In_Arms
             visual = addComponent<Ec_Visual>(new Ec_Visual(screen, prefab, this));
 
             string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
-            string[] prefabs;
-
-            prefabs = extra[0].Split('|');
+            string[] prefabs = extra[0].Split('|');
             // Each '|'-separated prefab id in the first EXTRA field spawns 45 embers, so two ids
             // give 90.
             foreach (string p in prefabs){

@@ -14,7 +14,7 @@ namespace Strength_In_Arms
 	{
 		protected PhysicsSimulator physics;
 		public Body body;
-		public System.Collections.Generic.List<FarseerGames.FarseerPhysics.Collisions.Geom> geoms;
+		public System.Collections.Generic.List<Geom> geoms;
 		
 		private bool _IsSensor;
 		protected bool IsSensor

@@ -26,7 +26,7 @@ namespace Strength_In_Arms
             foreach (string background in backgrounds)
             {
                 // Each id must parse as an int, or construction throws.
-                Entity entity = subentities.addSubentity<Entity>(int.Parse(background), Vector2.Zero);
+                subentities.addSubentity<Entity>(int.Parse(background), Vector2.Zero);
             }
         }
 

@@ -188,8 +188,7 @@ namespace Strength_In_Arms
         public InputState syphonInput(ref InputState input)
         {
             // Outside input is replaced with an empty state so only think drives the ghost.
-            InputState I = new InputState();
-            return I;
+            return new InputState();
         }
 
         public void think(AILord hive, InputState state)

@@ -48,8 +48,7 @@ namespace Strength_In_Arms
 
             light.syncAnimation(animation);
 
-            string s3 = "EXTRA";
-            string[] extra = PrefabManager.getPrefab(prefab, s3);
+            string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
             idprojectile = int.Parse(extra[0]);
 
             visual.syncAnimation(animation);	
@@ -180,9 +179,7 @@ namespace Strength_In_Arms
         }
         public InputState syphonInput(ref InputState input)
         {
-            InputState state = new InputState();
-
-            return state;
+            return new InputState();
         }
 
         public virtual void think(AILord hive, InputState state)
@@ -263,8 +260,7 @@ namespace Strength_In_Arms
 
             visual.syncAnimation(animation);
 
-            string s3 = "EXTRA";
-            string[] extra = PrefabManager.getPrefab(prefab, s3);
+            string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
             
             bug = subentities.addSubentity<Bug>(int.Parse(extra[0]), Vector2.Zero);
 
@@ -323,8 +319,7 @@ namespace Strength_In_Arms
             timer = addComponent(new Ec_Timer(screen, prefab, this));
             visual = addComponent(new Ec_Visual(screen, prefab, this));
 
-            string s3 = "EXTRA";
-            string[] extra = PrefabManager.getPrefab(prefab, s3);
+            string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
             idexplosion = int.Parse(extra[0]);
 
             sound.play((int)Sounds.Whistle);
@@ -403,8 +398,7 @@ namespace Strength_In_Arms
         public Balloon(Screen_Physic screen, Entity parent, int prefab)
             : base(screen, parent, prefab)
         {
-            string s3 = "EXTRA";
-            string[] extra = PrefabManager.getPrefab(prefab, s3);
+            string[] extra = PrefabManager.getPrefab(prefab, "EXTRA");
             force = float.Parse(extra[0], CultureInfo.InvariantCulture);
         }
 

@@ -5,7 +5,7 @@ namespace Strength_In_Arms
 {
     class LeafBreeze : Entity
     {
-        private new const float SPEED = 0.15f;
+        private const float SPEED = 0.15f;
         private Ec_Visual visual;
         public LeafBreeze(Screen screen, Entity parent, int prefab)
             : base(screen, parent, prefab)
@@ -21,7 +21,7 @@ namespace Strength_In_Arms
         }
         public override bool update(long ms)
         {
-            this.position += new Vector2(LeafBreeze.SPEED * ms, 0);
+            this.position += new Vector2(SPEED * ms, 0);
             this.rotation += 0.01f * ms;
             if (this.position.X - this.size.X * this.visual.visual.origin.X > screen.bounds.X / 2f)
             {

@@ -57,15 +57,10 @@ namespace Strength_In_Arms
             List<Contact> removelist = new List<Contact>();
             for (int i = 0; i < cl.Count; i++)
             {
-                bool swapped;
                 // Treats g1 as the second geometry of the pair when its Id is at least both
                 // contact indices; the expected vertical sign flips with it.
-                if (g1.Id >= cl[i].ContactId.Geom1Index && g1.Id >= cl[i].ContactId.Geom2Index)
-                    swapped = true;
-                else
-                    swapped = false;
-                bool up = swapped ? true : false;
-                if (cl[i].Normal.Y != -1*Helper.boolToPosNeg(up) && Math.Abs(cl[i].Normal.X) != 1)
+                bool swapped = g1.Id >= cl[i].ContactId.Geom1Index && g1.Id >= cl[i].ContactId.Geom2Index;
+                if (cl[i].Normal.Y != -1*Helper.boolToPosNeg(swapped) && Math.Abs(cl[i].Normal.X) != 1)
                 {
                     Vector2 normal = cl[i].Normal;
                     if (Math.Abs(normal.X) > Math.Abs(normal.Y))

@@ -116,8 +116,7 @@ namespace Strength_In_Arms
         /// </summary>
         public InputState syphonInput(ref InputState input)
         {
-            InputState ai_input = new InputState();
-            return ai_input;
+            return new InputState();
         }
 
         public void think(AILord hive, InputState state)

@@ -9,7 +9,7 @@ using RenvoLix;
 
 namespace Strength_In_Arms
 {
-	public class Main : Microsoft.Xna.Framework.Game
+	public class Main : Game
 	{
 		GraphicsDeviceManager graphics;
 		SpriteBatch spriteBatch;

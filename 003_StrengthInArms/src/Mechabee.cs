@@ -59,8 +59,7 @@ namespace Strength_In_Arms
             collideswith = CollisionCategory.Cat5 | CollisionCategory.Cat6;
             foreach (Geom g in geoms)
             {
-                Geom g2 = g;
-                g2.OnCollision += col;
+                g.OnCollision += col;
             }
             animation = addComponent(new Ec_Animation(screen, prefab, this));
             controlled = addComponent(new EcControlled_AI(screen, prefab, this, screen.hive));
@@ -168,8 +167,7 @@ namespace Strength_In_Arms
                 // timer.
                 if (timer.hasEnded((int) Timers.Act1))
                 {
-                    Vector2 r;
-                    r = new Vector2(input.getAnalogState(Input_Analog.SecondaryX), input.getAnalogState(Input_Analog.SecondaryY));
+                    Vector2 r = new Vector2(input.getAnalogState(Input_Analog.SecondaryX), input.getAnalogState(Input_Analog.SecondaryY));
                     if (r.LengthSquared() > 0)
                     {
                         move(ms, SPEED, MAXSPEED, r);
@@ -250,8 +248,7 @@ namespace Strength_In_Arms
 
         public InputState syphonInput(ref InputState input)
         {
-            InputState i = new InputState();
-            return i;
+            return new InputState();
         }
 
         /// <summary>

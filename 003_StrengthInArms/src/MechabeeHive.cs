@@ -46,8 +46,7 @@ namespace Strength_In_Arms
 
       for (int i = 0; i < BEECOUNT; i++)
       {
-        Mechabee bee = screen.addEntity<Mechabee>(idspawn, Vector2.Zero);
-        bees.Add(bee);
+        bees.Add(screen.addEntity<Mechabee>(idspawn, Vector2.Zero));
       }
 
       foreach (Mechabee bee in bees)
@@ -96,8 +95,7 @@ namespace Strength_In_Arms
         case (int)Timers.Spawn:
           if (beepool.Count > 0)
           {
-            Mechabee bee = beepool.Dequeue();
-            bee.reanimate();
+            beepool.Dequeue().reanimate();
           }
           timer.start((int)Timers.Spawn);
           break;

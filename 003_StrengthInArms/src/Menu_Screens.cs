@@ -53,16 +53,14 @@ namespace Strength_In_Arms
                     Base.loadScreen(new ScreenMenu_MainMenu());
                     break;
                 case "ScrollLeft":
-                    List<MenuSelector> menus = getAll(new List<MenuSelector>());
-                    foreach (MenuSelector ms in menus)
+                    foreach (MenuSelector ms in getAll(new List<MenuSelector>()))
                     {
                         // An angle of pi scrolls the selectors left and 0 scrolls them right.
                         ms.scroll((float)Math.PI);
                     }
                     break;
                 case "ScrollRight":
-                    List<MenuSelector> menus2 = getAll(new List<MenuSelector>());
-                    foreach (MenuSelector ms in menus2)
+                    foreach (MenuSelector ms in getAll(new List<MenuSelector>()))
                     {
                         ms.scroll(0);
                     }

@@ -88,13 +88,11 @@ namespace Strength_In_Arms
             collideswith = CollisionCategory.Cat3 | CollisionCategory.Cat4 | CollisionCategory.Cat5;
             foreach (Geom g in geoms)
             {
-                Geom g2 = g;
-                g2.FrictionCoefficient = 1.0f;
+                g.FrictionCoefficient = 1.0f;
             }
             foreach (Geom g in geoms)
             {
-                Geom g2 = g;
-                g2.OnCollision += col;
+                g.OnCollision += col;
             }
             // The fixed-angle joint keeps the body from rotating, so the player stays upright
             // while it slides and is knocked around.
@@ -155,8 +153,7 @@ namespace Strength_In_Arms
             {
                 foreach (Contact c in cl)
                 {
-                    float d = c.Normal.Y;
-                    if (d * Helper.boolToPosNeg(g1.Id >= c.ContactId.Geom1Index && g1.Id >= c.ContactId.Geom2Index) < 0 && Math.Abs(c.Normal.X) < 0.3f)
+                    if (c.Normal.Y * Helper.boolToPosNeg(g1.Id >= c.ContactId.Geom1Index && g1.Id >= c.ContactId.Geom2Index) < 0 && Math.Abs(c.Normal.X) < 0.3f)
                     {
                         onground = true;
                     }
@@ -478,7 +475,6 @@ namespace Strength_In_Arms
                     }
                     if (e is Editor)
                     {
-                        Entity t = (e as Editor).getTargetEntity();
                         controlled.unpossess();
                     }
                     else

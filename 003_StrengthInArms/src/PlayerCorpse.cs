@@ -61,8 +61,7 @@ namespace Strength_In_Arms
         /// </summary>
         public InputState syphonInput(ref InputState input)
         {
-            InputState state = new InputState();
-            return state;
+            return new InputState();
         }
     }
 }

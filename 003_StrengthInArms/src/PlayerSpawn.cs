@@ -84,9 +84,7 @@ namespace Strength_In_Arms
 		/// </summary>
 		public InputState syphonInput(ref InputState input)
 		{
-			InputState retinput = new InputState();
-
-			return retinput;
+			return new InputState();
 		}
 	}
 }

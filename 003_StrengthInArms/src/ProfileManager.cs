@@ -16,12 +16,11 @@ namespace Strength_In_Arms
         static ProfileManager()
         {
             profiles = new List<SIAProfile>();
-            DirectoryInfo dinfo = Directory.CreateDirectory(ProfileManager.getProfileDirectory());
-            FileInfo[] f = dinfo.GetFiles("*.siap", SearchOption.AllDirectories);
-            foreach (FileInfo file in f)
+            DirectoryInfo dinfo = Directory.CreateDirectory(getProfileDirectory());
+            foreach (FileInfo file in dinfo.GetFiles("*.siap", SearchOption.AllDirectories))
             {
                 // A file that can't be read as a profile is left out of the list.
-                SIAProfile profile = ProfileManager.load(file.FullName);
+                SIAProfile profile = load(file.FullName);
                 if (profile != null)
                     profiles.Add(profile);
             }
@@ -34,16 +33,16 @@ namespace Strength_In_Arms
         {
             SIAProfile n = new SIAProfile();
             n.name = name;
-            System.IO.Stream stream = System.IO.File.Open(getProfileDirectory() + name + ".siap", System.IO.FileMode.Create);
+            Stream stream = File.Open(getProfileDirectory() + name + ".siap", FileMode.Create);
             BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
             bformatter.Serialize(stream, n);
             stream.Close();
-            ProfileManager.profiles.Add(n);
+            profiles.Add(n);
             return n;
         }
         private static SIAProfile load(String file)
         {
-            using System.IO.Stream stream = System.IO.File.Open(file, System.IO.FileMode.OpenOrCreate);
+            using Stream stream = File.Open(file, FileMode.OpenOrCreate);
             SIAProfile n = RenvoLix.SaveFormatter.read(stream) as SIAProfile;
             stream.Close();
             return n;
@@ -51,7 +50,7 @@ namespace Strength_In_Arms
 
         public static void savePrimary()
         {
-            System.IO.Stream stream = System.IO.File.Open(getProfileDirectory() + primaryprofile.name + ".siap", System.IO.FileMode.Create);
+            Stream stream = File.Open(getProfileDirectory() + primaryprofile.name + ".siap", FileMode.Create);
             BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
             bformatter.Serialize(stream, primaryprofile);
             stream.Close();

@@ -1,5 +1,4 @@
 using RenvoLix;
-using KeyboardKey = RenvoLix.KeyboardKey;
 
 namespace Strength_In_Arms {
     /// <summary>

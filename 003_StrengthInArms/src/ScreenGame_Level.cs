@@ -81,8 +81,7 @@ namespace Strength_In_Arms
 		{
 			if(custommode)
 			{
-				ScreenGame_SelectLevel selectlevel = new ScreenGame_SelectLevel();
-				Base.loadScreen(selectlevel);
+				Base.loadScreen(new ScreenGame_SelectLevel());
 			}
 			else
 			{

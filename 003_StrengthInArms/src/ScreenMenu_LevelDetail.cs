@@ -43,8 +43,7 @@ namespace Strength_In_Arms
 			switch (flag)
 			{
 				case "Play":
-					Screen screen = LevelManager.loadFromState(level);
-					Base.loadScreen(screen);
+					Base.loadScreen(LevelManager.loadFromState(level));
 					break;
 
 				case "Cancel":

@@ -46,12 +46,10 @@ namespace Strength_In_Arms
                 case "Play":
                     // Both actions use the "Custom Load" path. The last argument selects the
                     // editor (true) or plain play (false).
-                    ScreenPhysic_Game t = LevelManager.loadFromState(level, "Custom Load", false) as ScreenPhysic_Game;
-                    Base.loadScreen(t);
+                    Base.loadScreen(LevelManager.loadFromState(level, "Custom Load", false) as ScreenPhysic_Game);
                     break;
                 case "Edit":
-                    ScreenPhysic_Game s = LevelManager.loadFromState(level, "Custom Load", true) as ScreenPhysic_Game;
-                    Base.loadScreen(s);
+                    Base.loadScreen(LevelManager.loadFromState(level, "Custom Load", true) as ScreenPhysic_Game);
                     break;
                 // Cancel and Back behave the same way. Both return to the screen that pushed this
                 // one.

@@ -29,18 +29,14 @@ namespace Strength_In_Arms
 
         public override void message(string flag, object arg)
         {
-            ScreenState gamestate;
-            Screen game;
-
             switch (flag)
             {
                 case "Yes":
                     {
                         // The tutorial loads from a fixed level file; if it is missing, the
                         // failure comes from LevelManager.
-                        gamestate = LevelManager.loadLevelState(FILETUTORIAL);
-                        game = LevelManager.loadFromState(gamestate, "", null);
-                        Base.loadScreen(game);
+                        ScreenState gamestate = LevelManager.loadLevelState(FILETUTORIAL);
+                        Base.loadScreen(LevelManager.loadFromState(gamestate, "", null));
                         break;
                     }
                 case "No":

@@ -48,7 +48,7 @@ namespace Strength_In_Arms
 			}
 			
 			// With no owner, a placeholder panel keeps the slot and the layout spacing.
-			int IDHUD = Screen_HUD.IDNONHUD;
+			int IDHUD = IDNONHUD;
 			if(hudowner != null)
 			{
 				IDHUD = hudowner.getHUDPrefab();	
@@ -63,7 +63,7 @@ namespace Strength_In_Arms
 				
 				// Scales the panel uniformly to the bar height, e.g. a 200x50 panel becomes
 				// 400x100.
-				hud.size *= Screen_HUD.HEIGHT / hud.size.Y;
+				hud.size *= HEIGHT / hud.size.Y;
 			}
 			
 			if(index < huds.Count)
@@ -79,7 +79,7 @@ namespace Strength_In_Arms
 				if(separators.Count < huds.Count - 1)
 				{
 					Separator sep = addEntity<Separator>(IDSEPARATOR, Vector2.Zero);
-					sep.size *= Screen_HUD.HEIGHT / sep.size.Y;
+					sep.size *= HEIGHT / sep.size.Y;
 					separators.Add(sep);
 				}
 			}
@@ -146,12 +146,12 @@ namespace Strength_In_Arms
 				{
 					// Panel positions are centres, so half the size is added; separators are
 					// placed by their corner.
-					huds[i].position = new Vector2(posx, -Screen_HUD.HEIGHT / 2) + huds[i].size / 2;
+					huds[i].position = new Vector2(posx, -HEIGHT / 2) + huds[i].size / 2;
 					posx += huds[i].size.X;
 				}
 				if(i < separators.Count)
 				{
-					separators[i].position = new Vector2(posx, -Screen_HUD.HEIGHT / 2);
+					separators[i].position = new Vector2(posx, -HEIGHT / 2);
 					posx += separators[i].size.X;
 				}
 			}
@@ -159,7 +159,7 @@ namespace Strength_In_Arms
 			bounds.X = width;
 			mincamera.X = width;
 			maxcamera.X = width;
-			bg.size = new Vector2(width, Screen_HUD.HEIGHT);
+			bg.size = new Vector2(width, HEIGHT);
 		}
 		
 		//Inherited

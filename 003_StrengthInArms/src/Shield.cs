@@ -51,8 +51,7 @@ namespace Strength_In_Arms
 						{
 							sound.play((int)Sounds.Deflect);
 							float angle = Helper.vector2ToAngle(player.getAim());
-							Vector2 tempdir = -new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
-							hitdirection = tempdir;
+							hitdirection = -new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
 							timer.start((int)Timers.Invuln);
 						}
 						else

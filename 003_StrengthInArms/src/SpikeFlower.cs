@@ -93,8 +93,7 @@ namespace Strength_In_Arms
 
         public InputState syphonInput(ref InputState input)
         {
-            InputState retInput = new InputState();
-            return retInput;
+            return new InputState();
         }
 
 

@@ -17,7 +17,7 @@ namespace Strength_In_Arms
     public class TrainingDummy : Entity_Physic, IDamagable, IEditable
     {
         private FarseerGames.FarseerPhysics.Dynamics.Joints.FixedRevoluteJoint revjoint;
-        private FarseerGames.FarseerPhysics.Dynamics.Springs.FixedAngleSpring upright;
+        private FixedAngleSpring upright;
         private Ec_Visual visual;
         public TrainingDummy(Screen_Physic screen, Entity parent, int prefab)
             : base(screen, parent, prefab)
@@ -25,8 +25,8 @@ namespace Strength_In_Arms
             this.category = CollisionCategory.Cat4;
             this.collideswith = CollisionCategory.Cat5;
             this.IsSensor = true;
-            this.revjoint = FarseerGames.FarseerPhysics.Factories.JointFactory.Instance.CreateFixedRevoluteJoint(screen.physics, body, position + new Vector2(0, size.Y / 2));
-            this.upright = FarseerGames.FarseerPhysics.Factories.SpringFactory.Instance.CreateFixedAngleSpring(screen.physics, body, 1, 1);
+            this.revjoint = JointFactory.Instance.CreateFixedRevoluteJoint(screen.physics, body, position + new Vector2(0, size.Y / 2));
+            this.upright = SpringFactory.Instance.CreateFixedAngleSpring(screen.physics, body, 1, 1);
             this.visual = addComponent(new Ec_Visual(screen, prefab, this));
         }
         public override Vector2 position

@@ -33,23 +33,19 @@ namespace Strength_In_Arms
 
         public void loadItem(int prefab)
         {
-            string s1 = "BASE";
-
             // The BASE section holds the item id at index 0 and the size at index 2; a missing
             // section or field throws.
-            string[] base_vars = PrefabManager.getPrefab(prefab, s1);
+            string[] base_vars = PrefabManager.getPrefab(prefab, "BASE");
             iditem = int.Parse(base_vars[0]);
             size = Helper.parseV2(base_vars[2]);
 
-            string s3 = "VISUAL";
-            string[] visual_vars = PrefabManager.getPrefab(prefab, s3);
+            string[] visual_vars = PrefabManager.getPrefab(prefab, "VISUAL");
             if (visual_vars != null)
             {
                 visual = addComponent(new Ec_Visual(screen, prefab, this));
             }
 
-            string s4 = "ANIMATION";
-            string[] animation_vars = PrefabManager.getPrefab(prefab, s4);
+            string[] animation_vars = PrefabManager.getPrefab(prefab, "ANIMATION");
             if (animation_vars != null)
             {
                 addComponent(new Ec_Animation(screen, prefab, null));

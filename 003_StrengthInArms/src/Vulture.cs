@@ -216,9 +216,7 @@ namespace Strength_In_Arms
 
 		public InputState syphonInput(ref InputState input)
 		{
-			InputState nullstate = new InputState();
-
-			return nullstate;
+			return new InputState();
 		}
 
 		public virtual void think(AILord hive, InputState state)
