@@ -94,9 +94,9 @@ namespace Strength_In_Arms
       {
         case (int)Timers.Flutter:
           
-          float direction = Helper.getRandom() * MathHelper.TwoPi;
+          float angle = Helper.getRandom() * MathHelper.TwoPi;
           float length = Helper.getRandom() * MAXDISTANCE;
-          targetpos = parent.position + new Vector2((float)Math.Cos(direction), (float)Math.Sin(direction)) * length;
+          targetpos = parent.position + new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * length;
           timer.start((int)Timers.Flutter);
           break;
       }

@@ -28,8 +28,8 @@ namespace Strength_In_Arms
       {
         float angle = i * MathHelper.TwoPi / carridges.Length;
         Vector2 offset = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
-        FerrisWheelCarridge subsubentity = subentities.addSubentity<FerrisWheelCarridge>(int.Parse(carridges[i]), offset * wheel.size / 2f);
-        subsubentity.attach(wheel.body);
+        FerrisWheelCarridge carridge = subentities.addSubentity<FerrisWheelCarridge>(int.Parse(carridges[i]), offset * wheel.size / 2f);
+        carridge.attach(wheel.body);
       }
     }
 

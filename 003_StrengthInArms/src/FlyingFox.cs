@@ -169,21 +169,21 @@ namespace Strength_In_Arms
         /// <returns>true if the Entity is still valid</returns>
         public override bool update(long ms)
         {
-            Vector2 point = handle.getHandlePosition(1);
-            Vector2 point1 = handle.getHandlePosition(2);
+            Vector2 p1 = handle.getHandlePosition(1);
+            Vector2 p2 = handle.getHandlePosition(2);
 
             // While returning, the handle is pushed back towards base1 until it gets within 30
             // units of it.
-            if (Vector2.Distance(point, ffhandle.position) > 30 && ffhandle.returntotop)
+            if (Vector2.Distance(p1, ffhandle.position) > 30 && ffhandle.returntotop)
             {
-                Vector2 dir = Vector2.Normalize(point - point1);
+                Vector2 dir = Vector2.Normalize(p1 - p2);
                 // The push adds velocity only while the speed towards base1 is below 0.1. At speed
                 // 0 with ms = 16, it adds 0.016. At 0.1 or more, Max clamps the push to 0.
                 ffhandle.body.LinearVelocity += dir * Math.Max(0, (0.1f - Vector2.Dot(ffhandle.body.LinearVelocity, dir)) * ms * 0.01f);
             }
 
             // Reaching within 30 units of base2 (the bottom end) starts the return trip.
-            if (Vector2.Distance(point1, ffhandle.position) < 30)
+            if (Vector2.Distance(p2, ffhandle.position) < 30)
             {
                 ffhandle.returntotop = true;
             }

@@ -125,13 +125,13 @@ namespace Strength_In_Arms
         {
             InputState state = this.getControl().getState();
             // Idle plays only when there was no movement this update.
-            bool flag = true; //Other wise play idle animation
+            bool idle = true; //Other wise play idle animation
             Vector2 move = new Vector2(state.getAnalogState(Input_Analog.PrimaryX), state.getAnalogState(Input_Analog.PrimaryY));
             if (move.LengthSquared() > 0f)
             {
                 this.move(ms, SPEED, MAXSPEED, move);
                 animation.play("Run");
-                flag = false;
+                idle = false;
             }
             if (state.getDigitalState(Input_Digital.Act1) == Input_Digital_State.press)
             {
@@ -144,7 +144,7 @@ namespace Strength_In_Arms
                     this.timer.start((int)Timers.Act1);
                 }
             }
-            if (flag)
+            if (idle)
             {
                 animation.play("Idle");
             }

@@ -35,9 +35,9 @@ namespace Strength_In_Arms
       {
         if (player != null)
         {
-          float s = Vector2.Dot(player.body.LinearVelocity, Vector2.UnitY);
+          float fallspeed = Vector2.Dot(player.body.LinearVelocity, Vector2.UnitY);
           // The brake takes at most the whole fall, so a long frame stops it but never turns it up.
-          float force = Math.Max(0, s) * Math.Min(1, FORCE * ms);
+          float force = Math.Max(0, fallspeed) * Math.Min(1, FORCE * ms);
           player.body.LinearVelocity -= new Vector2(0, force);
         }
       }

@@ -89,17 +89,17 @@ namespace Strength_In_Arms
                             // This solves for squared launch speed components with a total speed
                             // of THROWFORCE and gravity scaled by 0.001 per ms², so the arc goes
                             // through target. x is vx² and y is vy², with x + y = 0.64.
-                            float a = -rel.Y * .001f - THROWFORCE * THROWFORCE;
-                            float E = .001f * .001f * rel.X * rel.X / 4;
-                            float d = rel.Y * rel.Y / (rel.X * rel.X) + 1;
+                            float linear = -rel.Y * .001f - THROWFORCE * THROWFORCE;
+                            float constant = .001f * .001f * rel.X * rel.X / 4;
+                            float quadratic = rel.Y * rel.Y / (rel.X * rel.X) + 1;
                             // A negative discriminant means the target can't be reached at this
                             // speed, so nothing is thrown.
-                            float c = a * a - 4 * d * E;
-                            if (c >= 0)
+                            float discriminant = linear * linear - 4 * quadratic * constant;
+                            if (discriminant >= 0)
                             {
                                 // This takes the smaller root for vx², which gives the steeper,
                                 // lobbed arc.
-                                float x = (-a - (float)Math.Sqrt(c)) / (2 * d);
+                                float x = (-linear - (float)Math.Sqrt(discriminant)) / (2 * quadratic);
                                 float y = THROWFORCE * THROWFORCE - x;
                                 if (x >= 0 && y >= 0)
                                 {
@@ -451,8 +451,8 @@ namespace Strength_In_Arms
                 {
                     // Only downward speed (positive Y) gets reduced. Each update takes off speed *
                     // force * ms, so descent slows in proportion to the frame time.
-                    float up = Vector2.Dot(player.body.LinearVelocity, Vector2.UnitY);
-                    float addforce = Math.Max(0, up) * force;
+                    float fallspeed = Vector2.Dot(player.body.LinearVelocity, Vector2.UnitY);
+                    float addforce = Math.Max(0, fallspeed) * force;
                     player.body.LinearVelocity -= new Vector2(0, addforce) * ms;
                 }
             }

@@ -123,13 +123,13 @@ namespace Strength_In_Arms
         {
             InputState state = controlled.getState();
             //Update actions
-            Boolean run = true;
+            Boolean idle = true;
 
             if (state.getDigitalState(Input_Digital.Left) == Input_Digital_State.down)
             {
                 direction = Direction.Left;
                 animation.play("Run");
-                run = false;
+                idle = false;
                 if (!charge)
                 {
                     charge = true;
@@ -140,7 +140,7 @@ namespace Strength_In_Arms
             {
                 direction = Direction.Right;
                 animation.play("Run");
-                run = false;
+                idle = false;
                 if (!charge)
                 {
                     charge = true;
@@ -158,7 +158,7 @@ namespace Strength_In_Arms
                     timer.start((int)Timers.Act1);
                 }
             }
-            if (run)
+            if (idle)
             {
                 animation.play("Idle");
             }

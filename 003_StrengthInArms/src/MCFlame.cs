@@ -18,7 +18,7 @@ namespace Strength_In_Arms
 		private Ec_Visual visual;
 		private Ec_Light light;
 
-		private const float DAMAMGE = 0.01f;
+		private const float DAMAGE = 0.01f;
 
 		Vector2 speed;
 
@@ -51,7 +51,7 @@ namespace Strength_In_Arms
 			// their own source.
 			if (g2.Body.UserData is IDamagable && g2.Body.UserData != parent && !(g2.Body.UserData is MCWeakpoint) && !(g2.Body.UserData is MCRocket))
 			{
-				if ((g2.Body.UserData as IDamagable).hit(DAMAMGE, 1f, Helper.safeNormalize(g2.Body.Position - position), HitEffect.None))
+				if ((g2.Body.UserData as IDamagable).hit(DAMAGE, 1f, Helper.safeNormalize(g2.Body.Position - position), HitEffect.None))
 				{ }
 			}
 

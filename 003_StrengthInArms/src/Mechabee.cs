@@ -162,7 +162,7 @@ namespace Strength_In_Arms
             if (alive)
             {
                 InputState input = controlled.getState();
-                bool flag = true;
+                bool idle = true;
                 // Steering and new charges are ignored while a charge or a hit stun runs the Act1
                 // timer.
                 if (timer.hasEnded((int) Timers.Act1))
@@ -172,7 +172,7 @@ namespace Strength_In_Arms
                     {
                         move(ms, SPEED, MAXSPEED, r);
                         animation.play("Run", "", false);
-                        flag = false;
+                        idle = false;
                     }
                     if (input.getDigitalState(Input_Digital.Mod2) == Input_Digital_State.press)
                     {
@@ -182,7 +182,7 @@ namespace Strength_In_Arms
                         timer.start((int) Timers.Act1);
                     }
                 }
-                if (flag)
+                if (idle)
                 {
                     animation.play("Idle", "", false);
                 }
@@ -275,11 +275,11 @@ namespace Strength_In_Arms
                 case (int)Timers.Flutter:
                     // Picks a new random point within MAXDISTANCE of the hive, then restarts the
                     // timer so the bee keeps wandering.
-                    float r = Helper.getRandom() * 2 * (float)Math.PI;
-                    float d = Helper.getRandom() * MAXDISTANCE;
+                    float angle = Helper.getRandom() * 2 * (float)Math.PI;
+                    float length = Helper.getRandom() * MAXDISTANCE;
                     if (hive!=null)
                     {
-                        targetpos = hive.position + new Vector2((float)Math.Cos(r), (float)Math.Sin(r)) * d;
+                        targetpos = hive.position + new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * length;
                     }
                     timer.start((int)Timers.Flutter);
                     break;

@@ -36,8 +36,8 @@ namespace Strength_In_Arms
                 pb.setProfile(ProfileManager.profiles[i]);
             }
 
-            Entity scoll = addEntity<Entity>(9370, new Vector2(10, 50));
-            scoll.direction = Direction.Left;
+            Entity scrollleft = addEntity<Entity>(9370, new Vector2(10, 50));
+            scrollleft.direction = Direction.Left;
 
             addEntity<Entity>(9371, new Vector2(90, 50));
         }

@@ -44,10 +44,10 @@ namespace Strength_In_Arms
                     if (p.hasSegment("SITEM"))
                     {
                         string[] base_segment = p.getSegment("BASE");
-                        string[] stem_segment = p.getSegment("SITEM");
+                        string[] sitem_segment = p.getSegment("SITEM");
                         // Only prefabs with an SITEM segment become options; the option id is the
                         // first BASE value.
-                        t_items.Add(new OptionBoxItem(stem_segment[0], int.Parse(base_segment[0])));
+                        t_items.Add(new OptionBoxItem(sitem_segment[0], int.Parse(base_segment[0])));
                     }
                 }
             }

@@ -63,7 +63,7 @@ namespace Strength_In_Arms
             AutoGrab = 4
         }
 
-        private float dlog;
+        private float gold;
         private GrabVolume grabvolume;
         protected float health;
         private int idcorpse;
@@ -288,10 +288,10 @@ namespace Strength_In_Arms
             switch (type)
             {
                 case "Gold":
-                    dlog++;
+                    gold++;
                     if (hud != null)
                     {
-                        hud.setGold(dlog);
+                        hud.setGold(gold);
                     }
                     return true;
 
@@ -316,9 +316,9 @@ namespace Strength_In_Arms
         {
             // A zero direction would normalize to NaN, so callers always pass a non-zero vector.
             movedirection.Normalize();
-            float num = Math.Max(0f, maxmovespeed - Vector2.Dot(body.LinearVelocity, movedirection));
-            num = Math.Min(movespeed*ms, num);
-            body.LinearVelocity += (movedirection*num);
+            float push = Math.Max(0f, maxmovespeed - Vector2.Dot(body.LinearVelocity, movedirection));
+            push = Math.Min(movespeed*ms, push);
+            body.LinearVelocity += (movedirection*push);
         }
 
         public override bool update(long ms)
@@ -326,7 +326,7 @@ namespace Strength_In_Arms
             InputState input = controlled.getState();
             
             //Translational movement.
-            bool flag = true;
+            bool idle = true;
             // Jump is pressed. A held grab turns it into a vault that drops the grab and always
             // lifts. Otherwise it needs ground contact and a finished jump cooldown. Passing ms=1
             // makes the speed a one-off impulse.
@@ -352,7 +352,7 @@ namespace Strength_In_Arms
                         move(1, JUMPSPEED, JUMPSPEED, new Vector2(0, -1));
                         timer.start((int)Timers.Jump);
                         animation.play("Air", "Jump", true);
-                        flag = false;
+                        idle = false;
                     }
                 }
             }
@@ -370,7 +370,7 @@ namespace Strength_In_Arms
                     {
                         animation.play("RunBack", "", false);
                     }
-                    flag = false;
+                    idle = false;
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace Strength_In_Arms
                     {
                         animation.play("RunBack", "", false);
                     }
-                    flag = false;
+                    idle = false;
                 }
                 else
                 {
@@ -450,7 +450,7 @@ namespace Strength_In_Arms
                 }
             }
 
-            if (flag)
+            if (idle)
             {
                 if (onground)
                 {
@@ -479,8 +479,8 @@ namespace Strength_In_Arms
                     }
                     else
                     {
-                        Editor z = screen.addEntity<Editor>(IDEDITOR, position);
-                        controlled.possess(z.getControl());
+                        Editor editor = screen.addEntity<Editor>(IDEDITOR, position);
+                        controlled.possess(editor.getControl());
                     }
                 }
                 else
@@ -575,7 +575,7 @@ namespace Strength_In_Arms
                 }
                 this.hud.setHealth(health);
                 this.hud.setLife(lives);
-                this.hud.setGold(dlog);
+                this.hud.setGold(gold);
             }
         }
 

@@ -31,21 +31,21 @@ namespace Strength_In_Arms
         }
         public static SIAProfile create(String name)
         {
-            SIAProfile n = new SIAProfile();
-            n.name = name;
+            SIAProfile profile = new SIAProfile();
+            profile.name = name;
             Stream stream = File.Open(getProfileDirectory() + name + ".siap", FileMode.Create);
             BinaryFormatter bformatter = RenvoLix.SaveFormatter.create();
-            bformatter.Serialize(stream, n);
+            bformatter.Serialize(stream, profile);
             stream.Close();
-            profiles.Add(n);
-            return n;
+            profiles.Add(profile);
+            return profile;
         }
         private static SIAProfile load(String file)
         {
             using Stream stream = File.Open(file, FileMode.OpenOrCreate);
-            SIAProfile n = RenvoLix.SaveFormatter.read(stream) as SIAProfile;
+            SIAProfile profile = RenvoLix.SaveFormatter.read(stream) as SIAProfile;
             stream.Close();
-            return n;
+            return profile;
         }
 
         public static void savePrimary()

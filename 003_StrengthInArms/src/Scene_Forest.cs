@@ -14,12 +14,12 @@ namespace Strength_In_Arms
 
 
 
-            string[] backgrounds = extra[1].Split('|');
-            foreach (string background in backgrounds)
+            string[] clouds = extra[1].Split('|');
+            foreach (string cloud in clouds)
             {
                 // Clouds start at random x across the width and within the top quarter of the
                 // height, around a centred origin.
-                subentities.addSubentity<Cloud>(int.Parse(background), new Vector2(Helper.getRandom() * screen.bounds.X - screen.bounds.X / 2, Helper.getRandom() * screen.bounds.Y / 4 - screen.bounds.Y / 2));
+                subentities.addSubentity<Cloud>(int.Parse(cloud), new Vector2(Helper.getRandom() * screen.bounds.X - screen.bounds.X / 2, Helper.getRandom() * screen.bounds.Y / 4 - screen.bounds.Y / 2));
             }
         }
     }

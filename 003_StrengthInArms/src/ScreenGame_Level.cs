@@ -85,9 +85,9 @@ namespace Strength_In_Arms
 			}
 			else
 			{
-				ScreenGame_World world = new ScreenGame_World();
-				world.load(WorldManager.loadOverworld(this.world));
-				Base.loadScreen(world);
+				ScreenGame_World overworld = new ScreenGame_World();
+				overworld.load(WorldManager.loadOverworld(this.world));
+				Base.loadScreen(overworld);
 			}
 		}
 		

@@ -28,11 +28,11 @@ namespace Strength_In_Arms
             this.shaderlevel = 0.5f;
             MusicManager.playMusic(10);
             System.IO.DirectoryInfo d = System.IO.Directory.CreateDirectory(LevelManager.getCustomLevelDirectory());
-            System.IO.FileInfo[] fil = d.GetFiles("*.slv", System.IO.SearchOption.AllDirectories);
+            System.IO.FileInfo[] files = d.GetFiles("*.slv", System.IO.SearchOption.AllDirectories);
             List<ScreenState_Level> levels = new List<ScreenState_Level>();
-            for (int s = 0; s < fil.Length; s++)
+            for (int s = 0; s < files.Length; s++)
             {
-                ScreenState_Level l = LevelManager.loadCustomLevelState(fil[s].Name) as ScreenState_Level;
+                ScreenState_Level l = LevelManager.loadCustomLevelState(files[s].Name) as ScreenState_Level;
                 if (l != null)
                 {
                     levels.Add(l);
@@ -43,14 +43,14 @@ namespace Strength_In_Arms
             this.maxcamera = Vector2.Min(this.maxcamera, this.bounds);
             addEntity<Entity>(1000, new Vector2(0f, 0f));
             addEntity<Entity>(8010, new Vector2(50f, 12f));
-            Door b = addEntity<Door>(4010, new Vector2( -((levels.Count+1) / 2f) * LEVELSIZE.X, bounds.Y / 2f - 40f));
-            b.init("Back", "Back");
-            Door c = addEntity<Door>(4010, new Vector2((1f-(levels.Count+1) / 2f) * LEVELSIZE.X, bounds.Y / 2f - 40f));
-            c.init("Create New Level","Create New Level");
+            Door back = addEntity<Door>(4010, new Vector2( -((levels.Count+1) / 2f) * LEVELSIZE.X, bounds.Y / 2f - 40f));
+            back.init("Back", "Back");
+            Door create = addEntity<Door>(4010, new Vector2((1f-(levels.Count+1) / 2f) * LEVELSIZE.X, bounds.Y / 2f - 40f));
+            create.init("Create New Level","Create New Level");
             for (int i = 0; i < levels.Count; i++)
             {
-                Door_Level a = addEntity<Door_Level>(4252, new Vector2((i + 2 - (levels.Count + 1) / 2f) * LEVELSIZE.X, bounds.Y / 2f - 40f));
-                a.init(levels[i]);
+                Door_Level door = addEntity<Door_Level>(4252, new Vector2((i + 2 - (levels.Count + 1) / 2f) * LEVELSIZE.X, bounds.Y / 2f - 40f));
+                door.init(levels[i]);
             }
             for (float h = (bounds.Y - PLATFORMSTEP.Y - CORNERPLATFORMSTEP.Y) / 2f; h >= -bounds.Y / 2f; h -= PLATFORMSTEP.Y)
             {

@@ -30,10 +30,10 @@ namespace Strength_In_Arms
 			{
 				if (state.getDigitalState(Input_Digital.Select) == Input_Digital_State.press)
 				{
-					ScreenGame_World world = new ScreenGame_World();
-					world.load(WorldManager.loadOverworld(this.world));
+					ScreenGame_World overworld = new ScreenGame_World();
+					overworld.load(WorldManager.loadOverworld(this.world));
 					
-					Base.loadScreen(world);
+					Base.loadScreen(overworld);
 				}
 			}
 		}
@@ -45,10 +45,10 @@ namespace Strength_In_Arms
 			// When the background video signals its end, the screen moves on to the overworld just
 			// as a select press would.
 			case "Vid":
-				ScreenGame_World world = new ScreenGame_World();
-				world.load(WorldManager.loadOverworld(this.world));
+				ScreenGame_World overworld = new ScreenGame_World();
+				overworld.load(WorldManager.loadOverworld(this.world));
 				
-				Base.loadScreen(world);
+				Base.loadScreen(overworld);
 				break;
 			default:
 				base.message(flag, arg);

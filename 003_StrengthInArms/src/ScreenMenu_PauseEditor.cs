@@ -12,23 +12,23 @@ namespace Strength_In_Arms
             this.name = "PauseEditor";
             this.subject = subject;
             addEntity<Entity>(9500, new Vector2(0f, 0f));
-            SIAText l = addEntity<SIAText>(9511, new Vector2(-50f, -150f));
-            SIAInputBox ipb = addEntity<SIAInputBox>(9520, new Vector2(50f, -150f));
-            SIAText ls = addEntity<SIAText>(9511, new Vector2(-50f, -50));
-            SliderBar shs = addEntity<SliderBar>(9560, new Vector2(50f, -50f));
-            SIAText items = addEntity<SIAText>(9511, new Vector2(-50f, 50f));
-            OptionBox items_o = addEntity<OptionBox>(9750, new Vector2(50,50));
+            SIAText namelabel = addEntity<SIAText>(9511, new Vector2(-50f, -150f));
+            SIAInputBox namebox = addEntity<SIAInputBox>(9520, new Vector2(50f, -150f));
+            SIAText lightinglabel = addEntity<SIAText>(9511, new Vector2(-50f, -50));
+            SliderBar shaderslider = addEntity<SliderBar>(9560, new Vector2(50f, -50f));
+            SIAText itemlabel = addEntity<SIAText>(9511, new Vector2(-50f, 50f));
+            OptionBox itemoptions = addEntity<OptionBox>(9750, new Vector2(50,50));
             addEntity<Entity>(9591, new Vector2(-100f, 100f));
             addEntity<Entity>(9597, new Vector2(0f, 100f));
             addEntity<Entity>(9593, new Vector2(100f, 100f));
             addEntity<Entity>(9596, new Vector2(0, 150));
-            l.setText("Level Name: ");
-            ipb.init("Name");
-            ipb.setText(subject.name);
-            ls.setText("Lighting: ");
-            shs.init("ShaderLevel",subject.shaderlevel);
-            items.setText("Item: ");
-            items_o.setIndex(subject.iditem);
+            namelabel.setText("Level Name: ");
+            namebox.init("Name");
+            namebox.setText(subject.name);
+            lightinglabel.setText("Lighting: ");
+            shaderslider.init("ShaderLevel",subject.shaderlevel);
+            itemlabel.setText("Item: ");
+            itemoptions.setIndex(subject.iditem);
         }
         public override void message(string flag, object arg)
         {

@@ -19,12 +19,12 @@ namespace Strength_In_Arms
 
             SIAText title = addEntity<SIAText>(9510, new Vector2(0, -150));
             addEntity<Entity>(9700, new Vector2(0, -50));
-            SIAText name = addEntity<SIAText>(9510, new Vector2(0, 50));
+            SIAText question = addEntity<SIAText>(9510, new Vector2(0, 50));
             addEntity<Entity>(9594, new Vector2(-50, 150));
             addEntity<Entity>(9595, new Vector2(50, 150));
 
             title.setText("Welcome, " + ProfileManager.primaryprofile.name);
-            name.setText("Do you wish to play the tutorial?");
+            question.setText("Do you wish to play the tutorial?");
         }
 
         public override void message(string flag, object arg)

@@ -48,12 +48,12 @@ namespace Strength_In_Arms
 			}
 			
 			// With no owner, a placeholder panel keeps the slot and the layout spacing.
-			int IDHUD = IDNONHUD;
+			int idhud = IDNONHUD;
 			if(hudowner != null)
 			{
-				IDHUD = hudowner.getHUDPrefab();	
+				idhud = hudowner.getHUDPrefab();	
 			}
-			Entity_HUD hud = addEntity<Entity_HUD>(IDHUD, Vector2.Zero);
+			Entity_HUD hud = addEntity<Entity_HUD>(idhud, Vector2.Zero);
 			if(hud != null)
 			{
 				if(hudowner != null)

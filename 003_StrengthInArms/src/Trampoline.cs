@@ -68,10 +68,10 @@ namespace Strength_In_Arms
       {
         case 1:
           {
-            float direction = Helper.vector2ToAngle(point - position);
+            float angle = Helper.vector2ToAngle(point - position);
 
-            rotation = direction + MathHelper.PiOver2;
-            point = position + Helper.angleToVector2(direction) * HANDLEROTDIST;
+            rotation = angle + MathHelper.PiOver2;
+            point = position + Helper.angleToVector2(angle) * HANDLEROTDIST;
             break;
           }
         case 2:
