@@ -126,7 +126,7 @@ namespace Strength_In_Arms
 
             // EXTRA[0] is scaled down to a tiny depth offset that layers the arm just in front of
             // or behind the player.
-            this.sidedistance = 0.0001f * float.Parse(extra[0], CultureInfo.InvariantCulture);
+            this.sidedistance = DISTANCESTEP * float.Parse(extra[0], CultureInfo.InvariantCulture);
 
             // Both arm segments use the same link prefab from EXTRA[1].
             this.lowerarm = subentities.addSubentity<Link>(int.Parse(extra[1]), this.position);
@@ -358,7 +358,7 @@ namespace Strength_In_Arms
 
             this.position = vertexes[2];
             this.distance = player.distance + this.sidedistance * Helper.flipfactor(player.direction);
-            this.rotation = Helper.vector2ToAngle(vertexes[3] - vertexes[2]) + (float)Math.PI / 2;
+            this.rotation = Helper.vector2ToAngle(vertexes[3] - vertexes[2]) + MathHelper.PiOver2;
             this.upperarm.setLink(vertexes[0], vertexes[1]);
             this.lowerarm.setLink(vertexes[1], vertexes[2]);
 

@@ -67,7 +67,7 @@ namespace Strength_In_Arms
             // The distance map is cleared to transparent black so untouched pixels read as no
             // distance.
             s.GraphicsDevice.SetRenderTarget(this.distancemap);
-            s.GraphicsDevice.Clear(new Color(0, 0, 0, 0));
+            s.GraphicsDevice.Clear(Color.Transparent);
             RenvoLix.Viewport vp = getViewport();
             s.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, distancefx);
             foreach (EffectPass pass in distancefx.CurrentTechnique.Passes)
@@ -90,7 +90,7 @@ namespace Strength_In_Arms
         public void drawLightMap(SpriteBatch s, List<Visual> lights)
         {
             s.GraphicsDevice.SetRenderTarget(this.lightmap);
-            s.GraphicsDevice.Clear(new Color(0, 0, 0, 0));
+            s.GraphicsDevice.Clear(Color.Transparent);
             RenvoLix.Viewport vp = getViewport();
             // Additive blending lets overlapping lights sum their brightness.
             s.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, lightfx);

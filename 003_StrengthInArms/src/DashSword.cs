@@ -13,7 +13,7 @@ namespace Strength_In_Arms
 	/// </summary>
 	class DashSword : Entity_Item
 	{
-        private const float ANGLERANGE = (float)Math.PI/2;
+        private const float ANGLERANGE = MathHelper.PiOver2;
         private const float RANGE = 100;
         private const float STOPSPEED = 0.2f;
         

@@ -60,7 +60,7 @@ namespace Strength_In_Arms
 			this.rotation = holder.rotation;
 
 			// Nudged just in front of the arm so the item draws over it.
-			this.distance = holder.distance - 0.0001f;
+			this.distance = holder.distance - DISTANCESTEP;
 
 			this.direction = holder.direction;
 		}

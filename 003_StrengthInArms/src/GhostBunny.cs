@@ -194,8 +194,8 @@ namespace Strength_In_Arms
         public void think(AILord hive, InputState state)
         {
             Vector2 directiontowaypoint = Helper.safeNormalize(targetpos - position);
-            Vector2? toplayer = hive.directionToScent(position, new Scent(position, 1, 1f));
-            Vector2 direction = hive.resolve(position, AGRORANGE, new Scent[] { new Scent(position, 1, 1f) });
+            Vector2? toplayer = hive.directionToScent(position, new Scent(position, Scent.Smells.TARG, 1f));
+            Vector2 direction = hive.resolve(position, AGRORANGE, new Scent[] { new Scent(position, Scent.Smells.TARG, 1f) });
             // A weak pull from the hive means nothing to chase, so the ghost drifts to its
             // waypoint instead.
             if (direction.Length() < .5f)

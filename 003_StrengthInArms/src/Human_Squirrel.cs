@@ -186,7 +186,7 @@ namespace Strength_In_Arms
         {
             // The AI aims at the nearest scent. It attacks only inside 500 units, when no attack
             // is playing and the cooldown has ended, so it won't restart mid-animation.
-            Vector2? dir = hive.directionToScent(position, new Scent(position, 1, 1));
+            Vector2? dir = hive.directionToScent(position, new Scent(position, Scent.Smells.TARG, 1));
             if (dir != null)
             {
                 state.setPoint(position + (Vector2)dir, 1);
@@ -435,7 +435,7 @@ namespace Strength_In_Arms
             if (holder.animation.sync(animation))
             {
                 // The arm points straight up, at -pi/2, mirrored to match the player's facing.
-                holder.armrotation = -1.5707963268f * Helper.flipfactor(player.direction);
+                holder.armrotation = -MathHelper.PiOver2 * Helper.flipfactor(player.direction);
             }
             else
             {

@@ -72,9 +72,9 @@ namespace Strength_In_Arms
 
             if (on)
             {
-                // The 0.0001 nudge puts the lantern just behind its holder in draw distance, so
+                // The DISTANCESTEP nudge puts the lantern just behind its holder in draw distance, so
                 // the arm sorts consistently.
-                distance = holder.distance + 0.0001f;
+                distance = holder.distance + DISTANCESTEP;
             }
             else
             {
@@ -87,7 +87,7 @@ namespace Strength_In_Arms
                     if (holder.distance > player.distance)
                     {
                         direction = Direction.Left;
-                        distance = holder.distance + 0.0001f;
+                        distance = holder.distance + DISTANCESTEP;
                     }
                     else
                     {

@@ -69,8 +69,8 @@ namespace Strength_In_Arms
 
         public bool col(Geom g1, Geom g2, ContactList cl)
         {
-            // hasEnded(0) keeps the blow from firing again while the destroy timer runs.
-            if (g2.Body.LinearVelocity.Length() > BLOWSPEED && timer.hasEnded(0))
+            // hasEnded(Destroy) keeps the blow from firing again while the destroy timer runs.
+            if (g2.Body.LinearVelocity.Length() > BLOWSPEED && timer.hasEnded((int)Timers.Destroy))
             {
                 foreach (Entity ent in subentities)
                 {

@@ -35,7 +35,7 @@ namespace Strength_In_Arms
         {
             this.position = one;
             this.size = new Vector2(this.size.X, Vector2.Distance(one, two));
-            this.rotation = Helper.vector2ToAngle(two - one) + (float)Math.PI / 2;
+            this.rotation = Helper.vector2ToAngle(two - one) + MathHelper.PiOver2;
         }
 
         public override bool update(long ms)
@@ -45,7 +45,7 @@ namespace Strength_In_Arms
             {
                 this.position = one.position;
                 this.size = new Vector2(this.size.X, Vector2.Distance(one.position, two.position));
-                this.rotation = Helper.vector2ToAngle(two.position - one.position) + (float)Math.PI / 2;
+                this.rotation = Helper.vector2ToAngle(two.position - one.position) + MathHelper.PiOver2;
             }
 
             return base.update(ms);

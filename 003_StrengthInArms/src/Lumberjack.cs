@@ -97,8 +97,8 @@ namespace Strength_In_Arms
                 foreach (Contact c in cl)
                 {//On ground or within ramp threshold.
                     // Counts as ground when the contact normal points up from this geom's side and
-                    // is nearly vertical; the X limit reuses the DAMAGE value of 0.3.
-                    if (c.Normal.Y * Helper.boolToPosNeg(g1.Id >= c.ContactId.Geom1Index && g1.Id >= c.ContactId.Geom2Index) < 0 && Math.Abs(c.Normal.X) < DAMAGE)
+                    // is nearly vertical.
+                    if (c.Normal.Y * Helper.boolToPosNeg(g1.Id >= c.ContactId.Geom1Index && g1.Id >= c.ContactId.Geom2Index) < 0 && Math.Abs(c.Normal.X) < 0.3f)
                     {
                         onground = true;
                     }
@@ -245,7 +245,7 @@ namespace Strength_In_Arms
         /// </summary>
         public virtual void think(AILord hive, InputState state)
         {
-            Vector2? attract = hive.directionToScent(position, new Scent(position, 1, 1.0f));
+            Vector2? attract = hive.directionToScent(position, new Scent(position, Scent.Smells.TARG, 1.0f));
             if (attract.HasValue)
             {
                 state.setDigitalState(Input_Digital.Left, attract.Value.X < 0 && (charge || attract.Value.X > -AGRORANGEX 

@@ -51,14 +51,14 @@ namespace Strength_In_Arms
 				ts.attach();
 				// Each piece gets a slightly smaller distance than the one before it, which gives
 				// a strict draw order along the tail.
-				ts.distance = lastpoint.distance - 0.0001f;
+				ts.distance = lastpoint.distance - DISTANCESTEP;
 				lastpoint = ts;
 				offset = MCTailsegment.JOINTOPOS;
 			}
 			// data[1] is the tip prefab, joined to the last regular segment.
 			ts = subentities.addSubentity<MCTailsegment>(int.Parse(data[1]), lastpoint.position + (offset - this.visual.visual.origin) * lastpoint.size);
 			ts.attach();
-			ts.distance = lastpoint.distance - 0.0001f;
+			ts.distance = lastpoint.distance - DISTANCESTEP;
         }
 
     }

@@ -260,7 +260,7 @@ namespace Strength_In_Arms
             Vector2 r = Helper.safeNormalize(targetpos - position);
             state.setAnalogState(Input_Analog.SecondaryX, r.X);
             state.setAnalogState(Input_Analog.SecondaryY, r.Y);
-            Nullable<Vector2> d = hive.directionToScent(position, new Scent(position, 1, 1));
+            Nullable<Vector2> d = hive.directionToScent(position, new Scent(position, Scent.Smells.TARG, 1));
             if (d.HasValue)
             {
                 state.setPoint(position + d.Value, 1);
@@ -275,7 +275,7 @@ namespace Strength_In_Arms
                 case (int)Timers.Flutter:
                     // Picks a new random point within MAXDISTANCE of the hive, then restarts the
                     // timer so the bee keeps wandering.
-                    float angle = Helper.getRandom() * 2 * (float)Math.PI;
+                    float angle = Helper.getRandom() * MathHelper.TwoPi;
                     float length = Helper.getRandom() * MAXDISTANCE;
                     if (hive!=null)
                     {

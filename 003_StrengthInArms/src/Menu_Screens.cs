@@ -21,7 +21,7 @@ namespace Strength_In_Arms
             // With 3 profiles the new-profile button sits at x = -900, to the left of the row of
             // saved profiles.
             spawnpoint = new Vector2(-ProfileManager.profiles.Count*PROFILESIZE.X/2, -100);
-            MusicManager.playMusic(1);
+            MusicManager.playMusic((int)Music.MUSIC_MENU);
 
             addEntity<Entity>(9320, new Vector2(0, 0));
             addEntity<Entity>(9330, new Vector2(50, 12));
@@ -56,7 +56,7 @@ namespace Strength_In_Arms
                     foreach (MenuSelector ms in getAll(new List<MenuSelector>()))
                     {
                         // An angle of pi scrolls the selectors left and 0 scrolls them right.
-                        ms.scroll((float)Math.PI);
+                        ms.scroll(MathHelper.Pi);
                     }
                     break;
                 case "ScrollRight":
@@ -100,7 +100,7 @@ namespace Strength_In_Arms
         {
             name = "Options";
 
-            MusicManager.playMusic(1);
+            MusicManager.playMusic((int)Music.MUSIC_MENU);
 
             addEntity<Entity>(9380, new Vector2(0, 0));
             addEntity<Entity>(9390, new Vector2(-250, -150));

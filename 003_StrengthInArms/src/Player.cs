@@ -525,10 +525,10 @@ namespace Strength_In_Arms
                 if (left.state != Arm.ArmState.Weapon && right.state != Arm.ArmState.Weapon)
                 {
                     weapon.position = (position + v[0]);
-                    weapon.rotation = Helper.vector2ToAngle(v[1] - v[0])+(float)Math.PI/2;
+                    weapon.rotation = Helper.vector2ToAngle(v[1] - v[0])+MathHelper.PiOver2;
                     // A tiny depth offset layers the stowed weapon on the facing-dependent side of
                     // the player, with the item always on the other side.
-                    weapon.distance=distance+0.0001f*Helper.flipfactor(direction);
+                    weapon.distance=distance+DISTANCESTEP*Helper.flipfactor(direction);
                 }
             }
             if (item != null)
@@ -536,8 +536,8 @@ namespace Strength_In_Arms
                 if (left.state != Arm.ArmState.Item && right.state != Arm.ArmState.Item)
                 {
                     item.position = (position + v[2]);
-                    item.rotation = Helper.vector2ToAngle(v[3] - v[2])+(float)Math.PI/2;
-                    item.distance = distance-0.0001f*Helper.flipfactor(direction);
+                    item.rotation = Helper.vector2ToAngle(v[3] - v[2])+MathHelper.PiOver2;
+                    item.distance = distance-DISTANCESTEP*Helper.flipfactor(direction);
                 }
             }
 
@@ -581,7 +581,7 @@ namespace Strength_In_Arms
 
         public Scent Emit()
         {
-            return new Scent(position, 1, 1);
+            return new Scent(position, Scent.Smells.TARG, 1);
         }
 
         /// <summary>

@@ -51,8 +51,8 @@ namespace Strength_In_Arms
 				animation.play(idcharge, null, false);
 			}
 
-			// -1 is treated as the release state and starts the attack animation.
-			if ((int)type == -1)
+			// The release starts the attack animation.
+			if (type == Input_Digital_State.release)
 			{
 				charging = false;
 				animation.play("Default", idattack);

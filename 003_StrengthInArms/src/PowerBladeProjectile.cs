@@ -68,7 +68,7 @@ namespace Strength_In_Arms
         {
             body.LinearVelocity = velocity;
             // Adding π/2 turns the sprite so it points along the direction of travel.
-            body.Rotation = Helper.vector2ToAngle(body.LinearVelocity) + (float)(Math.PI / 2);
+            body.Rotation = Helper.vector2ToAngle(body.LinearVelocity) + MathHelper.PiOver2;
             this.power = power;
 
             // Size is multiplied, so calling init twice compounds the scale.

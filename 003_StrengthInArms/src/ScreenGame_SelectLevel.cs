@@ -19,8 +19,8 @@ namespace Strength_In_Arms
             this.mincamera = new Vector2(96f, 720f);
             this.maxcamera = new Vector2(2560f, 1440f);
             this.spawnpoint = Vector2.Zero;
-            this.spawnid = 6000;
-            this.idshader = 10;
+            this.spawnid = (int)Prefab_Index.PLAYER_KNIGHT;
+            this.idshader = (int)Shader.AMBIENT;
             if (!this.idshader.Equals(""))
             {
                 this.ambientfx = ShaderManager.getEffect(this.idshader);

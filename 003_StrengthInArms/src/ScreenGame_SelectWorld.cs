@@ -24,8 +24,8 @@ namespace Strength_In_Arms
             mincamera = new Vector2(96,720);
             maxcamera = new Vector2(2560, 1440);
             spawnpoint = Vector2.Zero;
-            spawnid = 6000;
-            idshader = 10;
+            spawnid = (int)Prefab_Index.PLAYER_KNIGHT;
+            idshader = (int)Shader.AMBIENT;
 
             // idshader holds an int, so comparing it with a string never matches and the effect is
             // always loaded.

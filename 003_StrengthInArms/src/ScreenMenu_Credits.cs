@@ -17,7 +17,7 @@ namespace Strength_In_Arms
             // The name is used as a flag for the screen to return to.
             name = "Credits";
 
-            MusicManager.playMusic(1);
+            MusicManager.playMusic((int)Music.MUSIC_MENU);
 
             // These are the credits content and the button that sends "Main Menu".
             addEntity<Entity>(9460, new Vector2(0, 0));

@@ -19,7 +19,7 @@ namespace Strength_In_Arms
             name = "Main Menu";
 
             // This is the same track as the Credits screen.
-            MusicManager.playMusic(1);
+            MusicManager.playMusic((int)Music.MUSIC_MENU);
 
             // These are prefab ids for the menu background and buttons. Each button sends one of
             // the flags handled below.

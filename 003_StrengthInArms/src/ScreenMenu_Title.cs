@@ -19,7 +19,7 @@ namespace Strength_In_Arms
             name = "Title";
             spawnid = 0;
             
-			MusicManager.playMusic(1);
+			MusicManager.playMusic((int)Music.MUSIC_MENU);
 			addEntity(9200, new Vector2(0,0));
 			addEntity(9210, new Vector2(0,250));
 			addEntity(9220, new Vector2(0,0));

@@ -60,7 +60,7 @@ namespace Strength_In_Arms
 		/// <summary>
 		/// The image id used when a level has not chosen its own.
 		/// </summary>
-		const int IDDEFAULTIMG = 113;
+		const int IDDEFAULTIMG = (int)Background.EMPTY;
 
 		/// <summary>
 		/// Empty constructor creates empty states

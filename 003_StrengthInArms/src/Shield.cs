@@ -89,8 +89,7 @@ namespace Strength_In_Arms
 				animation.play(IDDEFENSE);
 			}
 
-			// -1 is compared here as the release state.
-			if((int)type == -1)
+			if(type == Input_Digital_State.release)
 			{
 				defend = false;
 				animation.play(IDDEFAULT);
@@ -104,7 +103,7 @@ namespace Strength_In_Arms
 			if(defend)
 			{
 				// A tiny depth offset draws the shield just in front of the holding arm.
-				distance = holder.distance + 0.0001f; //Not really a safe hack, but fine...
+				distance = holder.distance + DISTANCESTEP; //Not really a safe hack, but fine...
 			}
 			else
 			{
@@ -115,7 +114,7 @@ namespace Strength_In_Arms
 					if(holder.distance > player.distance)
 					{
 						direction = Direction.Right;
-						distance = holder.distance + 0.0001f;
+						distance = holder.distance + DISTANCESTEP;
 					}
 					else
 					{

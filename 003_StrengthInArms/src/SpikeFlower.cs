@@ -99,7 +99,7 @@ namespace Strength_In_Arms
 
         public void think(AILord hive, InputState state)
         {
-            Vector2? attract = hive.directionToScent(position, new Scent(position, 1, 1.0f));
+            Vector2? attract = hive.directionToScent(position, new Scent(position, Scent.Smells.TARG, 1.0f));
             if (attract.HasValue)
             {
                 state.setDigitalState(Input_Digital.Mod2, attract.Value.Length() < AGRORANGE && agro);

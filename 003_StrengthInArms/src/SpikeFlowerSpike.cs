@@ -55,7 +55,7 @@ namespace Strength_In_Arms
         {
             // The sprite is turned a quarter turn from the travel angle; velocity uses the
             // unrotated angle.
-            this.rotation = rotation + (float)(Math.PI / 2);
+            this.rotation = rotation + MathHelper.PiOver2;
             this.body.LinearVelocity = new Vector2((float)Math.Cos(rotation), (float)Math.Sin(rotation)) * SPIKESPEED;
         }
 

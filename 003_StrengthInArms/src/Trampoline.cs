@@ -77,9 +77,9 @@ namespace Strength_In_Arms
         case 2:
           {
             float length = Vector2.Distance(position, point);
-            bounce = (float)Math.Sqrt(length * 2 * 0.001f);
+            bounce = (float)Math.Sqrt(length * 2 * Screen_Physic.GRAVITY);
             bounce = MathHelper.Clamp(bounce, MINBOUNCE, MAXBOUNCE);
-            point = position + Helper.angleToVector2(rotation - MathHelper.PiOver2) * ((bounce * bounce) / (0.001f * 2f));
+            point = position + Helper.angleToVector2(rotation - MathHelper.PiOver2) * ((bounce * bounce) / (Screen_Physic.GRAVITY * 2f));
             break;
           }
       }

@@ -226,7 +226,7 @@ namespace Strength_In_Arms
 			state.setAnalogState(Input_Analog.PrimaryX, dir.X);
 			state.setAnalogState(Input_Analog.PrimaryY, dir.Y);
 
-			Vector2? directionoft = hive.directionToScent(position, new Scent(this.position, 1, 1f));
+			Vector2? directionoft = hive.directionToScent(position, new Scent(this.position, Scent.Smells.TARG, 1f));
 
 			if (directionoft != null)
 			{
