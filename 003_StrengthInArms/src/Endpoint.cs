@@ -24,7 +24,7 @@ namespace Strength_In_Arms
 
 			foreach (Geom gm in geoms)
 			{
-				gm.OnCollision += (col);
+				gm.OnCollision += col;
 			}
 
 			// The animation component is given no owner, unlike light and visual.

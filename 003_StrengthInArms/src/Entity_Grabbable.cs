@@ -41,7 +41,7 @@ namespace Strength_In_Arms
         /// </summary>
         public virtual bool grab(Entity grabber) { return true; }
 
-        public virtual void release() { return; }
+        public virtual void release() { }
 
         void IEditable.kill()
         {

@@ -22,7 +22,7 @@ namespace Strength_In_Arms
 				distance += 0.0002f * ms;
 				// Distance jumps over the range 1 to 2 in both directions, so the value never
 				// rests between 1 and 2.
-				if (distance >= 1 & distance < 2)
+				if (distance >= 1 && distance < 2)
 				{
 					distance = 2;
 				}
@@ -37,7 +37,7 @@ namespace Strength_In_Arms
 			{
 				distance -= 0.0002f * ms;
 
-				if (distance > 1 & distance <= 2)
+				if (distance > 1 && distance <= 2)
 				{
 					distance = 1;
 				}

@@ -139,8 +139,7 @@ namespace Strength_In_Arms
                 }
             }
             
-            if (true)
-                animation.play("Idle");
+            animation.play("Idle");
 
             if (pointmode == PointMode.Scroll)
                 target = position + AIMDIST * new Vector2(state.getAnalogState(Input_Analog.SecondaryX),

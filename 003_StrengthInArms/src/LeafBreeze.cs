@@ -15,8 +15,8 @@ namespace Strength_In_Arms
         }
         private void reset()
         {
-            this.position = new Vector2(-screen.bounds.X / 2f - this.size.X * (1 - this.visual.visual.origin.X), (Helper.getRandom() * screen.bounds.Y - screen.bounds.Y / 2f));
-            this.distance = (Helper.getRandom()*0.9f+2f);
+            this.position = new Vector2(-screen.bounds.X / 2f - this.size.X * (1 - this.visual.visual.origin.X), Helper.getRandom() * screen.bounds.Y - screen.bounds.Y / 2f);
+            this.distance = Helper.getRandom()*0.9f+2f;
             
         }
         public override bool update(long ms)

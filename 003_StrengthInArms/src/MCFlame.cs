@@ -32,7 +32,7 @@ namespace Strength_In_Arms
 
 			foreach (Geom g in geoms)
 			{
-				g.OnCollision += (col);
+				g.OnCollision += col;
 			}
 
 			animation = addComponent<Ec_Animation>(new Ec_Animation(screen, prefab, this));
@@ -51,8 +51,7 @@ namespace Strength_In_Arms
 			// their own source.
 			if (g2.Body.UserData is IDamagable && g2.Body.UserData != parent && !(g2.Body.UserData is MCWeakpoint) && !(g2.Body.UserData is MCRocket))
 			{
-				if ((g2.Body.UserData as IDamagable).hit(DAMAGE, 1f, Helper.safeNormalize(g2.Body.Position - position), HitEffect.None))
-				{ }
+				(g2.Body.UserData as IDamagable).hit(DAMAGE, 1f, Helper.safeNormalize(g2.Body.Position - position), HitEffect.None);
 			}
 
 			// Returning true keeps the contact, but because the flame is a sensor it pushes

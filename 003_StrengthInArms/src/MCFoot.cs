@@ -30,8 +30,8 @@ namespace Strength_In_Arms
 		{
 			// JOINPOS is given in the same units as the visual origin and scaled by size, so the
 			// pivot follows the sprite's scale.
-			position -= ((JOINPOS - visual.visual.origin) * size);
-			joint = JointFactory.Instance.CreateRevoluteJoint(physics, joinbody, body, position + ((JOINPOS - visual.visual.origin) * size));
+			position -= (JOINPOS - visual.visual.origin) * size;
+			joint = JointFactory.Instance.CreateRevoluteJoint(physics, joinbody, body, position + (JOINPOS - visual.visual.origin) * size);
 		}
 
 		public void detatch()

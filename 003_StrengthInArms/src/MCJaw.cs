@@ -36,8 +36,8 @@ namespace Strength_In_Arms
 		{
 			// Shifts the body so the prefab's join point lands on the current position, then pins
 			// the revolute joint at that same world point.
-			position -= ((join - visual.visual.origin) * size);
-			joint = JointFactory.Instance.CreateRevoluteJoint(physics, joinbody, body, position + ((join - visual.visual.origin) * size));
+			position -= (join - visual.visual.origin) * size;
+			joint = JointFactory.Instance.CreateRevoluteJoint(physics, joinbody, body, position + (join - visual.visual.origin) * size);
 			// The angle joint drives the jaw's rotation relative to the joined body; open and
 			// close only change its target angle.
 			angle = JointFactory.Instance.CreateAngleJoint(physics, joinbody, body);

@@ -124,7 +124,7 @@ namespace Strength_In_Arms
             // Steers toward the scent gradient from this position. With no direction, the input
             // stays unset and the rocket keeps steering toward the vector that unset input
             // produces.
-            Vector2? direction =hive.directionToScent(this.position, new Scent(this.position, Scent.Smells.TARG, 1f));
+            Vector2? direction = hive.directionToScent(this.position, new Scent(this.position, Scent.Smells.TARG, 1f));
             
             if (direction != null)
             {

@@ -139,9 +139,7 @@ namespace Strength_In_Arms
                 // bees, the hive, or while the bee is dying.
                 if (!(g2.Body.UserData is Mechabee) && !(g2.Body.UserData is MechabeeHive) && g2.Body.UserData is IDamagable && ( !timer.hasEnded((int)Timers.Act1) && !animation.isPlaying("Death")))
                 {
-                    if ((g2.Body.UserData as IDamagable).hit(DAMAGE, 1, Helper.safeNormalize(body.LinearVelocity), HitEffect.None))
-                    {
-                    }
+                    (g2.Body.UserData as IDamagable).hit(DAMAGE, 1, Helper.safeNormalize(body.LinearVelocity), HitEffect.None);
                 }
             }
             return true;

@@ -43,7 +43,7 @@ namespace Strength_In_Arms
             string[] vis = PrefabManager.getPrefab(prefab, "VISUAL");
             // The visual is created only when the prefab has a VISUAL section.
             if (vis != null)
-            visual = addComponent(new Ec_Visual(screen, prefab, this));
+                visual = addComponent(new Ec_Visual(screen, prefab, this));
 
             string[] ani = PrefabManager.getPrefab(prefab, "ANIMATION");
             // The animation is created only when the prefab has an ANIMATION section, and the

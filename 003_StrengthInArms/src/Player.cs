@@ -243,7 +243,7 @@ namespace Strength_In_Arms
             }
             if (assign)
             {
-                if (((left.getPriority() < Arm.ArmPriority.Low) || (right.getPriority() < Arm.ArmPriority.Low)) || ((armstate == Arm.ArmState.Grabbing) && ((left.state != Arm.ArmState.Grabbed) && (right.state != Arm.ArmState.Grabbed))))
+                if (left.getPriority() < Arm.ArmPriority.Low || right.getPriority() < Arm.ArmPriority.Low || (armstate == Arm.ArmState.Grabbing && left.state != Arm.ArmState.Grabbed && right.state != Arm.ArmState.Grabbed))
                 {
                     if (left.getPriority() < right.getPriority())
                     {
@@ -701,8 +701,8 @@ namespace Strength_In_Arms
         }
 
         /// <summary>
-        /// While the player controls a puppet it keeps only the Other2 button and the pointer, so
-        /// Select can still leave the editor.
+        /// While the player controls a puppet it keeps only the Select button, the viewport and the
+        /// pointer, so Select can still leave the editor.
         /// </summary>
         public InputState syphonInput(ref InputState input)
         {

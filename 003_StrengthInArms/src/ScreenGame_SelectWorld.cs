@@ -73,8 +73,8 @@ namespace Strength_In_Arms
                 addEntity<Entity>(3410, new Vector2(x, bounds.Y / 2));
             }
 
-            addEntity<Entity>(3130, new Vector2(-(bounds.X / 2), (bounds.Y / 2)));
-            addEntity<Entity>(3140, new Vector2((bounds.X / 2), (bounds.Y / 2)));
+            addEntity<Entity>(3130, new Vector2(-(bounds.X / 2), bounds.Y / 2));
+            addEntity<Entity>(3140, new Vector2(bounds.X / 2, bounds.Y / 2));
         }
 
         public override void message(string flag, object arg)

@@ -32,7 +32,7 @@ namespace Strength_In_Arms
         {
             base.sendInput(index, state);
 
-            // Only user 0's Submit press skips the video.
+            // Only user 0's Primary press skips the video.
             if (index == 0 && state.getDigitalState(Input_Digital.Primary) == Input_Digital_State.press)
             {
                 videoFinished();

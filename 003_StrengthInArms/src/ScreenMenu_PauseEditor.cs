@@ -34,7 +34,7 @@ namespace Strength_In_Arms
         {
             switch (flag)
             {
-                case "Name": this.subject.name = (arg as String); break;
+                case "Name": this.subject.name = arg as String; break;
                 case "ShaderLevel": this.subject.shaderlevel = (Single)arg; break;
                 case "sitem": this.subject.setSecondaryItem((int)arg); break;
                 case "Cancel": Base.returnFrom(this, ""); break;

@@ -18,7 +18,7 @@ namespace Strength_In_Arms
             // The numbers are prefab ids. The two SIAText entries share prefab 9510 and differ
             // only in their text.
             base.addEntity<Entity>(9500, new Vector2(0f, 0f));
-            SIAText text = base.addEntity <SIAText>(9510, new Vector2(0f, -150f));
+            SIAText text = base.addEntity<SIAText>(9510, new Vector2(0f, -150f));
             base.addEntity<Entity>(9710, new Vector2(0f, -50f));
             SIAText name = base.addEntity<SIAText>(9510, new Vector2(0f, 50f));
 

@@ -22,7 +22,7 @@ namespace Strength_In_Arms
             addEntity<Entity>(9500, Vector2.Zero);
             SIAText title = addEntity<SIAText>(9510, new Vector2(0, -150));
             addEntity<Entity>(9701, new Vector2(0, -50));
-            SIAText text= addEntity<SIAText>(9510, new Vector2(0, 50));
+            SIAText text = addEntity<SIAText>(9510, new Vector2(0, 50));
             addEntity<Entity>(9596, new Vector2(0, 150));
 
             title.setText("Victory!");

@@ -66,7 +66,7 @@ namespace Strength_In_Arms
                     float angle = Helper.vector2ToAngle(point - this.position);
                     // PiOver2 lines the sprite's up direction with the handle direction.
                     this.rotation = angle + MathHelper.PiOver2;
-                    point = this.position + Helper.angleToVector2((angle)) * HANDLEROTDIST;
+                    point = this.position + Helper.angleToVector2(angle) * HANDLEROTDIST;
                     break;
             }
         }

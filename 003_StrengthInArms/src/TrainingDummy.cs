@@ -45,7 +45,7 @@ namespace Strength_In_Arms
         public bool hit(float damage, float force, Vector2 hitdirection, HitEffect effect)
         {
             this.visual.visual.setFlash();
-            if (((effect & HitEffect.Knockback) == HitEffect.Knockback))
+            if ((effect & HitEffect.Knockback) == HitEffect.Knockback)
             {
                 this.body.LinearVelocity += force * hitdirection;
             }

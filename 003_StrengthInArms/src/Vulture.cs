@@ -68,7 +68,7 @@ namespace Strength_In_Arms
 
 			foreach (FarseerGames.FarseerPhysics.Collisions.Geom g in geoms)
 			{
-				g.OnCollision += (col);
+				g.OnCollision += col;
 			}
 			animation = addComponent<Ec_Animation>(new Ec_Animation(screen, prefab, this));
 			controlled = addComponent<EcControlled_AI>(new EcControlled_AI(screen, prefab, this, screen.hive));
