@@ -61,8 +61,11 @@ namespace Strength_In_Arms.Tests
             ScriptedInput pad;
             Editor editor;
             ScreenLevel_Template level = create("Tiles", out pad, out editor);
+            // The press that chooses the tool, held over the template's tile, leaves that tile.
+            editor.position = new Vector2(-100, 100);
             tool(pad, 1);
             Assert.IsType<EditorTool_Platform>(GameHarness.field<EditorTool>(editor, "tool"));
+            Assert.True(platforms(level).ContainsKey(new Vector2(-100, 100)));
 
             click(pad, editor, new Vector2(1500, 0), Input_Digital.Primary);
             Assert.Equal(17000, platforms(level)[new Vector2(1500, 0)]);
@@ -83,6 +86,18 @@ namespace Strength_In_Arms.Tests
             // Primary on a filled cell empties it; held down, it acts once.
             click(pad, editor, new Vector2(1500, 0), Input_Digital.Primary);
             Assert.False(platforms(level).ContainsKey(new Vector2(1500, 0)));
+
+            // Pressed, then held while the stick moves the editor, it paints each cell it enters.
+            editor.position = new Vector2(2000, 0);
+            harness.step();
+            pad.hold(Input_Digital.Primary);
+            pad.stick = new Vector2(1, 0);
+            harness.step(26);
+            pad.stick = Vector2.Zero;
+            pad.release(Input_Digital.Primary);
+            harness.step(2);
+            tiles = platforms(level);
+            Assert.True(tiles.ContainsKey(new Vector2(2000, 0)) && tiles.ContainsKey(new Vector2(2100, 0)) && tiles.ContainsKey(new Vector2(2200, 0)));
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace Strength_In_Arms
         private int[][] idplatforms;
         private Ec_Visual visual;
         private bool moved = false;
+        private bool pressed = false;
         public override Vector2 position
         {
             set
@@ -139,7 +140,10 @@ namespace Strength_In_Arms
         /// </summary>
         public override void primary(Input_Digital_State state)
         {
-			if(state == Input_Digital_State.press || moved)
+			// A move acts only once this tool has had a press of its own, so the press that chose
+			// it from the editor's menu, still held, changes no tile.
+			pressed |= state == Input_Digital_State.press;
+			if(state == Input_Digital_State.press || (moved && pressed))
             {
                 // All queries run before anything is placed, so the results reflect the grid as it
                 // was.
